@@ -1,0 +1,107 @@
+using UnityEngine;
+
+//========================================================================================
+/// <summary>
+/// class：PopUp_AppQuit
+/// 概要　：アプリ終了確認ポップアップ
+/// </summary>
+//========================================================================================
+public class PopUp_AppQuit : PopUpManager
+{
+	#region Share
+
+	//========================================================================================
+	/// <summary>
+	/// Functiion：ViewDialog()
+	/// 概要　　　：外部からの呼び出し用メソッド
+	/// </summary>
+	//========================================================================================
+	public void ViewDialog()
+	{
+		//CSVをロードしてDictionaryに保存
+		//=================================
+		CsvData_Load ();
+
+		//CSVを利用したラベル格納メソッドの実行
+		//=================================
+        CsvData_SetLabel("Label/confirm_Title", 0, "confirm_Title", 1);
+        CsvData_SetLabel("Label/confirm_Info", 0, "confirm_Info_03", 1);
+
+		//ポップアップのオープン・アニメーション処理
+		//=================================
+		Play_OpenPopupAnimation ();
+	}
+
+	#endregion
+
+	#region Protected
+
+	protected override void Btn_Yes_Click ()
+	{
+	    if (!ClickFlg)
+	    {
+	        return;
+	    }
+
+	    ClickFlg = false;
+
+
+		AudioManager.instance._Play ("button");
+
+		//コールバックを呼んで要求元に通知
+		//=================================
+		if (Evcallbacks_Bool != null) 
+		{
+			Evcallbacks_Bool(true);
+		}
+
+	}
+
+	protected override void Btn_No_Click ()
+	{
+		if (!ClickFlg)
+		{
+		    return;
+		}
+
+		ClickFlg = false;
+		
+		AudioManager.instance._Play ("cancel");
+
+		//コールバックを呼んで要求元に通知
+		//=================================
+		if (Evcallbacks_Bool != null) 
+		{
+			Evcallbacks_Bool(false);
+		}
+
+		//破棄処理
+		//=================================
+		DestroyPopup ();
+	}
+
+	protected override void Btn_Close_Click ()
+	{
+		if (!ClickFlg)
+		{
+		    return;
+		}
+
+		ClickFlg = false;
+		
+		AudioManager.instance._Play ("cancel");
+
+		//コールバックを呼んで要求元に通知
+		//=================================
+		if (Evcallbacks_Bool != null) 
+		{
+			Evcallbacks_Bool(false);
+		}
+
+		//破棄処理
+		//=================================
+		DestroyPopup ();
+	}
+
+	#endregion
+}

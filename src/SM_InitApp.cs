@@ -1,0 +1,6 @@
+using UnityEngine;
+using MyLib;
+
+public class SM_InitApp : MainSceneManager {
+
+}

@@ -1,0 +1,56 @@
+/**
+// [STORY] [Stg_2_11] Stage_2-11 用スクリプト
+**/
+
+using UnityEngine;
+using MyLib;
+
+/// <summary>
+/// [STORY] [Stg_2_11] Stage_2-11用スクリプト
+/// </summary>
+// ===========================================================================
+// class Stg_2_11
+//   Stage_2-11 用スクリプト
+
+public class Stg_2_11 : StageBase {
+
+    public Stg_2_11() { // constructor (コンストラクタ)
+    }
+
+    // 汎用関数内
+    protected override void vir_Start() { // virtual-override
+    }
+
+    // 汎用関数外
+    protected override void setObjOpteBg(string strTargetBg) { // virtual-override
+        // Setting ObjOptionalBackGround (オプション背景の設定)
+        switch (strTargetBg) {
+        case "bg_gambler3":
+            setBgObj("bg_gambler3_racingpicture1", true);
+            break;
+        default:
+            break;
+        }
+    }
+    // オプション 【ExEnum参照】
+    protected override void vir_setTeijiItem(string strTargetItem, int iQuestionNum) { // virtual-override
+        switch (strFileTeijiCommond + "_" + strTargetItem){
+        case "TeijiSuccess_item_borrowedletter":
+            closeFooterMenu(new string[] { "File", "" });
+            ctrAdvTalk("TeijiSuccess_item_borrowedletter");
+            break;
+        case "TeijiSuccess_item_notification":
+            closeFooterMenu(new string[] { "File", "" });
+            ctrAdvTalk("TeijiSuccess_item_notification");
+            break;
+        default:
+            closeFooterMenu(new string[] { "File", "" });
+            ctrAdvTalk("TeijiWrong");
+            break;
+        }
+    } // void vir_setTeijiItem()
+
+    protected override void vir_FinishSaveData() { // virtual-override
+        PPManager.instance.SetInt("GamblerEnd", 0, true);
+    }
+} // class Stg_2_11

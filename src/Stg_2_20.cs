@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Stg_2_20 : StageBase
+{
+    // initilaize
+    protected override void vir_Start()
+    {        
+    }
+}

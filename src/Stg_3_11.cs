@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class Stg_3_11 : StageBase {
+	public Stg_3_11() {
+		
+	}
+
+	protected override void vir_Start () {
+		setPowerGauge();
+	}
+
+	protected override void setObjOpteBg(string strTargetBg) {
+		switch (strTargetBg) {
+		case "bg_osoto1":
+			goBackground.transform.Find ("bg_osoto1_picture2").gameObject.SetActive (true);
+			break;
+		default:
+			break;
+		}
+	}
+
+	/// <summary>
+	/// 提示問題
+	/// </summary>
+	/// <param name="strTargetItem"></param>
+	/// <param name="iQuestionNum"></param>
+	protected override void vir_setTeijiItem(string strTargetItem, int iQuestionNum) {
+		switch (iQuestionNum) {
+		case 1:
+			setTeijiItem1(strTargetItem);
+			break;
+		case 2:
+			break;
+		default:
+			break;
+		}
+	}
+
+	/// <summary>
+	/// 提示問題１
+	/// </summary>
+	/// <param name="strTargetItem"></param>
+	private void setTeijiItem1(string strTargetItem) {
+		switch (strFileTeijiCommond + "_" + strTargetItem){
+		case "TeijiSuccess_item_list_information":	// 情報リストの中に
+			closeFooterMenu(new string[] { "File", string.Empty } );
+			ctrAdvTalk("TeijiSuccess_item_list_information");
+			break;
+		default:
+			closeFooterMenu(new string[] { "File", string.Empty } );
+			ctrAdvTalk("TeijiWrong");
+			break;
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+//=========================================================================
+//Ｓｔｇ_４_２９
+//=========================================================================
+public class Stg_4_29 : StageBase
+{
+	public Stg_4_29()
+	{
+
+	}
+
+	protected override void vir_Start()
+	{
+		setPowerGauge();
+	}
+	
+	protected override void vir_setTeijiItem(string strTargetItem, int iQuestionNum)
+	{
+		switch (iQuestionNum) {
+			
+		case 1:
+			setTeijiItem1(strTargetItem);
+			break;
+			
+		default:
+			break;
+		}
+	}
+	
+	void setTeijiItem1(string strTargetItem)
+	{
+		switch (strFileTeijiCommond + "_" + strTargetItem) {
+			
+		case "TeijiSuccess_item_konintodoke":
+			closeFooterMenu(new string[]{ "File" , "" });
+			ctrAdvTalk("TeijiSuccess_item_konintodoke", -1);
+			break;
+			
+		case "TeijiSuccess_item_theaterscript":
+			closeFooterMenu(new string[]{ "File" , "" });
+			ctrAdvTalk("TeijiSuccess_item_theaterscript", -1);
+			break;
+
+		default:
+			closeFooterMenu(new string[]{ "File" , "" });
+			ctrAdvTalk("TeijiWrong", -1);
+			break;
+		}
+	}
+}

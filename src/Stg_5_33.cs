@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Stg_5_33 : StageBase
+{
+
+	#region Start
+	protected override void vir_Start () 
+	{
+	}
+	#endregion Start
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Stg_6_2 : StageBase
+{
+	protected override void vir_Start()
+	{
+
+	}
+}

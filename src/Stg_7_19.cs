@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Stg_7_19: StageBase 
+{
+	protected override void vir_Start()
+	{
+	}
+
+}

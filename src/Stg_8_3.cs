@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Stg_8_3 : StageBase {
+	
+	
+	// Use this for initialization
+    protected override void vir_Start()
+    {
+    }
+}

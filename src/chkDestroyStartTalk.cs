@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class chkDestroyStartTalk : MonoBehaviour {
+
+	public bool bNonTalk = false;
+	// Use this for initialization
+	void Start () {
+	}
+}
