@@ -15,7 +15,7 @@ public class AbdlManager : AssetBundleDownloader {
     [Header("[UI Contents]")]
     public bool LocalDataLoad = false;
     public bool ResourcesLoad = false;
-	[SerializeField] private string AssetBundleURL;//Ab 다운로드 URL
+	public static string AssetBundleURL = "http://127.0.0.1/";//Ab 다운로드 URL（設定：起動時・テストはローカルのデータサーバーに向ける）
 	private string LocalDataPath = "AssetBundle/AssetBundleResources/";
 	
 	public string[] bundleNames; //다운로드한 에셋번들 이름
@@ -55,7 +55,16 @@ public class AbdlManager : AssetBundleDownloader {
 
 	public void AssetBundleALLCleanCache()
 	{
-        Debug.LogError("--- TODO ---");
+		// ダウンロード時に保存した CRC を消し、キャッシュも空にする（次回起動でダウンロードし直す）
+		if (bundleNames != null)
+		{
+			foreach (string bundleName in bundleNames)
+			{
+				PlayerPrefs.DeleteKey("crc_assetbundleversioncache_" + bundleName);
+			}
+		}
+		PlayerPrefs.Save();
+		Caching.ClearCache();
     }
 
 	string GetfileName( string filePath )

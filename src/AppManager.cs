@@ -743,14 +743,14 @@ public class AppManager : ExtendedMonoBehaviour
 			Debug.Log("PurchaseUser_Qty Ticket : " + Ticket);
 			
 			//フラグ確立
-			PPManager.instance.SetInt("Ticket.Purchase", Ticket, withSave:false);
+			PPManager.instance.SetInt("Ticket.Purchase", Ticket, mAutoSave:false);
 			// For a user who has used a product, current stock balances replace the purchased
 			// keys, and stock is then zeroed. withSave:false defers these writes to the single
 			// SAVE below.
-			PPManager.instance.SetInt("Game.CoinPurchase", Coin, withSave:false);
+			PPManager.instance.SetInt("Game.CoinPurchase", Coin, mAutoSave:false);
 			
-			PPManager.instance.SetInt("Ticket.Stock", 0, withSave:false);
-			PPManager.instance.SetInt("Game.Coin", 0, withSave:false);
+			PPManager.instance.SetInt("Ticket.Stock", 0, mAutoSave:false);
+			PPManager.instance.SetInt("Game.Coin", 0, mAutoSave:false);
 			
 			PPManager.instance.SAVE();
 		}else {

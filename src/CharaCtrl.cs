@@ -516,7 +516,7 @@ public class CharaCtrl : MonoBehaviour
 		
 		// The entry is blanked and then removed; later entries shift down by one, so iFoodListNum
 		// no longer refers to this food.
-		gcGame.listFoodAppear[iFoodListNum] = new ObjFoodType(0, null, null, null, null, null, null, null, null, null, null, null);
+		gcGame.listFoodAppear[iFoodListNum] = new ObjFoodType(0, 0, null);
 
 		// listFoodAppearのターゲット指定の食事データを削除
 		gcGame.listFoodAppear.RemoveAt(iFoodListNum);

@@ -89,7 +89,7 @@ public class DialogViewManager : MonoBehaviour {
 		if(null == stLoadCsv){ 
 			return string.Empty;
 		}
-		return string.Empty;
+		return MyLibCSV.CSVMethod._GetTextData_Row(ref stLoadCsv, mSearchTag, Retu, 0, true);
 	}
 	#endregion
 	

@@ -99,7 +99,7 @@ public class GachaMainViewController : ExtendedMonoBehaviour
 						var mPopup = NGUITools.AddChild (gameObject, "PopUpView/PopUp_GachaRefresh");
 						var mScript = mPopup.GetComponent<PopUp_GachaRefresh> ();
 						mScript.ShowDialog ();
-						mScript.AddEventCallback ((bFlag) => {
+						mScript.AddEventCallback ((bool bFlag) => {
                 // リロードする
                 GameObject.FindWithTag ("SceneManager").GetComponent<MainSceneManager> ().Call_MoveSceneTitle ();
 						}, true);

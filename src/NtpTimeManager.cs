@@ -39,6 +39,10 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
     bool isLoginInFirstKidouDate;
     DateTime nextTicketPayDate = new DateTime(1900, 1, 1, 1, 1, 1);
     bool isTheFirstTime = true;
+
+    //問い合わせる時刻サーバー（起動時・テストではローカルの NTP サーバーに向ける。元は "ntp.jst.mfeed.ad.jp" の 123 番）
+    public static string NtpHost = "127.0.0.1";
+    public static int NtpPort = 123;
     protected NtpTimeManager(){
     }
 
@@ -94,7 +98,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
 
         if (thread != null)
         {
-            thread.Abort();
+            //thread.Abort(); // .NET では使えない（PlatformNotSupportedException）：待ち中の受信は下の sock.Close で終わる
         }
         if (sock != null)
         {
@@ -110,6 +114,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
 
         threadRunning = true;
         thread = new Thread(Request);
+        thread.IsBackground = true;
         thread.Start();
         StopCoroutine(WaitForRequest());
         StartCoroutine(WaitForRequest());
@@ -129,7 +134,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
     //リクエスト
     private void Request()
     {
-        const string host = "ntp.jst.mfeed.ad.jp";
+        string host = NtpHost;
         var r = Dns.GetHostEntry(host);
         IPAddress ipAddr;
         if(IPAddress.TryParse(r.AddressList[0].ToString(), out ipAddr))
@@ -155,7 +160,8 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
 
         try
         {
-            sock.Send(sendData,sendData.Length, host, 123);
+            sock.Send(sendData,sendData.Length, host, NtpPort);
+            rcvData = sock.Receive(ref ipAny);
         }
         catch 
         {
@@ -163,8 +169,6 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
             Debug.Log("通信してから立ち上げてね");
             return;
         }
-
-        rcvData = sock.Receive(ref ipAny);
         
         threadRunning = false;
 

@@ -490,6 +490,10 @@ public class SM_TrueEnd : CommonSceneManager {
 	/// </summary>
 	public void btn_click_SkipEnding()
 	{
+		if (!bEndingEvent) {
+			AudioManager.instance._Play("button");
+			EndingEvent ();
+		}
 	}
 
 

@@ -3206,7 +3206,7 @@ public class StageBase : MonoBehaviour
         
     }
 
-    public void resetBgZm(string strSound)
+    public void resetBgZm(string strSound = "")
     {
         if (strSound == "SoundOn")
         {
@@ -3981,7 +3981,7 @@ public class StageBase : MonoBehaviour
     /// <summary>
     /// フッターメニューを閉じる
     /// </summary>
-    public void closeFooterMenu(string[] strArrArgs)
+    public void closeFooterMenu(params string[] strArrArgs)
     {
         if (strArrArgs[1] == "SoundOn")
         {

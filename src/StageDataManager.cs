@@ -634,7 +634,7 @@ public class StageDataManager : ExtendedMonoBehaviour
             {
                 if (instance.FirstStageEndCheck(mCsvName))
                 {
-                    PPManager.instance.SetInt("TutorialEnd.Stage1", 1, isSave: true);
+                    PPManager.instance.SetInt("TutorialEnd.Stage1", 1, mAutoSave: true);
                     p_bTutorialEndFlg = true;
                 }
             }
@@ -768,7 +768,7 @@ public class StageDataManager : ExtendedMonoBehaviour
         if (Stg_OpenText[index].CompareTo('0') == 0)
         {
             MyLib.MyMethod.StringChangeArray(ref Stg_OpenText, index, '1');
-            PPManager.instance.SetString("Stage.OpenChapter", Stg_OpenText, isSave: true);
+            PPManager.instance.SetString("Stage.OpenChapter", Stg_OpenText, mAutoSave: true);
         }
     }
 
@@ -831,7 +831,7 @@ public class StageDataManager : ExtendedMonoBehaviour
                 if (mAnimationReadOutText[i].CompareTo('0') == 0)
                 {
                     MyLib.MyMethod.StringChangeArray(ref mAnimationReadOutText, i, '1');
-                    PPManager.instance.SetString("Title.Animation", mAnimationReadOutText, isSave: true);
+                    PPManager.instance.SetString("Title.Animation", mAnimationReadOutText, mAutoSave: true);
                 }
                 break;
             }
@@ -854,7 +854,7 @@ public class StageDataManager : ExtendedMonoBehaviour
                 }
                 //イベント用PP生成生成
                 MyLib.MyMethod.StringChangeArray(ref mAnimationReadOutText, 8, '1');
-                PPManager.instance.SetString("Title.Animation", mAnimationReadOutText, isSave: true);
+                PPManager.instance.SetString("Title.Animation", mAnimationReadOutText, mAutoSave: true);
             }
         }
     }

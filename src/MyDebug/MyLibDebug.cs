@@ -48,6 +48,11 @@ namespace MyDebug
             return CustomDebagLog("blue", t);
         }
 
+        public static string Brown(this object t)
+        {
+            return CustomDebagLog("brown", t);
+        }
+
 		private static string CustomDebagLog(string mColor, object mObj) {
 			if (!MyLibDebug.ViewLogFlg)
 			{

@@ -173,6 +173,8 @@ namespace UnityEngine
 			}
 		}
 		public byte[] bytes => data;
+		/// <summary>As in Unity, a text asset prints as its text (the CSV loaders read it through ToString).</summary>
+		public override string ToString() => text;
 	}
 
 	public static class Resources

@@ -369,6 +369,9 @@ namespace UnityEngine
 				if (m != null) Invoke(m, i.target, null);
 				else Debug.LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called.");
 			}
+			foreach (IFrameDriven f in objects.Where(g => !g.destroyed && g.activeInHierarchy)
+				.SelectMany(g => g.components.OfType<IFrameDriven>()).ToList())
+				if (!((Component)f).destroyed) f.FrameUpdate();
 			foreach (MonoBehaviour mb in live)
 				if (Runs(mb) && mb.started) Call(mb, "LateUpdate");
 			foreach (Coroutine c in coroutines.ToList())
@@ -403,6 +406,9 @@ namespace UnityEngine
 			return true;
 		}
 	}
+
+	/// <summary>An engine component that moves by itself each frame, after Update and before LateUpdate (Animation, ParticleSystem).</summary>
+	internal interface IFrameDriven { void FrameUpdate(); }
 
 	public class YieldInstruction { }
 

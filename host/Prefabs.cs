@@ -1,0 +1,71 @@
+/*
+ * The prefabs the boot, the title and its start button load from Resources, registered at their
+ * paths since the prefab files were not written: each holds the component the code gets from it
+ * and the children and references that component reads; buttons carry the collider a tap needs.
+ * Nothing is laid out or drawn.
+ */
+using UnityEngine;
+
+public static class Prefabs
+{
+	public static void Register()
+	{
+		Resources.RegisterPrefab("Effect/BlackFadeOut_Panel", BlackFadeOut_Panel);
+		Resources.RegisterPrefab("PopUpView/PopUp_AssetBundle", PopUp_AssetBundle);
+		Resources.RegisterPrefab("PopUpView/PopUp_Text", PopUp_Text);
+	}
+
+	/// <summary>The black panel SceneLoadManager fades in over a scene change: its "Fade" child's TweenAlpha runs as long as the wait.</summary>
+	static GameObject BlackFadeOut_Panel()
+	{
+		GameObject go = new GameObject("BlackFadeOut_Panel", typeof(UIPanel));
+		GameObject fade = Build.Child(go, "Fade");
+		fade.AddComponent<UISprite>().alpha = 0f;
+		TweenAlpha tween = fade.AddComponent<TweenAlpha>();
+		tween.from = 0f;
+		tween.to = 1f;
+		return go;
+	}
+
+	/// <summary>A view that grows in with a TweenScale when shown, hidden until then.</summary>
+	static GameObject View(GameObject parent, string path)
+	{
+		GameObject view = Build.Hidden(parent, path);
+		TweenScale tween = view.AddComponent<TweenScale>();
+		tween.from = Vector3.zero;
+		tween.to = Vector3.one;
+		tween.duration = 0.2f;
+		return view;
+	}
+
+	/// <summary>The asset-bundle popup: the confirmation (download / close), the progress, and the result (play).</summary>
+	static GameObject PopUp_AssetBundle()
+	{
+		GameObject go = new GameObject("PopUp_AssetBundle", typeof(UIPanel));
+		PopUp_AssetBundle popup = go.AddComponent<PopUp_AssetBundle>();
+		popup.mBaseView = View(go, "BaseView");
+		popup.mButtonDownload = Build.Button(popup.mBaseView, "Btn_Download");
+		popup.mButtonClose = Build.Button(popup.mBaseView, "Btn_Close");
+		popup.mDownloadingView = View(go, "DownloadingView");
+		popup.oProgress_Guage = Build.Add<UISprite>(popup.mDownloadingView, "Progress_Guage");
+		popup.oProgress_Text = Build.Add<UILabel>(popup.mDownloadingView, "Progress_Text");
+		popup.oProgress_File = Build.Add<UILabel>(popup.mDownloadingView, "Progress_File");
+		popup.mResultView = View(go, "ResultView");
+		popup.mButtonPlayGame = Build.Button(popup.mResultView, "Btn_PlayGame");
+		return go;
+	}
+
+	/// <summary>The message popup: title and text, and the four buttons it shows as asked (hidden until then).</summary>
+	static GameObject PopUp_Text()
+	{
+		GameObject go = new GameObject("PopUp_Text", typeof(UIPanel));
+		PopUp_Text popup = go.AddComponent<PopUp_Text>();
+		popup.mBaseView = View(go, "BaseView");
+		popup.oLabelTitle = Build.Add<UILabel>(popup.mBaseView, "Label_Title");
+		popup.oLabelText = Build.Add<UILabel>(popup.mBaseView, "Label_Text");
+		foreach (string name in new[] { "Btn_Close", "Btn_Customize", "Btn_No", "Btn_Yes" })
+			Build.Button(popup.mBaseView, "Buttons/" + name).SetActive(false);
+		Build.Add<UILabel>(popup.mBaseView, "Buttons/Btn_Customize/Label");
+		return go;
+	}
+}

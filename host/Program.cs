@@ -1,0 +1,93 @@
+/*
+ * The start: does the Unity player's part and no more. It points the stand-in engine at the data
+ * beside the program, the saved-data file, the local time server and the local data server, builds
+ * scene 0 from the scene table and runs frames at the player's pace, printing what the game logs
+ * and each scene it loads. A line "tap <object path>" on standard input taps that object between
+ * two frames; "--seconds N" stops after N seconds of game time.
+ *
+ *   dotnet run --project host -- [--seconds N] [--prefs FILE]
+ */
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Debug = UnityEngine.Debug;
+
+public static class Program
+{
+	const float FrameTime = 1f / 30f;
+
+	public static int Main(string[] args)
+	{
+		float seconds = -1f;
+		string prefs = "PlayerPrefs.txt";
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i], CultureInfo.InvariantCulture);
+			else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else
+			{
+				Console.Error.WriteLine("usage: Host [--seconds N] [--prefs FILE]");
+				return 2;
+			}
+		}
+
+		Resources.Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		PlayerPrefs.FilePath = Path.GetFullPath(prefs);
+		Console.WriteLine("saved data: " + PlayerPrefs.FilePath);
+
+		using (Services services = Services.Start(Path.Combine(AppContext.BaseDirectory, "DataServer")))
+		{
+			Console.WriteLine("time server: " + NtpTimeManager.NtpHost + ":" + NtpTimeManager.NtpPort + ", data server: " + AbdlManager.AssetBundleURL);
+
+			Debug.OnLog += (type, message) => Console.WriteLine("[" + type + "] " + message);
+			SceneManager.sceneLoaded += scene => Console.WriteLine("== scene " + scene.buildIndex + ": " + scene.name + " (t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ")");
+			SceneTable.Register();
+
+			var lines = new ConcurrentQueue<string>();
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.In.ReadLine()) != null) lines.Enqueue(line);
+			}) { IsBackground = true, Name = "stdin" };
+			reader.Start();
+
+			SceneManager.LoadNow(0);
+			var clock = Stopwatch.StartNew();
+			while (seconds < 0f || Time.time < seconds - FrameTime / 2f)
+			{
+				while (lines.TryDequeue(out string line)) Command(line.Trim());
+				Player.Step(FrameTime);
+				if (Application.QuitRequested)
+				{
+					Console.WriteLine("== the game quit (t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + ")");
+					break;
+				}
+				// The player's pace: a frame a thirtieth of a second, so a person can tap what is shown.
+				double ahead = Time.realtimeSinceStartup - clock.Elapsed.TotalSeconds;
+				if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>One line of standard input: "tap &lt;object path&gt;".</summary>
+	static void Command(string line)
+	{
+		if (line.Length == 0) return;
+		if (!line.StartsWith("tap ", StringComparison.Ordinal))
+		{
+			Console.WriteLine("?? " + line + " (say: tap <object path>)");
+			return;
+		}
+		string path = line.Substring(4).Trim();
+		GameObject go = GameObject.Find(path);
+		if (go == null) Console.WriteLine("== tap " + path + ": no such active object");
+		else if (!UICamera.Tap(go)) Console.WriteLine("== tap " + path + ": it takes no tap now");
+		else Console.WriteLine("== tap " + path);
+	}
+}

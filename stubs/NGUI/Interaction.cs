@@ -1,0 +1,161 @@
+// Stand-in for NGUI's input side: UICamera (with Tap, the way the host and tests tap an object),
+// UIEventListener, UIButtonColor, UIToggle, UIProgressBar/UISlider and UIPlaySound.
+//
+// Tapping: UICamera.Tap(go) does what a click on go does. As in NGUI, a tap reaches only an
+// object that is active in the hierarchy and has an enabled collider (a BoxCollider: build one on
+// every button, as the scenes had), and only while the UICamera that sees it is enabled. The
+// camera that sees go is the UICamera on go's layer (when a UICamera is on that layer), the
+// nearest one in the hierarchy among them; where no UICamera was built at all the tap goes
+// through. The click is SendMessage("OnClick") to go: it calls UIEventListener.onClick, flips a
+// UIToggle and reaches the game's own OnClick methods.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>Clicks the object as a tap on the screen would; false when nothing could take the tap.</summary>
+	public static bool Tap(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Collider col = go.GetComponent<Collider>();
+		if (col == null || !col.enabled) return false;
+		if (!Allows(go)) return false;
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>Whether the UICamera that sees the object is enabled (true where no UICamera exists).</summary>
+	static bool Allows(GameObject go)
+	{
+		List<UICamera> cams = Player.LiveObjects().SelectMany(g => g.GetComponents<UICamera>()).ToList();
+		if (cams.Count == 0) return true;
+		if (cams.Any(c => c.gameObject.layer == go.layer)) cams = cams.Where(c => c.gameObject.layer == go.layer).ToList();
+		int best = cams.Max(c => SharedDepth(c.transform, go.transform));
+		return cams.Where(c => SharedDepth(c.transform, go.transform) == best).Any(c => c.isActiveAndEnabled);
+	}
+
+	/// <summary>The depth of the deepest object both are under (-1 when they are in different trees).</summary>
+	static int SharedDepth(Transform a, Transform b)
+	{
+		for (Transform t = a; t != null; t = t.parent)
+			if (b.IsChildOf(t))
+			{
+				int depth = 0;
+				for (Transform p = t.parent; p != null; p = p.parent) depth++;
+				return depth;
+			}
+		return -1;
+	}
+}
+
+/// <summary>The callbacks a tap on the object calls.</summary>
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick()
+	{
+		if (onClick != null) onClick(gameObject);
+	}
+
+	/// <summary>The listener of the object, added when it has none.</summary>
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}
+
+/// <summary>A button's colour; its default colour is the one the widget shows.</summary>
+public class UIButtonColor : MonoBehaviour
+{
+	[SerializeField] Color mDefaultColor = Color.white;
+
+	public Color defaultColor
+	{
+		get => mDefaultColor;
+		set
+		{
+			mDefaultColor = value;
+			UIWidget w = GetComponent<UIWidget>() ?? GetComponentInChildren<UIWidget>();
+			if (w != null) w.color = value;
+		}
+	}
+}
+
+/// <summary>A check box: a tap flips its value; a change runs onChange with UIToggle.current set.</summary>
+public class UIToggle : MonoBehaviour
+{
+	public static UIToggle current;
+
+	public bool startsActive;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	[SerializeField] bool mIsActive;
+	bool mStarted;
+
+	public bool value
+	{
+		get => mStarted ? mIsActive : startsActive;
+		set
+		{
+			if (!mStarted) { startsActive = value; return; }
+			Set(value);
+		}
+	}
+
+	void Start()
+	{
+		mStarted = true;
+		mIsActive = !startsActive;
+		Set(startsActive);
+	}
+
+	void OnClick()
+	{
+		if (enabled) value = !value;
+	}
+
+	void Set(bool state)
+	{
+		if (mIsActive == state) return;
+		mIsActive = state;
+		UIToggle before = current;
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = before;
+	}
+}
+
+/// <summary>A bar whose value runs 0..1; a change runs onChange.</summary>
+public class UIProgressBar : MonoBehaviour
+{
+	public Transform thumb;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	[SerializeField] float mValue = 1f;
+
+	public float value
+	{
+		get => mValue;
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (mValue == v) return;
+			mValue = v;
+			EventDelegate.Execute(onChange);
+		}
+	}
+}
+
+public class UISlider : UIProgressBar { }
+
+/// <summary>The sound a tap on the object plays, at its volume (no sound is heard here).</summary>
+public class UIPlaySound : MonoBehaviour
+{
+	public float volume = 1f;
+}
