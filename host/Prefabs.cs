@@ -8,11 +8,17 @@ using UnityEngine;
 
 public static class Prefabs
 {
+	/// <summary>Where the scenes' RayBlock finds the blocker it clones (a prefab the scenes referred to, not one under Resources).</summary>
+	public const string RayBlockPanel = "Host/RayBlockPanel";
+
 	public static void Register()
 	{
+		Resources.RegisterPrefab(RayBlockPanel, () => new GameObject("RayBlockPanel", typeof(BoxCollider)));
 		Resources.RegisterPrefab("Effect/BlackFadeOut_Panel", BlackFadeOut_Panel);
 		Resources.RegisterPrefab("PopUpView/PopUp_AssetBundle", PopUp_AssetBundle);
 		Resources.RegisterPrefab("PopUpView/PopUp_Text", PopUp_Text);
+		Resources.RegisterPrefab("PopUpView/CheckInternetDialog", () => Dialog<CheckInternetDialog>("CheckInternetDialog"));
+		Resources.RegisterPrefab("PopUpView/ReturnTitleDialog", () => Dialog<ReturnTitleViewController>("ReturnTitleDialog"));
 	}
 
 	/// <summary>The black panel SceneLoadManager fades in over a scene change: its "Fade" child's TweenAlpha runs as long as the wait.</summary>
@@ -66,6 +72,23 @@ public static class Prefabs
 		foreach (string name in new[] { "Btn_Close", "Btn_Customize", "Btn_No", "Btn_Yes" })
 			Build.Button(popup.mBaseView, "Buttons/" + name).SetActive(false);
 		Build.Add<UILabel>(popup.mBaseView, "Buttons/Btn_Customize/Label");
+		return go;
+	}
+
+	/// <summary>A DialogViewManager dialog: the "Sprite_Popup" that scales in, its texts, and the OK button sending Btn_Yes_Clicked to the dialog.</summary>
+	static GameObject Dialog<T>(string name) where T : DialogViewManager
+	{
+		GameObject go = new GameObject(name, typeof(UIPanel));
+		GameObject popup = Build.Child(go, "Sprite_Popup");
+		TweenScale tween = popup.AddComponent<TweenScale>();
+		tween.from = Vector3.zero;
+		tween.to = Vector3.one;
+		tween.duration = 0.2f;
+		Build.Add<UILabel>(popup, "confirmData/confirm_Title");
+		Build.Add<UILabel>(popup, "confirmData/confirm_Info");
+		Build.Add<UILabel>(popup, "Attention");
+		Build.TargetButton(popup, "Btn_Yes", go, "Btn_Yes_Clicked");
+		go.AddComponent<T>();
 		return go;
 	}
 }

@@ -63,7 +63,7 @@ public static partial class SceneTable
 
 		RayBlock block = Build.Add<RayBlock>(ui.root, "RayBlock");
 		Build.Set(block, "ParentUIRoot", ui.root);
-		Build.Set(block, "InstRayBlock", Build.Asset("Host/RayBlockPanel", () => new GameObject("RayBlockPanel", typeof(BoxCollider))));
+		Build.Set(block, "InstRayBlock", Resources.Load<GameObject>(Prefabs.RayBlockPanel));
 		return ui;
 	}
 

@@ -3,7 +3,8 @@
  * 時刻サーバーから取った時刻で、日付が変わった（チケット支払い時刻を越えた）ときの毎日の記録をする：
  * ログインボーナス（Ntp.bIsGetLoginBonus を立て、連続ログイン日数 Ntp.iLoginBonusDay を進める）、
  * DL数キャンペーンの日（Ntp.iCampaignDay、終了後は -1 のまま）、広告を見るログインボーナス
- * （Ntp.bIsGetAdsLoginBonus と日数 Ntp.iLoginBonusAdsDay）、1日1回の広告視聴アナリティクスの旗。
+ * （Ntp.bIsGetAdsLoginBonus と日数 Ntp.iLoginBonusAdsDay）、期間中のキャンペーンのバナーの受け取り
+ * （Ntp.bIsGetWhiteDayAnd15kDLBonus）、1日1回の広告視聴アナリティクスの旗。
  * 時刻を取るたびに、ガチャが引けるか（日付か午前／午後が変わったか）を isShowGacha に入れる。
  */
 using System;
@@ -88,6 +89,11 @@ public class HotelTimeManager : NtpTimeManager
 		}
 		PPManager.instance.SetInt("Ntp.iLoginBonusAdsDay", iAdsDay, false);
 		PPManager.instance.SetInt("Ntp.bIsGetAdsLoginBonus", 1, false);
+
+		// 期間中のキャンペーン（ホームのバナー）：まだ受け取っていなければ（2 以外）受け取れるようにする
+		if (PPManager.instance.GetInt("Campaign.CPDuringTheEvent", 0) == 1 && PPManager.instance.GetInt("Ntp.bIsGetWhiteDayAnd15kDLBonus", 0) != 2) {
+			PPManager.instance.SetInt("Ntp.bIsGetWhiteDayAnd15kDLBonus", 1, false);
+		}
 
 		// 1日1回の広告視聴の合図をまた送れるように
 		PPManager.instance.SetInt("Ntp.iLoginFlagForUnityAnalytics", 0, true);

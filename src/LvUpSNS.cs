@@ -32,6 +32,7 @@ public class LvUpSNS : ExtendedMonoBehaviour
             // The image number is one below the current level, zero padded: level 4 shares
             // "myroom_share-03.jpg".
             int iLv = gcMyRoom.getPPNowLv() - 1;
+            NotificationCenter.DefaultCenter.AddObserver(this, "iOSShareCallback");
             SocialManager.Instance.call_SNS("myroom_share-" + iLv.ToString("00") + ".jpg");
         }
     }

@@ -26,17 +26,17 @@ public class PurchaseManager : MonoBehaviour
 	{
 		public int iTicket;				// 有料チケット枚数
 		public int iCoin;				// 有料コイン枚数
-		public string strPurchasedKey;	// 買ったことを記録するキー（一度きりの商品）
-		public ProductData(int mTicket, int mCoin, string mPurchasedKey = null)
+		public string[] strPurchasedKeys;	// 買ったことを記録するキー（一度きりの商品。セットは中身の分も）
+		public ProductData(int mTicket, int mCoin, params string[] mPurchasedKeys)
 		{
 			iTicket = mTicket;
 			iCoin = mCoin;
-			strPurchasedKey = mPurchasedKey;
+			strPurchasedKeys = mPurchasedKeys;
 		}
 	}
 
 	/// <summary>
-	/// 商品ID（ShopViewController の並び）と中身。チケットの枚数は商品IDの数字、ほかの枚数はストアの商品設定の値
+	/// 商品ID（ShopViewController の並び）と中身。枚数は商品IDの数字か、ショップの説明（PaidShop.csv の Detail）に書いた数。特典セットは中身の旗も立てる
 	/// </summary>
 	static readonly Dictionary<string, ProductData> mProducts = new Dictionary<string, ProductData>
 	{
@@ -58,7 +58,7 @@ public class PurchaseManager : MonoBehaviour
 		{ "tasohote_coin_4_tc",						new ProductData(0, 1000) },
 		{ "tasohote_coin_5_tc",						new ProductData(0, 3000) },
 		{ "tasohote_coin_6_tc",						new ProductData(0, 5000) },
-		{ "tasohote_specialset_tc",					new ProductData(0, 0, "Purchased.SpecialSet") },
+		{ "tasohote_specialset_tc",					new ProductData(0, 0, "Purchased.SpecialSet", "Purchased.SpecialStory", "Purchased.IkuseiPower", "Purchased.SeeAnswer") },
 		{ "tasohote_specialstory_tc",				new ProductData(0, 0, "Purchased.SpecialStory") },
 		{ "tasohote_ikuseipower_tc",				new ProductData(0, 0, "Purchased.IkuseiPower") },
 		{ "tasohote_answer_movieskip_tc",			new ProductData(0, 0, "Purchased.SeeAnswer") },
@@ -128,8 +128,8 @@ public class PurchaseManager : MonoBehaviour
 			if (data.iCoin > 0) {
 				AppManager.instance.GC_CoinManager.AddPurchaseCoinUpdate(data.iCoin);
 			}
-			if (data.strPurchasedKey != null) {
-				PPManager.instance.SetInt(data.strPurchasedKey, CONST.ON, false);
+			foreach (string strKey in data.strPurchasedKeys) {
+				PPManager.instance.SetInt(strKey, CONST.ON, false);
 			}
 			// 課金したことがある
 			PPManager.instance.SetInt("Purchased.Usedaproduct", CONST.ON, true);

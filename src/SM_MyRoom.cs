@@ -47,8 +47,8 @@ public class SM_MyRoom : SM_MyRoomPropaty
 			AudioManager.instance._SetData_SE(strSEName[idx], 0.6f, false);
 		}
 
-		setGameDisplay();
 		setFood();
+		setGameDisplay();
 		startVoicePlay();
 		AudioManager.instance.Set_PlayVoiceChangeVolume(false);
 	}

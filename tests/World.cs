@@ -4,6 +4,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
+// The stand-in engine is one static world: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 public abstract class World : IDisposable
 {
 	protected World()
@@ -22,6 +25,21 @@ public abstract class World : IDisposable
 
 	/// <summary>The exceptions logged so far, for a test to assert there are none.</summary>
 	protected static string[] Exceptions() => Debug.Logs.Where(l => l.type == LogType.Exception).Select(l => l.message).ToArray();
+
+	/// <summary>Runs frames until the condition holds (false after the simulated seconds), sleeping a
+	/// moment between frames so that an answer coming over the network in real time (the local time
+	/// server's) arrives within the frames it would at the player's pace.</summary>
+	protected static bool WaitWithServer(Func<bool> condition, float seconds = 10f)
+	{
+		float end = Time.time + seconds;
+		while (!condition())
+		{
+			if (Time.time >= end) return false;
+			Player.Step();
+			System.Threading.Thread.Sleep(1);
+		}
+		return true;
+	}
 
 	public virtual void Dispose() => Player.Reset();
 }

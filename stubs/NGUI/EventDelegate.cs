@@ -2,25 +2,38 @@
 // (UITweener.onFinished, UIProgressBar.onChange, UIToggle.onChange).
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	readonly Callback mCallback;
+	/// <summary>The inspector form a scene or prefab holds: a method named on a target, kept when the object is copied.</summary>
+	[UnityEngine.SerializeField] UnityEngine.MonoBehaviour mTarget;
+	[UnityEngine.SerializeField] string mMethodName;
 
+	EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
+	public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
 	/// <summary>Runs the callback; false when there is none.</summary>
 	public bool Execute()
 	{
-		if (mCallback == null) return false;
+		if (mCallback == null)
+		{
+			if (mTarget == null || mMethodName == null) return false;
+			System.Reflection.MethodInfo m = UnityEngine.Player.FindMethod(mTarget.GetType(), mMethodName);
+			if (m == null) return false;
+			m.Invoke(mTarget, null);
+			return true;
+		}
 		mCallback();
 		return true;
 	}
 
 	public override bool Equals(object obj)
 	{
-		if (obj is EventDelegate del) return Equals(mCallback, del.mCallback);
+		if (obj is EventDelegate del) return mCallback != null ? Equals(mCallback, del.mCallback) : del.mCallback == null && mTarget == del.mTarget && mMethodName == del.mMethodName;
 		if (obj is Callback call) return Equals(mCallback, call);
 		return false;
 	}

@@ -17,6 +17,8 @@ namespace UnityEngine
 	{
 		[SerializeField] Keyframe[] keys;
 
+		public AnimationCurve() : this(new Keyframe[0]) { }
+
 		public AnimationCurve(params Keyframe[] keys)
 		{
 			this.keys = (Keyframe[])(keys ?? new Keyframe[0]).Clone();

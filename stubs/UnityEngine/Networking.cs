@@ -1,7 +1,8 @@
-// Stand-in for Unity's UnityEngine.Networking: UnityWebRequest does a real HTTP GET (here the
-// request is made when Send is called, so it is done when Send returns), DownloadHandler keeps the
-// body, and DownloadHandlerAssetBundle opens it as a bundle (see AssetBundle.cs), checking the CRC
-// asked for and keeping it in Caching when a version is given.
+// Stand-in for Unity's UnityEngine.Networking: UnityWebRequest does a real HTTP GET, started by
+// Send on a worker thread and, as in Unity, seen done on a later frame once the answer is in (the
+// body is handed over then, on the player's thread), DownloadHandler keeps the body, and
+// DownloadHandlerAssetBundle opens it as a bundle (see AssetBundle.cs), checking the CRC asked for
+// and keeping it in Caching when a version is given.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -20,8 +21,20 @@ namespace UnityEngine.Networking
 		public int timeout { get; set; }
 		public DownloadHandler downloadHandler { get; set; }
 		public string error { get; private set; }
-		public bool isDone { get; private set; }
 		public long responseCode { get; private set; }
+		Task<(byte[] body, long code, string error)> fetch;	// the request under way (or the cached bundle)
+		int sentFrame;
+		bool done, fromCache;
+
+		/// <summary>Done from the frame after Send, once the answer is in; the body goes to the handler then.</summary>
+		public bool isDone
+		{
+			get
+			{
+				if (!done && fetch != null && fetch.IsCompleted && Time.frameCount > sentFrame) Finish();
+				return done;
+			}
+		}
 		public float downloadProgress => isDone ? 1f : 0f;
 
 		public UnityWebRequest(string url, DownloadHandler downloadHandler)
@@ -35,47 +48,58 @@ namespace UnityEngine.Networking
 		public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc) =>
 			new UnityWebRequest(uri, new DownloadHandlerAssetBundle(uri, version, crc));
 
-		/// <summary>Makes the request; the operation returned is done.</summary>
+		/// <summary>Starts the request; the operation returned is done when the request is.</summary>
 		public AsyncOperation Send()
 		{
-			if (isDone) return new AsyncOperation();
-			var bundle = downloadHandler as DownloadHandlerAssetBundle;
-			byte[] cached = bundle != null && bundle.version != 0 ? Caching.Get(bundle.bundleName, bundle.version) : null;
-			if (cached != null)
+			if (fetch == null)
 			{
-				responseCode = 200;
-				error = bundle.Receive(cached);
+				sentFrame = Time.frameCount;
+				var bundle = downloadHandler as DownloadHandlerAssetBundle;
+				byte[] cached = bundle != null && bundle.version != 0 ? Caching.Get(bundle.bundleName, bundle.version) : null;
+				fromCache = cached != null;
+				fetch = fromCache ? Task.FromResult((cached, 200L, (string)null)) : Task.Run(Fetch);
 			}
-			else
-			{
-				byte[] body = Fetch();
-				if (error == null && downloadHandler != null) error = downloadHandler.Receive(body);
-				if (error == null && bundle != null && bundle.version != 0) Caching.Put(bundle.bundleName, bundle.version, body);
-			}
-			isDone = true;
-			return new AsyncOperation();
+			return new UnityWebRequestAsyncOperation(this);
 		}
 
-		byte[] Fetch()
+		void Finish()
 		{
+			var (body, code, fetchError) = fetch.Result;
+			responseCode = code;
+			error = fetchError;
+			var bundle = downloadHandler as DownloadHandlerAssetBundle;
+			if (error == null && downloadHandler != null) error = downloadHandler.Receive(body);
+			if (error == null && bundle != null && bundle.version != 0 && !fromCache) Caching.Put(bundle.bundleName, bundle.version, body);
+			done = true;
+		}
+
+		(byte[], long, string) Fetch()
+		{
+			long code = 0;
 			try
 			{
 				using (var cts = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource())
 				using (HttpResponseMessage response = client.GetAsync(url, cts.Token).GetAwaiter().GetResult())
 				{
-					responseCode = (long)response.StatusCode;
+					code = (long)response.StatusCode;
 					byte[] body = response.Content.ReadAsByteArrayAsync(cts.Token).GetAwaiter().GetResult();
-					if (responseCode >= 400) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
-					return body;
+					return (body, code, code >= 400 ? "HTTP/1.1 " + code + " " + response.ReasonPhrase : null);
 				}
 			}
-			catch (TaskCanceledException) { error = "Request timeout"; }
-			catch (HttpRequestException) { error = "Cannot connect to destination host"; }
-			catch (Exception ex) when (ex is UriFormatException || ex is InvalidOperationException || ex is ArgumentException) { error = "Malformed URL"; }
-			return null;
+			catch (TaskCanceledException) { return (null, code, "Request timeout"); }
+			catch (HttpRequestException) { return (null, code, "Cannot connect to destination host"); }
+			catch (Exception ex) when (ex is UriFormatException || ex is InvalidOperationException || ex is ArgumentException) { return (null, code, "Malformed URL"); }
 		}
 
 		public void Dispose() { }
+	}
+
+	/// <summary>What Send returns: done when its request is.</summary>
+	public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+	{
+		readonly UnityWebRequest request;
+		internal UnityWebRequestAsyncOperation(UnityWebRequest request) { this.request = request; }
+		public override bool isDone => request.isDone;
 	}
 
 	public abstract class DownloadHandler : IDisposable

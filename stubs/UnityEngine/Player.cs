@@ -27,7 +27,8 @@ namespace UnityEngine
 		/// <summary>Forgets every object, coroutine and invoke, and resets time: a new player.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects) g.destroyed = true;
+			// the old player's objects and their components compare == null from now on (singletons' statics let go)
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear();
 			deferDepth = 0;
 			Time.Reset();
@@ -233,7 +234,12 @@ namespace UnityEngine
 		static void CopySerialized(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			if (src is Behaviour sb) ((Behaviour)dst).SetEnabledSilently(sb.enabled);
-			for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			CopyFields(src, dst, typeof(Component), map);
+		}
+
+		static void CopyFields(object src, object dst, Type stop, Dictionary<Object, Object> map)
+		{
+			for (Type t = src.GetType(); t != null && t != stop; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType)) continue;
@@ -264,6 +270,15 @@ namespace UnityEngine
 				var nl = (IList)Activator.CreateInstance(v.GetType());
 				foreach (object e in l) nl.Add(MapValue(e, map));
 				return nl;
+			}
+			if (v != null && !v.GetType().IsValueType && v.GetType() != typeof(string) && Serializable(v.GetType()))
+			{
+				// a [Serializable] class is copied field by field, as Unity's serializer does
+				Type vt = v.GetType();
+				object copy = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(vt, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
+				CopyFields(v, copy, typeof(object), map);
+				return copy;
 			}
 			return v;
 		}

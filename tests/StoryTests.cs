@@ -1,0 +1,414 @@
+// The story jobs: the ticket gate, the chapter title, playing a stage, the stage-clear hub, missions,
+// stage select, the answer popup and game over, each from its entry through the real classes, on the
+// scenes StoryScenes builds.
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StoryTests : World
+{
+	readonly Servers.NtpServer ntp = Servers.NtpServer.Start();
+
+	public StoryTests()
+	{
+		StoryScenes.Register();
+		StoryScenes.App(ntp);
+	}
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		ntp.Dispose();
+	}
+
+	static string Active => SceneManager.GetActiveScene().name;
+
+	/// <summary>Runs frames until the scene is loaded (the fade, the Load scene, then the scene itself).</summary>
+	static void RunUntilScene(string scene, float seconds = 10f) =>
+		Assert.True(Player.RunUntil(() => Active == scene, seconds), "scene " + scene + " not reached; at " + Active + "\n" + string.Join("\n", Debug.Logs.Where(l => l.type != LogType.Log).Select(l => l.message)));
+
+	/// <summary>Runs frames, letting the time server's answer arrive, until the condition holds.</summary>
+	static void RunUntilAnswered(System.Func<bool> condition)
+	{
+		for (int i = 0; i < 300 && !condition(); i++)
+		{
+			Player.Step();
+			Thread.Sleep(2);
+		}
+		Assert.True(condition(), string.Join("\n", Debug.Logs.Skip(Debug.Logs.Count - 25).Where(l => !l.message.StartsWith("山本")).Select(l => l.type + " " + l.message)));
+	}
+
+	static GameObject Find(string path) => GameObject.Find(path);
+	static string Label(string path) => Find(path).GetComponent<UILabel>().text;
+	static void Tap(string path) => Assert.True(UICamera.Tap(Find(path)), "no tap on " + path);
+	static void Tap(GameObject go) => Assert.True(UICamera.Tap(go), "no tap on " + go.name);
+
+	// ---- game over -------------------------------------------------------------------------
+
+	[Fact]
+	public void GameOverPlaysItsMusicAndAfterFiveSecondsATapGoesHome()
+	{
+		StoryScenes.Open("GameOver2");
+		Player.Step();
+		Assert.Equal(1, StoryScenes.Played("gameover2"));
+		Assert.Equal(0, StoryScenes.Played("gameover"));
+
+		GameObject tap = Find("SceneManager").GetComponent<SM_GameOver>().goTap;
+		Player.Run(5f);
+		Assert.False(tap.activeSelf);
+		Player.Run(0.6f);
+		Tap(tap);
+		RunUntilScene("Home");
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- chapter title ---------------------------------------------------------------------
+
+	[Fact]
+	public void ChapterTitleShowsTheChapterAndATapOpensTheGame()
+	{
+		StageDataManager.instance.MainStory_StartSetting("3_0", 0);
+		StoryScenes.Open("ChapterTitle");
+		Player.Step();
+		Assert.Equal("第3章", Label("UI Root/MiddleObj/StageStart/Label_ChapterNo"));
+		Assert.Equal("第3章のはじまり", Label("UI Root/MiddleObj/StageStart/Label_ChapterTitle"));
+		Assert.Equal(1, StoryScenes.Played("stagestart"));
+
+		Player.Run(1.6f);
+		Tap("UI Root/MiddleObj/StageStart/btn_Tap");
+		Assert.Equal(1, StoryScenes.Played("kaien"));
+		RunUntilScene("Game");
+		Assert.Equal(new[] { "ChapterTitle", "Load", "Game" }, SceneManager.History.ToArray());
+	}
+
+	// ---- playing a stage -------------------------------------------------------------------
+
+	static SM_Game Game => Find("SceneManager").GetComponent<SM_Game>();
+
+	/// <summary>Runs frames until the talk has typed the whole line, then a moment as a reader would before tapping, and checks it.</summary>
+	static void Line(string line)
+	{
+		TypingText typer = Game.goTyperText.GetComponent<TypingText>();
+		Player.RunUntil(() => Game.goTyperText.activeSelf && !typer.bAnimeStart && Game.uilFullLabel.text == line, 10f);
+		Player.Run(0.2f);
+		Assert.True(line == Game.uilFullLabel.text, Game.uilFullLabel.text + "\n" + string.Join("\n", Debug.Logs.Skip(Debug.Logs.Count - 60).Select(l => l.message)));
+	}
+
+	[Fact]
+	public void ATutorialStageTypesItsLinesThenClearsAndTheNextOneFollowsSeamlessly()
+	{
+		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
+		StoryScenes.Open("Game");
+		Player.Step();
+		Assert.NotNull(Game.GetComponent<Stg_1_2>());
+
+		Player.Run(1f);
+		Assert.Equal("", Game.uilFullLabel.text);
+		Line("第1章 第2話。");
+		Assert.Equal("", Game.UilNameRabel.text);
+		Assert.Equal((Color)new Color32(143, 246, 255, 255), Game.uilFullLabel.color);
+
+		Tap(Game.goTap);
+		Line("ここで立ち止まってはいられない。");
+		Assert.Equal("わたし", Game.UilNameRabel.text);
+		Assert.Equal(Color.white, Game.uilFullLabel.color);
+
+		Tap(Game.goTap);
+		Line("次の場所へ向かう。");
+		Tap(Game.goTap);
+		Assert.Equal("102100", PlayerPrefs.GetString("Stage01_Comp"));
+
+		// The tutorial goes on in the same scene: the next stage's class and its first line.
+		Assert.True(Player.RunUntil(() => Game.GetComponent<Stg_1_3>() != null, 3f));
+		Line("第1章 第3話。");
+		Assert.Null(Game.GetComponent<Stg_1_2>());
+		Assert.Equal("Game", Active);
+		Assert.Equal("1_3", PlayerPrefs.GetString("Playing.CsvName"));
+		Assert.Empty(Exceptions());
+	}
+
+	/// <summary>The answer bars of the question shown, with their texts.</summary>
+	static Transform Answers() => Game.goBottomObj_UI.transform.Find("QuestionMenu(Clone)");
+
+	[Fact]
+	public void AQuestionShowsItsAnswersAndTheOneChosenLeadsOnMarkedWhenAskedAgain()
+	{
+		StageDataManager.instance.MainStory_StartSetting("5_28", 0);
+		StoryScenes.Open("Game");
+		Line("第5章 第28話。");
+		Tap(Game.goTap);
+		Line("どちらの扉を開けよう？");
+		Assert.Null(Answers());
+		Tap(Game.goTap);
+		Player.Step();
+
+		Transform menu = Answers();
+		Assert.Equal("右の扉", menu.Find("Ans1/QuestionText").GetComponent<UILabel>().text);
+		Assert.Equal("左の扉", menu.Find("Ans2/QuestionText").GetComponent<UILabel>().text);
+		Assert.False(menu.Find("Ans3").gameObject.activeSelf);
+		Assert.False(menu.Find("Ans1/chk").gameObject.activeSelf);
+		Assert.False(Game.goTap.activeSelf);
+		Tap(menu.Find("Ans1").gameObject);
+		Assert.Equal(1, StoryScenes.Played("get"));
+		Line("右の扉は開かなかった。");
+		Assert.Null(Answers());
+
+		// Back to the question: the answer already tried is checked.
+		Tap(Game.goTap);
+		Line("どちらの扉を開けよう？");
+		Tap(Game.goTap);
+		Player.Step();
+		Assert.True(Answers().Find("Ans1/chk").gameObject.activeSelf);
+		Tap(Answers().Find("Ans2").gameObject);
+		Line("左の扉が開いた。");
+		Tap(Game.goTap);
+		Line("次の場所へ向かう。");
+		Tap(Game.goTap);
+		RunUntilScene("LoadForGame");
+		Assert.Equal('2', PlayerPrefs.GetString("Stage05_Comp")[28]);
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void AnItemPickedUpInTheTalkIsShownThenItsSearchTalkGoesOnAndTheStageKeepsIt()
+	{
+		StageDataManager.instance.MainStory_StartSetting("8_6", 0);
+		StoryScenes.Open("Game");
+		Line("第8章 第6話。");
+		Tap(Game.goTap);
+		Line("机の上に何かある。");
+		Tap(Game.goTap);
+
+		// The item is shown large with its name and text from ItemExplain; the talk waits behind it.
+		Assert.True(Game.goItemBack.activeSelf);
+		Assert.False(Game.goTalkCommon.activeSelf);
+		Assert.Equal("kirikopuzzle", Game.goItemBack.transform.Find("item/itemNameLabel").GetComponent<UILabel>().text);
+		Assert.Equal("手に入れた品物。", Game.goItemBack.transform.Find("item/itemExplainLabel").GetComponent<UILabel>().text);
+		Assert.Equal(1, StoryScenes.Played("get"));
+
+		// Closing it plays the item's search talk: SA_item_kirikopuzzle, which the script has as SE_.
+		Player.Step();
+		Tap(Game.goZmItemColseBtn);
+		Assert.False(Game.goItemBack.activeSelf);
+		Line("古いパズルを手に入れた。");
+		Tap(Game.goTap);
+		RunUntilScene("LoadForGame");
+		Assert.Equal(1, PlayerPrefs.GetInt("item_kirikopuzzle"));
+		Assert.Empty(Exceptions());
+	}
+
+	/// <summary>The file's icon of the item, as the file menu lists it.</summary>
+	static GameObject Icon(string item) => Game.goFileMenu.transform.Find(item + "(Clone)").gameObject;
+
+	[Fact]
+	public void PresentingTheRightEvidenceToTheCharacterPlaysTheStagesSuccessTalk()
+	{
+		StageDataManager.instance.MainStory_StartSetting("2_11", 0);
+		StoryScenes.Open("Game");
+		Line("第2章 第11話。");
+		Tap(Game.goTap);
+
+		// The file opens on the items the stage holds, with the question over it.
+		Assert.True(Player.RunUntil(() => Game.goFileMenu.activeSelf, 2f));
+		Player.Run(0.6f);
+		Assert.True(Game.goTeiji.activeSelf);
+		Assert.Equal("見せる品を選ぼう", Game.goTeiji.transform.Find("JinmonQuestion").GetComponent<UILabel>().text);
+		Assert.False(Game.goTalkCommon.activeSelf);
+		Icon("item_notification");
+		Tap(Icon("item_borrowedletter"));
+		Assert.True(Icon("item_borrowedletter").transform.Find("select").gameObject.activeSelf);
+		Tap(Game.goCharacterPosition.transform.Find("FullBody").gameObject);
+
+		Assert.False(Game.goTeiji.activeSelf);
+		Assert.False(Game.goFileMenu.activeSelf);
+		Line("それだ、その手紙だ。");
+		Tap(Game.goTap);
+		RunUntilScene("LoadForGame");
+		Assert.Equal(0, PlayerPrefs.GetInt("GamblerEnd", -1));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void TheWrongEvidenceEmptiesTheGaugeAndTheStageRoutesToItsBadEndThenGameOver()
+	{
+		StageDataManager.instance.MainStory_StartSetting("2_12", 0);
+		StoryScenes.Open("Game");
+		Line("第2章 第12話。");
+		Assert.True(Game.goPowerGauge.activeSelf);
+		Tap(Game.goTap);
+		Player.Run(0.6f);
+		Tap(Icon("item_10coin"));
+		Tap(Game.goCharacterPosition.transform.Find("FullBody").gameObject);
+
+		Line("それは違う。");
+		Assert.Equal(0f, Game.goEXPhide.GetComponent<UISprite>().fillAmount);
+		Assert.Equal(1, StoryScenes.Played("miss"));
+		Tap(Game.goTap);
+
+		// The bad end this stage routes to (2_21) is played on in the same scene, and ends the game.
+		Assert.True(Player.RunUntil(() => Game.GetComponent<Stg_2_21>() != null, 3f));
+		Line("勝負はここで終わった。");
+		Assert.Equal("2_21", PlayerPrefs.GetString("Playing.CsvName"));
+		Assert.Equal(1f, PlayerPrefs.GetFloat("fJINMON_2_12"));
+		Tap(Game.goTap);
+		Line("ここで道は途切れた。");
+		RunUntilScene("GameOver");
+		Assert.Equal('2', PlayerPrefs.GetString("Stage02_Comp")[21]);
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- the ticket gate -------------------------------------------------------------------
+
+	/// <summary>Saved progress: the chapters before the stage's read, its own read up to the stage (that one open).</summary>
+	static void ReadUpTo(string csv)
+	{
+		int[] cs = StageDataManager.instance.GetChapterAndStageNo(csv);
+		for (int c = 1; c < cs[0]; c++) PlayerPrefs.SetString(PPKey.Stage_Comp(c), new string('2', PPKey.MAX_DATA_StageCount(c)));
+		string comp = new string('2', cs[1]) + "1";
+		PlayerPrefs.SetString(PPKey.Stage_Comp(cs[0]), comp.PadRight(PPKey.MAX_DATA_StageCount(cs[0]), '0'));
+		PlayerPrefs.SetString("Stage.OpenChapter", new string('1', cs[0]).PadRight(8, '0'));
+	}
+
+	static GameObject StageButton(string csv) => Find("UI Root/MiddleObj/Scroll View/CreateStageList/CreateStage_" + csv[0] + "(Clone)/Stg_" + csv);
+
+	/// <summary>The ticket popup shown, once the time server has answered.</summary>
+	static PopUp_Ticket TicketPopup()
+	{
+		RunUntilAnswered(() => Object.FindObjectOfType<PopUp_Ticket>() != null);
+		Player.Run(0.3f);
+		return Object.FindObjectOfType<PopUp_Ticket>();
+	}
+
+	static string PopupLabel(Component popup, string path) => popup.transform.Find("PopUpBase/" + path).GetComponent<UILabel>().text;
+
+	[Fact]
+	public void AStageStartAsksForATicketAndOnYesSpendsAFreeOneAndOpensTheGame()
+	{
+		ReadUpTo("2_7");
+		StoryScenes.Open("StageSelect");
+		Player.Step();
+		Tap("UI Root/MiddleObj/Header/Chapters/Chapter2");
+		Player.Step();
+		Tap(StageButton("2_7"));
+
+		PopUp_Ticket popup = TicketPopup();
+		Assert.Equal("チケットを1枚使って進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Assert.True(popup.transform.Find("PopUpBase/TicketsObj").gameObject.activeSelf);
+		Assert.Equal("+0", PopupLabel(popup, "TicketsObj/Stock_Ticket/Label_Ticket"));
+		Assert.Equal(1, StoryScenes.Played("pera"));
+
+		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		RunUntilAnswered(() => StoryScenes.Played("start") == 1);
+		RunUntilScene("Game");
+		Assert.Equal(4, PlayerPrefs.GetInt("Ticket.Free"));
+		Assert.Equal("2_7", PlayerPrefs.GetString("Playing.CsvName"));
+		Assert.Empty(Exceptions());
+	}
+
+	/// <summary>Asks for the stage as its button in stage select does, and returns the ticket popup shown.</summary>
+	static PopUp_Ticket Ask(string csv)
+	{
+		Find("SceneManager").GetComponent<SM_StageSelect>().StageButtonAction(1, csv);
+		return TicketPopup();
+	}
+
+	static void Close(Component popup)
+	{
+		Tap(popup.transform.Find("PopUpBase/Btn_Close").gameObject);
+		Player.Step();
+	}
+
+	static bool Shown(Component popup, string path) => popup.transform.Find("PopUpBase/" + path).gameObject.activeSelf;
+
+	[Fact]
+	public void TutorialReadBackAndBadEndStagesAreFreeAndWithoutTicketsTheShopIsOffered()
+	{
+		ReadUpTo("1_3");
+		StoryScenes.Open("StageSelect");
+		Player.Step();
+
+		// Until 2_5 is read the stages are the tutorial's: free.
+		PopUp_Ticket popup = Ask("1_3");
+		Assert.Equal("無料で進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Equal("はじめの章はチケットなしで読めます。", PopupLabel(popup, "Info/Label_Attention"));
+		Assert.False(Shown(popup, "TicketsObj"));
+		Close(popup);
+
+		// A stage read in a chapter whose read-back is bought, and a bad end: free too.
+		ReadUpTo("2_7");
+		PlayerPrefs.SetString("Stage.OpenChapter", "12000000");
+		popup = Ask("2_4");
+		Assert.Equal("無料で進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Equal("読み返しです。", PopupLabel(popup, "Info/Label_Attention"));
+		Close(popup);
+		popup = Ask("2_21");
+		Assert.Equal("無料で進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Equal("", PopupLabel(popup, "Info/Label_Attention"));
+		Close(popup);
+
+		// Otherwise a ticket; with none left the popup offers the shop instead.
+		PlayerPrefs.SetInt("Ticket.Free", 0);
+		popup = Ask("2_7");
+		Assert.Equal("チケットが足りません。", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Equal("しばらくすると無料チケットが増えます。", PopupLabel(popup, "TicketsObj/Label_AddTiime"));
+		Assert.False(Shown(popup, "Button"));
+		Assert.True(Shown(popup, "Button_Shop"));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void TheStageLeftMidwayIsOfferedAgainAndAskingForAnotherDropsIt()
+	{
+		ReadUpTo("2_8");
+		StageDataManager.instance.MainStory_StartSetting("2_7", 0);
+		StoryScenes.Open("StageSelect");
+		Player.Step();
+
+		PopUp_Ticket popup = Ask("2_7");
+		Assert.Equal("続きから読みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Close(popup);
+
+		popup = Ask("2_8");
+		Assert.Equal("読みかけの話はなくなりました。", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Equal("読みかけ：第2章 7", PopupLabel(popup, "Info/Label_Attention"));
+		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		Assert.Equal("チケットを1枚使って進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		RunUntilScene("Game");
+		Assert.Equal("2_8", PlayerPrefs.GetString("Playing.CsvName"));
+		Assert.Equal(4, PlayerPrefs.GetInt("Ticket.Free"));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void TheFirstStageOpensTheOpeningAndAChaptersFirstTheChapterTitleAfterTheEarlyClearSkip()
+	{
+		StoryScenes.Open("StageSelect");
+		Player.Step();
+		Tap(Ask("1_0").transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		RunUntilAnswered(() => Active == "OP");
+		Assert.Equal(5, PlayerPrefs.GetInt("Ticket.Free"));
+
+		// Chapter 2 raced and still in time: asking for 3_0 first offers to end the race there.
+		ReadUpTo("3_0");
+		PlayerPrefs.SetString("EarlyClearing.ChapterComp", "21000000");
+		StoryScenes.Open("StageSelect");
+		Player.Step();
+		Find("SceneManager").GetComponent<SM_StageSelect>().StageButtonAction(1, "3_0");
+		RunUntilAnswered(() => Object.FindObjectOfType<PopUp_EarlyClearMini>() != null);
+		PopUp_EarlyClearMini skip = Object.FindObjectOfType<PopUp_EarlyClearMini>();
+		Assert.Equal("第2章の早解きは終わりました。\n第3章へ進みますか？", PopupLabel(skip, "Info02/Label_Info").Replace(System.Environment.NewLine, "\n"));
+		Player.Run(0.3f);
+		Tap(skip.transform.Find("PopUpBase/Info02/Btn_NextStage").gameObject);
+		PopUp_Ticket popup = TicketPopup();
+		Assert.Equal("読みかけの話はなくなりました。", PopupLabel(popup, "Info/Label_Info"));
+		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		Assert.Equal("チケットを1枚使って進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
+		RunUntilAnswered(() => Active == "ChapterTitle");
+		Assert.Equal("22000000", PlayerPrefs.GetString("EarlyClearing.ChapterComp"));
+		Assert.Empty(Exceptions());
+	}
+}
