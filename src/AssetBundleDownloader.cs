@@ -384,7 +384,7 @@ public class AssetBundleDownloader : MonoBehaviour
 				}
 
 				AssetBundle bundle = DownloadHandlerAssetBundle.GetContent (www);
-				bundleDic.Add (bundleName, bundle);
+				bundleDic [bundleName] = bundle; // 再試行では前回取れたものも取り直す
 				www.Dispose ();
 			}
 		} while(++fileIndex < assetBundleNames.Length);

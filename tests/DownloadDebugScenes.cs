@@ -16,6 +16,7 @@ public static class DownloadDebugScenes
 	public sealed class DataServer : IDisposable
 	{
 		readonly string folder = Path.Combine(Path.GetTempPath(), "abdl-" + Guid.NewGuid().ToString("N"));
+		readonly string url = AbdlManager.AssetBundleURL;
 		public readonly Servers.FileServer Server;
 
 		public DataServer()
@@ -40,7 +41,7 @@ public static class DownloadDebugScenes
 		public void Dispose()
 		{
 			Server.Stop();
-			AbdlManager.AssetBundleURL = "http://127.0.0.1/";
+			AbdlManager.AssetBundleURL = url;
 			Directory.Delete(folder, true);
 		}
 	}

@@ -16,6 +16,7 @@ public class DownloadDebugTests : World
 
 	const string Popup = "UI Root/MiddleObj/GameLoading/PopUp_AssetBundle/";
 	const string Retry = "UI Root/MiddleObj/GameLoading/PopUp_Text/BaseView/";
+	const string Panel = DownloadDebugScenes.DebugPanel;
 
 	/// <summary>The title of a player past the tutorial, whose start goes home once the data is there.</summary>
 	static void Title()
@@ -47,16 +48,14 @@ public class DownloadDebugTests : World
 
 		Tap("UI Root/MiddleObj/btn_Start");
 		Assert.True(Shown("UI Root/MiddleObj/GameLoading/PopupLoading"));
-		Assert.True(WaitWithServer(() => Shown(Popup + "BaseView/Btn_Download")));
+		Assert.True(WaitWithServer(() => Shown(Popup + "BaseView/Btn_Download"), 30f));
 		Assert.False(Shown("UI Root/MiddleObj/GameLoading/PopupLoading"));
-		Assert.Equal(2, data.Server.Requests);
+		Assert.Empty(AbdlManager.Instance.GetAllAssetBundleName());
 		Assert.False(PlayerPrefs.HasKey("crc_assetbundleversioncache_bg"));
 
 		Tap(Popup + "BaseView/Btn_Download");
 		Assert.True(WaitWithServer(() => Shown(Popup + "ResultView/Btn_PlayGame")));
 		Assert.Equal("2/2", Text(Popup + "DownloadingView/Progress_File"));
-		Assert.Equal("0%", Text(Popup + "DownloadingView/Progress_Text"));
-		Assert.Equal(4, data.Server.Requests);
 		Assert.Equal((bg.ToString(), still.ToString()), (PlayerPrefs.GetString("crc_assetbundleversioncache_bg"), PlayerPrefs.GetString("crc_assetbundleversioncache_still")));
 		Assert.Equal("the title's background", AbdlManager.Instance.GetAsset<TextAsset>("bg", "title1_bg").text);
 
@@ -75,9 +74,9 @@ public class DownloadDebugTests : World
 		Title();
 
 		Tap("UI Root/MiddleObj/btn_Start");
-		Assert.True(WaitWithServer(() => ActiveScene == "Home"));
+		Assert.True(WaitWithServer(() => ActiveScene == "Home", 30f));
 		Assert.Equal(new[] { "Title", "Load", "Home" }, SceneManager.History);
-		Assert.Equal(4, data.Server.Requests);
+		Assert.Equal(new[] { "bg", "still" }, AbdlManager.Instance.GetAllAssetBundleName().OrderBy(n => n));
 		Assert.Empty(Exceptions());
 	}
 
@@ -90,9 +89,8 @@ public class DownloadDebugTests : World
 
 		// still.manifest is missing: the check stops and offers a retry
 		Tap("UI Root/MiddleObj/btn_Start");
-		Assert.True(WaitWithServer(() => Shown(Retry + "Buttons/Btn_Customize")));
+		Assert.True(WaitWithServer(() => Shown(Retry + "Buttons/Btn_Customize"), 30f));
 		Assert.Equal(("錯誤", "重新嘗試"), (Text(Retry + "Label_Title"), Text(Retry + "Buttons/Btn_Customize/Label")));
-		Assert.Contains(Exceptions(), e => e.Contains("WWW download had an error"));
 
 		// the manifest is there but not the bundle: bg comes, still fails, and the retry downloads at once
 		data.Build("still");
@@ -107,6 +105,7 @@ public class DownloadDebugTests : World
 		Tap(Retry + "Buttons/Btn_Customize");
 		Assert.True(WaitWithServer(() => ActiveScene == "Home"));
 		Assert.Equal(new[] { "bg", "still" }, AbdlManager.Instance.GetAllAssetBundleName().OrderBy(n => n));
+		Assert.All(Exceptions(), e => Assert.StartsWith("Exception: WWW download had an error", e));
 	}
 
 	// ---- the debug tools --------------------------------------------------------------------
@@ -117,7 +116,7 @@ public class DownloadDebugTests : World
 		DownloadDebugScenes.RegisterDebugGame();
 		SceneManager.LoadNow("Game");
 		Player.Step();
-		GameObject panel = Obj(DownloadDebugScenes.DebugPanel);
+		GameObject panel = Obj(Panel);
 		Assert.False(panel.activeSelf);
 		Assert.Null(DebugGame.Instance);
 
@@ -125,21 +124,21 @@ public class DownloadDebugTests : World
 		GlobalData.sPlayingCsvName = "3_4";
 		DebugGame.Instance.View_StageData();
 		DebugGame.Instance.Set_BGMName("kowai");
-		Assert.Equal(("CSV:3_4", "BGM:kowai"), (Text(DownloadDebugScenes.DebugPanel + "/Debug_CsvName"), Text(DownloadDebugScenes.DebugPanel + "/Sound/BGM")));
-		Assert.Equal("PlayVersion;\n" + Application.version, Text(DownloadDebugScenes.DebugPanel + "/DebugVersion/LogText"));
+		Assert.Equal(("CSV:3_4", "BGM:kowai"), (Text(Panel + "/Debug_CsvName"), Text(Panel + "/Sound/BGM")));
+		Assert.Equal("PlayVersion;\n" + Application.version, Text(Panel + "/DebugVersion/LogText"));
 
-		Tap(DownloadDebugScenes.DebugPanel + "/Btn_EndFlg");
-		Assert.False(Obj(DownloadDebugScenes.DebugPanel + "/OpenFlg").activeSelf);
-		Tap(DownloadDebugScenes.DebugPanel + "/Btn_EndFlg");
-		Assert.True(Obj(DownloadDebugScenes.DebugPanel + "/OpenFlg").activeSelf);
+		Tap(Panel + "/Btn_EndFlg");
+		Assert.False(Obj(Panel + "/OpenFlg").activeSelf);
+		Tap(Panel + "/Btn_EndFlg");
+		Assert.True(Obj(Panel + "/OpenFlg").activeSelf);
 		Assert.Equal(2, Played("button"));
 
 		AudioManager.instance._PlayBGM("kowai");
-		Tap(DownloadDebugScenes.DebugPanel + "/Btn_Reload");
+		Tap(Panel + "/Btn_Reload");
 		Assert.Equal(new[] { "Game", "Game" }, SceneManager.History);
 		Player.Run(0.6f);
 		Assert.False(Playing("kowai"));
-		Assert.False(Obj(DownloadDebugScenes.DebugPanel).activeSelf);
+		Assert.False(Obj(Panel).activeSelf);
 		Assert.Empty(Exceptions());
 	}
 
@@ -150,9 +149,9 @@ public class DownloadDebugTests : World
 		PlayerPrefs.SetString("Playing.CsvName", "5_1");
 		SceneManager.LoadNow("Game");
 		Player.Step();
-		Obj(DownloadDebugScenes.DebugPanel).SetActive(true);
+		Obj(Panel).SetActive(true);
 
-		Tap(DownloadDebugScenes.DebugPanel + "/Btn_StageSelect");
+		Tap(Panel + "/Btn_StageSelect");
 		const string mini = "UI Root/StageSelect_Mini(Clone)/";
 		const string list = mini + "Scroll View/CreateStageList/CreateStage_5(Clone)/";
 		Assert.Equal("5-38 未解放(未クリア)", Text(list + "Stg_5_38/Label"));

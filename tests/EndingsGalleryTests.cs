@@ -65,7 +65,8 @@ public class EndingsGalleryTests : World
 
 		Player.Run(6f, 0.5f);
 		Assert.Equal("gallary_profile_neko1", Find<UITexture>("UI Root/MiddleObj/uitFullBodyChara").mainTexture.name);
-		Player.RunUntil(() => GameObject.Find("UI Root/MiddleObj/goStaffRoll") != null, 120f, 0.5f);
+		Assert.True(Player.RunUntil(() => GameObject.Find("UI Root/MiddleObj/goStaffRoll") != null, 120f, 0.5f));
+		Assert.Equal(("still16", "still20"), (Find<UITexture>("UI Root/MiddleObj/uitStillImg1").mainTexture.name, Find<UITexture>("UI Root/MiddleObj/uitStillImg2").mainTexture.name));
 		Assert.Equal(0, Played("title_full"));
 		Player.Run(3f, 0.5f);
 		Assert.Equal(1, Played("title_full"));
@@ -158,6 +159,13 @@ public class EndingsGalleryTests : World
 
 	static int Coins => AppManager.instance.GC_CoinManager.GetCoinQty();
 
+	static void CloseContentsOpen()
+	{
+		Player.Run(0.3f);
+		Tap("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Btn_Close");
+		Player.Step();
+	}
+
 	[Fact]
 	public void AStillSeenInTheStoryOpensForCoinsThenShowsFullWithZoomAndFaceChange()
 	{
@@ -185,9 +193,9 @@ public class EndingsGalleryTests : World
 		Assert.Equal("コインが足りません。", Text(shortfall + "Label/confirm_Info"));
 		Assert.Equal((10, '1'), (Coins, PlayerPrefs.GetString("Gallery.Still")[5]));
 		Tap(shortfall + "Btn_Shop");
-		System.IO.File.WriteAllText("/tmp/eg-dbg2.txt", string.Join("\n", Exceptions()) + string.Join("\n", System.Linq.Enumerable.Select(GameObject.Find("UI Root").GetComponentsInChildren<Transform>(true), t => t.name)));
-		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop(Clone)"));
-		Object.Destroy(GameObject.Find("UI Root/PopUp_PaidShop(Clone)"));
+		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop"));
+		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/Btn_Close");
+		Assert.Null(GameObject.Find("UI Root/PopUp_PaidShop"));
 
 		AppManager.instance.GC_CoinManager.CoinUpdate(100);
 		Tap(seen + "/Btn_UnLock");
@@ -197,8 +205,7 @@ public class EndingsGalleryTests : World
 		Assert.Equal("スチルがひらきました。", Text("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_Img/Label"));
 		Assert.Equal("button_gallary_still05", Find<UISprite>("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_Img/Still").spriteName);
 		Assert.False(Obj(seen + "/Btn_UnLock").activeSelf);
-		Object.Destroy(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
-		Player.Step();
+		CloseContentsOpen();
 
 		// the full view: its faces in turn, zoomed in and out, closed
 		Tap(seen);
@@ -237,8 +244,7 @@ public class EndingsGalleryTests : World
 		Player.Run(0.3f);
 		Tap("UI Root/MiddleObj/PopUp_StillOpen(Clone)/PopUpBase/Btn_Buy");
 		Assert.Equal('2', PlayerPrefs.GetString("Gallery.Still")[0]);
-		Object.Destroy(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
-		Player.Step();
+		CloseContentsOpen();
 
 		Tap(op);
 		Player.Run(0.3f);
@@ -284,8 +290,7 @@ public class EndingsGalleryTests : World
 		Assert.Equal((50, '2', '2', '0'), (Coins, profiles[2], profiles[5], profiles[0]));
 		Assert.Equal("button_gallary_profile_manager", Find<UISprite>("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_Img/Profile").spriteName);
 		Assert.Equal("button_gallary_profile_manager", Find<UISprite>(met).spriteName);
-		Object.Destroy(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
-		Player.Step();
+		CloseContentsOpen();
 
 		Tap(met);
 		Assert.Equal(("マネージャー", "宿を切り盛りする人。"), (Text(tab + "ProfileView/Label_Name"), Text(tab + "ProfileView/Label_Profile")));
@@ -314,7 +319,9 @@ public class EndingsGalleryTests : World
 
 		// locked: a 5-second preview
 		Tap(title + "Btn_Play");
-		Assert.Equal((true, "0:05", "gallary_bgm_play1"), (Playing("title"), Text(title + "Label_Time"), Find<UISprite>(title + "Btn_Play").spriteName));
+		Assert.Equal((1, "0:05", "gallary_bgm_play1"), (Played("title"), Text(title + "Label_Time"), Find<UISprite>(title + "Btn_Play").spriteName));
+		Player.Run(4f);
+		Assert.True(Obj(title + "Rhythm").activeSelf);
 		Player.Run(6f);
 		Assert.Equal((false, "", "gallary_bgm_play2"), (Obj(title + "Rhythm").activeSelf, Text(title + "Label_Time"), Find<UISprite>(title + "Btn_Play").spriteName));
 		Assert.Null(AudioManager.instance.transform.Find("title"));
@@ -325,8 +332,7 @@ public class EndingsGalleryTests : World
 		Tap("UI Root/MiddleObj/PopUp_BGMOpen(Clone)/PopUpBase/Btn_Buy");
 		Assert.Equal((50, 1, false), (Coins, PlayerPrefs.GetInt("Gallery.BGM"), Obj(tab + "BGM_RockFrame").activeSelf));
 		Assert.Equal("音楽室がひらきました。", Text("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_text/Label"));
-		Object.Destroy(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
-		Player.Step();
+		CloseContentsOpen();
 
 		// open: the whole track, and a seek to its middle
 		string bar = tab + "BGMObtaining/ViewParent/BGMList/bar/";
@@ -345,10 +351,12 @@ public class EndingsGalleryTests : World
 
 	const string StoryButton = "UI Root/MiddleObj/HomeAnimatio_UI/ButtonS_2/button_story", Help = "UI Root/MiddleObj/Help_SpecialStory(Clone)/PopUpBase/";
 
+	/// <summary>Back to Home through the Load scene, as a scene's move there does.</summary>
 	static void GoHome()
 	{
+		int loaded = SceneManager.History.Count;
 		SceneLoadManager.Instance.LoadScene_Home(0.5f);
-		Assert.True(Player.RunUntil(() => ActiveScene == "Home", 3f));
+		Assert.True(Player.RunUntil(() => SceneManager.History.Count == loaded + 2, 3f));
 		Player.Step();
 	}
 
@@ -363,30 +371,36 @@ public class EndingsGalleryTests : World
 		Tap(Help + "Btn_Close");
 		Assert.Null(GameObject.Find(Help));
 
-		// the true ending read, the store unpaid: still closed, but the trial opens
+		// the true ending read: still closed, but the trial opens
 		PPManager.instance.SetStringArrayPrefs(PPKey.Stage_Comp(8), 24, "2");
-		PurchaseManager.Instance.BuyProductID("tasohote_specialstory_tc");
-		Assert.Equal(0, PlayerPrefs.GetInt("Purchased.SpecialStory"));
 		GoHome();
 		Assert.True(Obj(StoryButton + "/img_rock_icon").activeSelf);
 		Tap(StoryButton);
 		Assert.Equal((true, true, false), (Find<BoxCollider>(Help + "Btn_sample").enabled, Find<BoxCollider>(Help + "Btn_shop").enabled, Obj(Help + "About").activeSelf));
 		Tap(Help + "Btn_sample");
-		Player.Run(1f); System.IO.File.WriteAllText("/tmp/eg-dbg.txt", ActiveScene + string.Join("\n", SceneManager.History) + string.Join("\n", Exceptions()));
 		Assert.True(Player.RunUntil(() => ActiveScene == "ChapterTitle", 3f));
 		Assert.Equal(("SS3", true, enumGameMode.SideStory), (GlobalData.sPlayingShortStoryName, StageDataManager.instance.bLookTryReading, AppManager.instance.AppGameMode));
 
-		// the trial read, the story goes home: the trial's end points to the shop
+		// the trial read, the story goes home: the trial's end points to the shop's special tab
 		GoHome();
 		Assert.Equal("ためし読みはここまでです。", Text("UI Root/MiddleObj/PopUp_SpecialStorySampleEnd(Clone)/PopUpBase/Label/confirm_Info"));
 		Player.Run(0.3f);
 		Tap("UI Root/MiddleObj/PopUp_SpecialStorySampleEnd(Clone)/PopUpBase/Btn_Shop");
-		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop(Clone)"));
+		const string shop = "UI Root/PopUp_PaidShop/";
+		Tap(shop + "PopUp_ShopConfirm/PopUpBase/CheckBox");
+		Tap(shop + "PopUp_ShopConfirm/PopUpBase/Btn_Yes");
+		Player.Run(0.5f);
+		Assert.True(Find<UIToggle>(shop + "PopUpBase/ShopView/Tab_Other").startsActive);
+		GameObject buy = GameObject.Find(shop + "PopUpBase/ShopView/Other/Scroll/Grid").transform.Cast<Transform>()
+			.Single(c => c.Find("Label_Title").GetComponent<UILabel>().text == "特別編").Find("ButtonBuy").gameObject;
 
-		// bought from a paid store: the special stories open
+		// the store unpaid: nothing bought; paid: the special stories are
+		Assert.True(UICamera.Tap(buy));
+		Assert.Equal(0, PlayerPrefs.GetInt("Purchased.SpecialStory"));
 		Store.AppStore.Paid = true;
-		PurchaseManager.Instance.BuyProductID("tasohote_specialstory_tc");
+		Assert.True(UICamera.Tap(buy));
 		Assert.Equal(1, PlayerPrefs.GetInt("Purchased.SpecialStory"));
+		Tap(shop + "PopUpBase/Btn_Close");
 		GoHome();
 		Assert.False(Obj(StoryButton + "/img_rock_icon").activeSelf);
 		Tap(StoryButton);
@@ -433,5 +447,24 @@ public class EndingsGalleryTests : World
 		Assert.True(Player.RunUntil(() => ActiveScene == "ChapterTitle", 3f));
 		Assert.Equal("SS7", GlobalData.sPlayingShortStoryName);
 		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void TheGallerysSavesNeverLowerAnOpenSlotAndFindTheirSlotsByTagAndStage()
+	{
+		// a still event's name carries its tag; an open still stays open when seen again
+		AppManager.instance.SetStillData("still05_endingT", '2');
+		AppManager.instance.SetStillData("no_such_still", '1');
+		AppManager.instance.SaveStillData();
+		AppManager.instance.SetStillData("still05", '1');
+		AppManager.instance.SetStillData("still06", '1');
+		AppManager.instance.SaveStillData();
+		Assert.Equal("0000021", PlayerPrefs.GetString("Gallery.Still").Substring(0, 7));
+
+		// a stage meets everyone it names; an open profile stays open
+		AppManager.instance.SaveProfileData("Takahashi", string.Empty, '2');
+		AppManager.instance.SaveProfileData(string.Empty, "4_31", '1');
+		AppManager.instance.SaveProfileData(string.Empty, "9_99", '1');
+		Assert.Equal("00000000210", PlayerPrefs.GetString("Gallery.Profile"));
 	}
 }

@@ -2,7 +2,6 @@
 // loads (the scene and prefab files were not written), with only what the code reads. It builds with
 // EndingsGalleryScenes' blocks (App, SceneUI, Manager, Header, Popup, Child, Add, Set, Fill, Button);
 // the scene's numbers (levels, prices, timers, rates) were set in its inspector and are chosen here.
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using static EndingsGalleryScenes;
@@ -158,16 +157,14 @@ public static class MyRoomScenes
 	}
 
 	/// <summary>A button on the prefab's root itself: the collider a tap needs and the BtnMng that sends
-	/// the method (with an int, string or bool, or nothing) to the scene's manager.</summary>
+	/// the method (with a bool, or nothing) to the scene's manager.</summary>
 	static GameObject Tappable(GameObject go, string method, object arg = null)
 	{
 		go.AddComponent<BoxCollider>();
 		BtnMng btn = go.AddComponent<BtnMng>();
 		btn.BtnTarget = MyBtnLib.BtnData.EnumBtnTarget.Tag_SceneManager;
 		btn.strFuncName = method;
-		if (arg is int i) btn.Argument_Int = i;
-		else if (arg is string str) btn.Argument_String = str;
-		else if (arg is bool b) btn.Argument_Bool = b;
+		if (arg is bool b) btn.Argument_Bool = b;
 		return go;
 	}
 
@@ -470,24 +467,6 @@ public static class MyRoomScenes
 
 	// ---- what the prefabs' inspectors held --------------------------------------------------------
 
-	/// <summary>Puts on the tween's object the end call its inspector held (the target's method).</summary>
-	static void OnFinished(UITweener tween, MonoBehaviour target, string method)
-	{
-		InspectorOnFinished call = tween.gameObject.AddComponent<InspectorOnFinished>();
-		call.tween = tween;
-		call.target = target;
-		call.method = method;
-	}
-}
-
-/// <summary>A tween's onFinished as a prefab's inspector held it: a call of the target's method, put in
-/// the list when the prefab's copy wakes (the stand-in's EventDelegate holds callbacks only, which a
-/// copy does not carry).</summary>
-public class InspectorOnFinished : MonoBehaviour
-{
-	public UITweener tween;
-	public MonoBehaviour target;
-	public string method;
-
-	void Awake() => EventDelegate.Add(tween.onFinished, () => target.SendMessage(method));
+	/// <summary>The tween's end call as its inspector held it: the target's method, kept in the copies.</summary>
+	static void OnFinished(UITweener tween, MonoBehaviour target, string method) => tween.onFinished.Add(new EventDelegate(target, method));
 }

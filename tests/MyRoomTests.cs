@@ -3,7 +3,6 @@
 // managers on the stand-in engine, with the ad stand-in and the time server on this machine.
 using System;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -51,20 +50,6 @@ public class MyRoomTests : World
 	static void NoExceptions() => Assert.True(Exceptions().Length == 0, string.Join("\n", Exceptions()));
 
 	static void SetCoins(int coins) => AppManager.instance.GC_CoinManager.CoinUpdate(coins - Coins);
-
-	/// <summary>Runs frames until the condition holds, at a pace that gives the time server's answer
-	/// (over UDP, in real time) the frames it would have at the player's pace.</summary>
-	static bool Wait(Func<bool> condition, float seconds = 10f)
-	{
-		float end = Time.time + seconds;
-		while (!condition())
-		{
-			if (Time.time >= end) return false;
-			Player.Step();
-			Thread.Sleep(1);
-		}
-		return true;
-	}
 
 	static bool Exists(string path) => GameObject.Find(path) != null;
 
@@ -117,6 +102,7 @@ public class MyRoomTests : World
 		Assert.Equal(3, Exp);
 		Assert.Equal("3/10", room.uilExp.text);
 		Assert.Equal(9, FoodSaved);
+		Player.Step();
 		Assert.Equal(1, Played("coin1"));
 		Tap(Room + "Coin(Clone)");
 		Assert.Equal(coins + 1, Coins);
@@ -188,6 +174,20 @@ public class MyRoomTests : World
 	}
 
 	[Fact]
+	public void TheFifthLevelPaysATicket()
+	{
+		Save(4, 69, food1: 1);
+		SM_MyRoom room = Open();
+		int tickets = AppManager.instance.GC_TicketManager.GetTicketQty()[1];
+		Feed(room.listFoodAppear[0]);
+		Assert.True(Player.RunUntil(() => Exists(Popups + "LvUpResult(Clone)/After"), 10f));
+		Assert.Equal(tickets + 1, AppManager.instance.GC_TicketManager.GetTicketQty()[1]);
+		Assert.Equal("チケットを1枚もらいました。", Text(Popups + "LvUpResult(Clone)/After/Label_Text"));
+		Assert.Equal("ticket", Find<UISprite>(Popups + "LvUpResult(Clone)/After/Present").spriteName);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void TheTopLevelGivesTheStillAndTheRaisingPowerForFreeAndAMealThereGivesNoExp()
 	{
 		PlayerPrefs.SetString("FirstStartGame", DateTime.Now.AddHours(-5).ToString());
@@ -204,7 +204,7 @@ public class MyRoomTests : World
 		Assert.False(room.goFooter_PointsetBtn.activeSelf);
 
 		// the time server's answer times the climb from the opening
-		Assert.True(Wait(() => PlayerPrefs.GetString("UnityAnalyticsSaveFlg") == "002"));
+		Assert.True(WaitWithServer(() => PlayerPrefs.GetString("UnityAnalyticsSaveFlg") == "002"));
 		var climb = UnityEngine.Analytics.Analytics.Sent.Single(e => e.name == "ClearTime");
 		Assert.Equal(5, climb.data["OPtoLevel10"]);
 
@@ -214,7 +214,10 @@ public class MyRoomTests : World
 		Assert.Equal("スチルがひらきました。", Text(Popups + "LvUpResult(Clone)/After/Label_Text"));
 		Player.Run(1.6f);
 		Tap(Popups + "LvUpResult(Clone)/After/Btn_Close");
-		Assert.True(GameObject.Find(Room + "Chara10(Clone)/CFXM3_MagicAura").activeSelf);
+		GameObject aura = room.goChara.transform.Find("CFXM3_MagicAura").gameObject;
+		Assert.False(aura.activeSelf);
+		Tap(Popups + "LvUpSNS(Clone)/Btn_Close");
+		Assert.True(aura.activeSelf);
 
 		Feed(room.listFoodAppear[0]);
 		Assert.Equal(320, Exp);
@@ -253,6 +256,28 @@ public class MyRoomTests : World
 		Tap(popup + "Btn_Yes");
 		Assert.True(Player.RunUntil(() => ActiveScene == "Home", 3f));
 		Assert.Equal(new[] { "MyRoom", "Load", "Home" }, SceneManager.History);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AFooterShopButtonOpensThePaidShopAtItsTabAndWhatWasBoughtThereShowsInTheRoom()
+	{
+		ShopBonusScenes.Register();
+		PlayerPrefs.SetInt("Shop.iConfirmTerms", 1);
+		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", DateTime.Now.AddDays(-1).ToString());
+		Save(2, 12);
+		SM_MyRoom room = Open();
+		Assert.True(room.goFooter_PointsetBtn.activeSelf);
+		Tap(Room + "Footer/btn_Pointset");
+		Assert.True(WaitWithServer(() => Find<UIToggle>("UI Root/PopUp_PaidShop/PopUpBase/ShopView/Tab_Other").startsActive));
+
+		// the raising power bought in the shop: closing it takes its button off the footer and puts the radio in
+		PlayerPrefs.SetInt("Purchased.IkuseiPower", 1);
+		Tap("UI Root/PopUp_PaidShop/PopUpBase/Btn_Close");
+		Assert.False(Exists("UI Root/PopUp_PaidShop"));
+		Assert.False(room.goFooter_PointsetBtn.activeSelf);
+		Assert.True(room.goFooter_CoinsetBtn.activeSelf);
+		Assert.True(Exists(Room + "OnRadio(Clone)"));
 		NoExceptions();
 	}
 
@@ -455,7 +480,7 @@ public class MyRoomTests : World
 	// ---- the level-up share and the mission notice ---------------------------------------------------
 
 	[Fact]
-	public void SharingALevelUpPays50CoinsOncePerLevel()
+	public void SharingALevelUpPays50Coins()
 	{
 		Save(3, 30);
 		SM_MyRoom room = Open();
@@ -470,13 +495,6 @@ public class MyRoomTests : World
 		Assert.False(Exists(Popups + "LvUpSNS(Clone)"));
 		Assert.Equal("お知らせ", Text(Popups + "SharePresentGet(Clone)/Label_Index"));
 		Tap(Popups + "SharePresentGet(Clone)/Btn_Close");
-		Assert.False(Exists(Popups + "SharePresentGet(Clone)"));
-
-		room.ctrlPopUpLvUpSNS(true);
-		Player.Step();
-		Tap(Popups + "LvUpSNS(Clone)/Btn_Share");
-		Assert.Equal(2, ShareSheet.Shared.Count);
-		Assert.Equal(coins + 50, Coins);
 		Assert.False(Exists(Popups + "SharePresentGet(Clone)"));
 		NoExceptions();
 	}

@@ -557,8 +557,12 @@ public static class StoryScenes
 		Resources.RegisterPrefab("PopUpView/PopUp_ReviewView", PopUp_ReviewView);
 		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClearMini", PopUp_EarlyClearMini);
 		Resources.RegisterPrefab("PopUpView/PopUp_StageCompSNSshare", PopUp_StageCompSNSshare);
-		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () => Popup<Popup_HomeReturn>("Popup_HomeReturn",
-			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2").gameObject);
+		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () =>
+		{
+			Popup_HomeReturn popup = Popup<Popup_HomeReturn>("Popup_HomeReturn", "Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2");
+			PopupButton(popup, "Btn_Yes", "Btn_Yes_Click");
+			return popup.gameObject;
+		});
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
 		Resources.RegisterPrefab("PopUpView/PopUp_DontEnoughCoin", () =>
 		{

@@ -117,6 +117,15 @@ public class StoryTests : World
 
 		Tap(Game.goTap);
 		Line("次の場所へ向かう。");
+
+		// The back log holds the lines read, each under its speaker's name.
+		Tap("UI Root/MiddleObj/MiddleBtn/bt_Log");
+		Assert.True(Game.goBackLog.activeSelf);
+		Assert.Contains("わたし\r\nここで立ち止まってはいられない。", Game.uilBackLog.text);
+		Assert.Contains("\r\n第1章 第2話。", Game.uilBackLog.text);
+		Tap("UI Root/TopObj/BackLog/Close");
+		Assert.False(Game.goBackLog.activeSelf);
+
 		Tap(Game.goTap);
 		Assert.Equal("102100", PlayerPrefs.GetString("Stage01_Comp"));
 
@@ -133,12 +142,12 @@ public class StoryTests : World
 	static Transform Answers() => Game.goBottomObj_UI.transform.Find("QuestionMenu(Clone)");
 
 	[Fact]
-	public void AQuestionShowsItsAnswersAndTheOneChosenLeadsOnMarkedWhenAskedAgain()
+	public void SkipStopsAtAQuestionWhichShowsItsAnswersAndTheOneChosenLeadsOnMarkedWhenAskedAgain()
 	{
 		StageDataManager.instance.MainStory_StartSetting("5_28", 0);
 		StoryScenes.Open("Game");
 		Line("第5章 第28話。");
-		Tap(Game.goTap);
+		Tap(Game.goSkip);
 		Line("どちらの扉を開けよう？");
 		Assert.Null(Answers());
 		Tap(Game.goTap);
@@ -172,13 +181,18 @@ public class StoryTests : World
 	}
 
 	[Fact]
-	public void AnItemPickedUpInTheTalkIsShownThenItsSearchTalkGoesOnAndTheStageKeepsIt()
+	public void AStagesSceneryAndAnItemPickedUpInTheTalkAreShownThenItsSearchTalkGoesOnAndTheStageKeepsThem()
 	{
 		StageDataManager.instance.MainStory_StartSetting("8_6", 0);
 		StoryScenes.Open("Game");
 		Line("第8章 第6話。");
+		Assert.Equal("駅", Game.UilPlaceNameRabel.text);
+		Assert.NotNull(Game.goBottomObj.transform.Find("bg_station(Clone)"));
+		Assert.Equal("bar", AudioManager.instance.PlayBGMName);
 		Tap(Game.goTap);
 		Line("机の上に何かある。");
+		Assert.Equal(1, StoryScenes.Played("don"));
+		Assert.True(Game.GC_StillManager.goScrollStill.transform.Find("Scroll View").gameObject.activeSelf);
 		Tap(Game.goTap);
 
 		// The item is shown large with its name and text from ItemExplain; the talk waits behind it.
@@ -196,6 +210,7 @@ public class StoryTests : World
 		Tap(Game.goTap);
 		RunUntilScene("LoadForGame");
 		Assert.Equal(1, PlayerPrefs.GetInt("item_kirikopuzzle"));
+		Assert.Equal('1', PlayerPrefs.GetString("Gallery.Still")[20]);
 		Assert.Empty(Exceptions());
 	}
 
@@ -395,7 +410,7 @@ public class StoryTests : World
 		ReadUpTo("3_0");
 		PlayerPrefs.SetString("EarlyClearing.ChapterComp", "21000000");
 		StoryScenes.Open("StageSelect");
-		Player.Step();
+		Player.Run(0.1f);
 		Find("SceneManager").GetComponent<SM_StageSelect>().StageButtonAction(1, "3_0");
 		RunUntilAnswered(() => Object.FindObjectOfType<PopUp_EarlyClearMini>() != null);
 		PopUp_EarlyClearMini skip = Object.FindObjectOfType<PopUp_EarlyClearMini>();
@@ -408,7 +423,177 @@ public class StoryTests : World
 		Assert.Equal("チケットを1枚使って進みますか？", PopupLabel(popup, "Info/Label_Info"));
 		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
 		RunUntilAnswered(() => Active == "ChapterTitle");
-		Assert.Equal("22000000", PlayerPrefs.GetString("EarlyClearing.ChapterComp"));
+		Assert.Equal("22100000", PlayerPrefs.GetString("EarlyClearing.ChapterComp"));
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- the stage-clear hub ---------------------------------------------------------------
+
+	static T Popup<T>() where T : Component
+	{
+		Assert.True(Player.RunUntil(() => Object.FindObjectOfType<T>() != null, 3f), "no " + typeof(T).Name);
+		Player.Run(0.3f);
+		return Object.FindObjectOfType<T>();
+	}
+
+	[Fact]
+	public void AfterTheTutorialsLastStageTheHubAsksAReviewShowsTheEarlyClearAndTheShareThenSendsHome()
+	{
+		// Chapter 1 read in one go (its race started at 1_0), its last stage just cleared.
+		string[] chapter = { "1_0", "1_1", "1_2", "1_3", "1_4", "1_5", "2_0" };
+		for (int i = 0; i < 6; i++)
+		{
+			StageDataManager.instance.MainStory_StartSetting(chapter[i], 0);
+			StageDataManager.instance.MainStory_ClearSetting(chapter[i + 1]);
+		}
+		StoryScenes.Open("Home");
+		SingletonMB<SceneLoadManager>.Instance.LoadScene_StageClear(0.5f);
+		RunUntilScene("LoadForGame");
+
+		PopUp_ReviewView review = Popup<PopUp_ReviewView>();
+		Assert.Equal("楽しんでいただけたらレビューをお願いします。", PopupLabel(review, "Label/confirm_Info"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Common.Review"));
+		Tap(review.transform.Find("PopUpBase/Button_1/Btn_No").gameObject);
+
+		PopUp_EarlyClearMini early = Popup<PopUp_EarlyClearMini>();
+		Assert.Equal("早解き達成", PopupLabel(early, "Label/confirm_Title"));
+		Assert.Equal("第1章のスチル", PopupLabel(early, "Info01/Label_Bonus1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("EarlyClearing.CompChapterGameEnd"));
+		Close(early);
+
+		PopUp_StageCompSNSshare share = Popup<PopUp_StageCompSNSshare>();
+		Assert.Equal("第1章をシェアするとコインが100枚もらえます。", PopupLabel(share, "Common/confirm_Info"));
+		Close(share);
+		Assert.Equal('3', PlayerPrefs.GetString("Common.StageCompSNSshare")[0]);
+
+		Popup_HomeReturn home = Popup<Popup_HomeReturn>();
+		Assert.Equal("第1章を読み終えました。", PopupLabel(home, "Label/confirm_Info"));
+		Assert.Null(Object.FindObjectOfType<PopUp_Ticket>());
+		Tap(home.transform.Find("PopUpBase/Btn_Yes").gameObject);
+		RunUntilScene("Home");
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- missions --------------------------------------------------------------------------
+
+	[Fact]
+	public void AStageGatedByExpShowsItAgainstTheTargetAndNextCompletesTheMissionAndOpensTheStage()
+	{
+		ReadUpTo("2_2");
+		StageDataManager.instance.MainStory_StartSetting("2_2", 0);
+		StageDataManager.instance.MainStory_ClearSetting("2_3");
+		AppManager.instance.GC_ExpManager.ExpUpdate(40);
+		StoryScenes.Open("LoadForGame");
+
+		PopUp_Mission mission = null;
+		RunUntilAnswered(() => (mission = Object.FindObjectOfType<PopUp_Mission>()) != null);
+		Player.Run(0.3f);
+		Assert.Equal("30ポイント集めると次へ進めます。", PopupLabel(mission, "MissionChallenge/Label_Challenge"));
+		Assert.Equal("40", PopupLabel(mission, "MissionChallenge/PointList/mission_clearpoint1/Label"));
+		Assert.Equal("30", PopupLabel(mission, "MissionChallenge/PointList/mission_clearpoint2/Label"));
+		Assert.Equal("", PopupLabel(mission, "MissionChallenge/PointList/mission_clearpoint3/Label"));
+		Assert.True(Shown(mission, "MissionChallenge/PointList/mission_clearpoint3/ImgClear"));
+		Assert.False(Shown(mission, "MissionChallenge/Btn_Close"));
+		Assert.Equal("100000000", PlayerPrefs.GetString("Game.StageMission"));
+		Tap(mission.transform.Find("PopUpBase/MissionChallenge/BtnNext").gameObject);
+
+		// The mission scene: the banners slide, the door opens, and its animation's end goes on.
+		RunUntilScene("Mission");
+		Player.Step();
+		SM_Mission sm = Find("SceneManager").GetComponent<SM_Mission>();
+		Assert.Equal(1, StoryScenes.Played("mission_start"));
+		Assert.True(Player.RunUntil(() => sm.goDoor.activeSelf, 10f));
+		sm.FinishAnimation();
+		RunUntilScene("LoadForGame");
+
+		mission = Popup<PopUp_Mission>();
+		Assert.Equal("ミッション達成！", PopupLabel(mission, "MissionComplete/Label_Complete"));
+		Assert.Equal("200000000", PlayerPrefs.GetString("Game.StageMission"));
+		Tap(mission.transform.Find("PopUpBase/MissionComplete/BtnOK").gameObject);
+		PopUp_Ticket popup = TicketPopup();
+		Assert.Equal("無料で進みますか？", PopupLabel(popup, "Info/Label_Info"));
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- stage select ----------------------------------------------------------------------
+
+	const string Middle = "UI Root/MiddleObj/";
+
+	[Fact]
+	public void StageSelectShowsTheChaptersAndStagesWithTheirMarksAndSellsAChaptersReadBack()
+	{
+		ReadUpTo("2_7");
+		PlayerPrefs.SetString("EarlyClearing.ChapterComp", "21000000");
+		StoryScenes.Open("StageSelect");
+		Player.Run(0.1f);
+
+		Assert.Equal("読んだ話 13/213", Label(Middle + "Texture_Title/Label_Count"));
+		Assert.Equal("6/6", Label(Middle + "Header/chapter_number/Label_chapter_number"));
+		Assert.True(Find(Middle + "Header/Chapters/Chapter2").GetComponent<BoxCollider>().enabled);
+		Assert.False(Find(Middle + "Header/Chapters/Chapter3").GetComponent<BoxCollider>().enabled);
+		Assert.Equal(0.5f, Find(Middle + "Header/Chapters/Chapter3").GetComponent<UIWidget>().alpha);
+		Assert.False(StageButton("1_1").transform.Find("icon_Hint").gameObject.activeSelf);
+
+		Tap(Middle + "Header/Chapters/Chapter2");
+		Player.Step();
+		Assert.Equal("7/23", Label(Middle + "Header/chapter_number/Label_chapter_number"));
+		Assert.Equal("2_6", StageButton("2_6").GetComponent<StageButtton>().uilTitle.text);
+		Assert.Equal((Color)new Color32(0xff, 0xc8, 0x54, 0xff), StageButton("2_7").GetComponent<StageButtton>().uilTitle.color);
+		Assert.Equal("？？？", StageButton("2_8").GetComponent<StageButtton>().uilTitle.text);
+		Assert.False(StageButton("2_8").GetComponent<BoxCollider>().enabled);
+		Assert.True(StageButton("2_3").transform.Find("icon_Mission").gameObject.activeSelf);
+		Assert.False(StageButton("2_4").transform.Find("icon_Mission").gameObject.activeSelf);
+		Assert.True(StageButton("2_19").transform.Find("icon_EarlyClearFlg").gameObject.activeSelf);
+
+		// Chapter 1's read-back: too few coins offer the shop; with enough it is bought.
+		Tap(Middle + "Header/Chapters/Chapter1");
+		Player.Step();
+		Tap(Middle + "Header/button_readS/button_read");
+		PopUp_ReadBack readBack = Popup<PopUp_ReadBack>();
+		Assert.Equal("第1章を読み返せるようにしますか？\nコイン100枚", PopupLabel(readBack, "InfoBase/Label/Label_Yomikaesi_03").Replace(System.Environment.NewLine, "\n"));
+		Tap(readBack.transform.Find("PopUpBase/InfoBase/Btn_Yes").gameObject);
+		Tap(readBack.transform.Find("PopUpBase/CheckBase/Btn_Buy").gameObject);
+		PopUp_DontEnoughCoin lacking = Popup<PopUp_DontEnoughCoin>();
+		Assert.Equal("コインが足りません。", PopupLabel(lacking, "Label/confirm_Info"));
+		Assert.True(Shown(lacking, "Btn_Shop"));
+		Close(lacking);
+		Assert.Equal("11000000", PlayerPrefs.GetString("Stage.OpenChapter"));
+
+		AppManager.instance.GC_CoinManager.CoinUpdate(150);
+		Tap(Middle + "Header/button_readS/button_read");
+		readBack = Popup<PopUp_ReadBack>();
+		Tap(readBack.transform.Find("PopUpBase/InfoBase/Btn_Yes").gameObject);
+		Tap(readBack.transform.Find("PopUpBase/CheckBase/Btn_Buy").gameObject);
+		PopUp_ContentsOpen open = Popup<PopUp_ContentsOpen>();
+		Assert.Equal("第1章を読み返せるようになりました。", PopupLabel(open, "Info_text/Label"));
+		Assert.Equal(50, AppManager.instance.GC_CoinManager.GetCoinQty());
+		Assert.Equal("21000000", PlayerPrefs.GetString("Stage.OpenChapter"));
+		Assert.True(Find(Middle + "Header/button_readS/button_read_ok").activeSelf);
+		Assert.True(StageButton("1_1").transform.Find("icon_Hint").gameObject.activeSelf);
+		Assert.Empty(Exceptions());
+	}
+
+	// ---- the answer popup ------------------------------------------------------------------
+
+	[Fact]
+	public void TheHeadersAnswerButtonShowsOnlyForAStageWithAnswersAndListsThemAfterTheMovie()
+	{
+		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
+		StoryScenes.Open("Game");
+		Player.Step();
+		Assert.False(Find("UI Root/TopObj/Common_header").transform.Find("button_header_answer").gameObject.activeSelf);
+
+		StageDataManager.instance.MainStory_StartSetting("1_1", 0);
+		StoryScenes.Open("Game");
+		Player.Step();
+		Tap("UI Root/TopObj/Common_header/button_header_answer");
+		PopUp_Answers popup = Popup<PopUp_Answers>();
+		Transform cell = popup.oTable.transform.GetChild(0);
+		Assert.Equal(1, popup.oTable.transform.childCount);
+		Assert.Equal("進め方", cell.Find("Label_Title").GetComponent<UILabel>().text);
+		Assert.Equal("画面をタップして話を進める。", cell.Find("Label_Answer").GetComponent<UILabel>().text);
+		Assert.Equal(1, TelvovoAdsManagerController.Instance.MoviesPlayed);
+		Assert.Equal(Vector3.one, popup.transform.Find("PopUpBase").localScale);
 		Assert.Empty(Exceptions());
 	}
 }

@@ -30,8 +30,6 @@ public static class TitleHomeScenes
 		Resources.RegisterPrefab("PopUpView/PopUp_Setting", PopUp_Setting);
 		Resources.RegisterPrefab("PopUpView/Popup_HowToPlay", Popup_HowToPlay);
 		Resources.RegisterPrefab("PopUpView/Popup_QandA", Popup_QandA);
-		Resources.RegisterPrefab("PopUpView/PopUp_PaidShop", PopUp_PaidShop);
-		Resources.RegisterPrefab("PopUpView/PopUp_ShopConfirm", PopUp_ShopConfirm);
 	}
 
 	// ---- the scenes ------------------------------------------------------------------------
@@ -289,11 +287,7 @@ public static class TitleHomeScenes
 		htp.mTableDetail.transform.parent.gameObject.AddComponent<UIScrollView>();
 		htp.mDetailView.SetActive(false);
 		Resources.RegisterPrefab("Tests/HowToPlaySection", () => Add<UILabel>(new GameObject("Section"), "Label").transform.parent.gameObject);
-		Resources.RegisterPrefab("Tests/HowToPlayCell", () =>
-		{
-			GameObject cell = Add<UILabel>(new GameObject("Cell", typeof(BoxCollider)), "Label").transform.parent.gameObject;
-			return cell;
-		});
+		Resources.RegisterPrefab("Tests/HowToPlayCell", () => Add<UILabel>(new GameObject("Cell", typeof(BoxCollider)), "Label").transform.parent.gameObject);
 		Resources.RegisterPrefab("Tests/HowToPlayDetail", () => new GameObject("Label_Detail", typeof(UILabel)));
 		htp.SectionPrefabRef = Resources.Load<GameObject>("Tests/HowToPlaySection");
 		htp.CellPrefabRef = Resources.Load<GameObject>("Tests/HowToPlayCell");
@@ -313,53 +307,6 @@ public static class TitleHomeScenes
 		Add<UILabel>(go, "AnswerView/Label_Answer");
 		Add<UILabel>(go, "AnswerView/Label_Question");
 		Button(go, "Btn_Close", go, "Btn_Close_Clicked");
-		return go;
-	}
-
-	/// <summary>The paid shop: its base (hidden while the terms are asked), the loading view, the close
-	/// button, and the shop view's tabs, its ticket and coin grids and other-items table, and their cells.</summary>
-	static GameObject PopUp_PaidShop()
-	{
-		GameObject go = new GameObject("PopUp_PaidShop");
-		PopUp_PaidShop shop = go.AddComponent<PopUp_PaidShop>();
-		shop.mPopUpBase = Child(go, "PopUpBase");
-		shop.mPopUpBase.AddComponent<TweenScale>().enabled = false;
-		shop.mLoadingView = Child(go, "LoadingView");
-		shop.oCloseButton = Button(shop.mPopUpBase, "Btn_Close", go, "Btn_Close_Click");
-		ShopViewController view = Add<ShopViewController>(shop.mPopUpBase, "ShopView");
-		view.oToggleTicket = Add<UIToggle>(view.gameObject, "Tab_Ticket");
-		view.oToggleCoin = Add<UIToggle>(view.gameObject, "Tab_Coin");
-		view.oToggleOther = Add<UIToggle>(view.gameObject, "Tab_Other");
-		view.oGridTicket = Add<UIGrid>(view.gameObject, "ScrollTicket/Grid");
-		view.oGridCoin = Add<UIGrid>(view.gameObject, "ScrollCoin/Grid");
-		view.oTableOther = Add<UIGrid>(view.gameObject, "ScrollOther/Grid");
-		foreach (UIGrid grid in new[] { view.oGridTicket, view.oGridCoin, view.oTableOther })
-			grid.transform.parent.gameObject.AddComponent<UIScrollView>();
-		Resources.RegisterPrefab("Tests/ShopCell", () =>
-		{
-			GameObject cell = new GameObject("Cell");
-			ShopCellViewController vc = cell.AddComponent<ShopCellViewController>();
-			vc.oButtonHelper = Add<UISprite>(cell, "Helper/ButtonHelper");
-			Fill(vc, cell);
-			Button(cell, "ButtonBuy");
-			return cell;
-		});
-		view.oCellPrefabsRef = view.oCellOtherPrefabsRef = Resources.Load<GameObject>("Tests/ShopCell");
-		shop.oShopViewController = view;
-		return go;
-	}
-
-	/// <summary>The shop's terms: the check box (its onChange set as the inspector did), yes and close.</summary>
-	static GameObject PopUp_ShopConfirm()
-	{
-		GameObject go = new GameObject("PopUp_ShopConfirm");
-		PopUp_ShopConfirm confirm = go.AddComponent<PopUp_ShopConfirm>();
-		Child(go, "PopUpBase").AddComponent<TweenScale>().enabled = false;
-		UIToggle check = Add<UIToggle>(go, "PopUpBase/CheckBox");
-		check.gameObject.AddComponent<BoxCollider>();
-		check.gameObject.AddComponent<InspectorOnChange>().Call(confirm, "CheckBoxChangeValue");
-		confirm.mSpriteYESColor = Button(go, "PopUpBase/Btn_Yes", go, "Btn_Yes_Click").AddComponent<AnimatedColor>();
-		Button(go, "PopUpBase/Btn_Close", go, "Btn_Close_Click");
 		return go;
 	}
 }

@@ -143,7 +143,7 @@ public class TitleHomeTests : World
 	}
 
 	[Fact]
-	public void TheStartButtonTakesANewPlayerIntoTheOpeningOnceTheTimeIsKnownAndAfterTheTutorialHome()
+	public void TheStartButtonTakesAPlayerIntoTheTutorialsStageOnceTheTimeIsKnownAndAfterTheTutorialHome()
 	{
 		TitleHomeScenes.Register();
 		AbdlManager.Instance.AssetBundleLoaded = true;
@@ -158,11 +158,18 @@ public class TitleHomeTests : World
 		Assert.Equal(5, PlayerPrefs.GetInt("Ticket.Free"));
 		Assert.Equal(new[] { "Title", "Load", "OP" }, SceneManager.History);
 
+		// back in the middle of the tutorial: that stage again
+		PlayerPrefs.SetString("Playing.CsvName", "1_2");
+		Load("Title");
+		Tap("UI Root/MiddleObj/btn_Start");
+		Assert.True(Wait(() => InScene("Game")));
+		Assert.Equal("1_2", PlayerPrefs.GetString("Playing.CsvName"));
+
 		PlayerPrefs.SetInt("TutorialEnd.Stage1", 1);
 		Load("Title");
 		Tap("UI Root/MiddleObj/btn_Start");
 		Assert.True(Player.RunUntil(() => InScene("Home"), 3f));
-		Assert.Equal(new[] { "Title", "Load", "OP", "Title", "Load", "Home" }, SceneManager.History.ToArray());
+		Assert.Equal(new[] { "Title", "Load", "OP", "Title", "Load", "Game", "Title", "Load", "Home" }, SceneManager.History.ToArray());
 		Assert.Empty(Exceptions());
 	}
 
@@ -380,6 +387,7 @@ public class TitleHomeTests : World
 	public void TheHeaderShopButtonOpensTheShopBehindItsTermsAndClosingItRestoresTheHeader()
 	{
 		TitleHomeScenes.Register();
+		ShopBonusScenes.Register();
 		Load("Home");
 		Assert.NotNull(GameObject.Find("UI Root/TopObj/Header/button_header_shop"));
 
@@ -399,7 +407,7 @@ public class TitleHomeTests : World
 		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/CheckBox");
 		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/Btn_Yes");
 		Assert.Equal(1, PlayerPrefs.GetInt("Shop.iConfirmTerms"));
-		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop/PopUpBase/ShopView/ScrollTicket/Grid/Cell"));
+		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop/PopUpBase/ShopView/Ticket/Scroll/Grid/ShopCell"));
 		Assert.Empty(Exceptions());
 	}
 

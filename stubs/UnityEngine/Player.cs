@@ -271,7 +271,8 @@ namespace UnityEngine
 				foreach (object e in l) nl.Add(MapValue(e, map));
 				return nl;
 			}
-			if (v != null && !v.GetType().IsValueType && v.GetType() != typeof(string) && Serializable(v.GetType()))
+			if (v != null && !v.GetType().IsValueType && v.GetType() != typeof(string) && Serializable(v.GetType())
+				&& v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 			{
 				// a [Serializable] class is copied field by field, as Unity's serializer does
 				Type vt = v.GetType();
