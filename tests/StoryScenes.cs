@@ -1,86 +1,26 @@
 // Test helper for the story jobs: what the scenes and prefabs of the story held, since their files
-// were not written. The objects InitApp keeps for the whole run, the scenes the story passes through
-// (Load, ChapterTitle, Game, LoadForGame, StageSelect, Mission, GameOver/GameOver2; OP and Home as
-// bare scenes to arrive at), and the popups and prefabs they load. Each holds only what the code
-// reads; buttons carry the collider a tap needs and the BtnMng message their tap sends.
+// were not written: the scenes the story passes through (ChapterTitle, Game, LoadForGame,
+// StageSelect, Mission, GameOver/GameOver2; OP, Home, MyRoom and Title as bare scenes to arrive at)
+// and the popups and prefabs they load. It builds with EndingsGalleryScenes' blocks, over the app
+// objects its App makes. Each holds only what the code reads; buttons carry the collider a tap
+// needs and the BtnMng message their tap sends.
 using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using MyBtnLib;
+using static EndingsGalleryScenes;
 
 public static class StoryScenes
 {
-	// ---- building blocks -------------------------------------------------------------------
-
-	public static GameObject Root(string name, string tag = null)
+	/// <summary>A sprite with the collider a tap needs (the footer's and the menus' buttons the code greys
+	/// out), its tap sending the method with its arguments to the scene's manager.</summary>
+	static GameObject SpriteButton(GameObject parent, string path, string method = null, string[] args = null)
 	{
-		var go = new GameObject(name);
-		if (tag != null) go.tag = tag;
-		return go;
-	}
-
-	/// <summary>The object at the path under the parent ("a/b"), made where missing.</summary>
-	public static GameObject Child(GameObject parent, string path)
-	{
-		Transform t = parent.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform found = t.Find(name);
-			if (found == null)
-			{
-				found = new GameObject(name).transform;
-				found.SetParent(t, false);
-			}
-			t = found;
-		}
-		return t.gameObject;
-	}
-
-	public static GameObject Hidden(GameObject parent, string path)
-	{
-		GameObject go = Child(parent, path);
-		go.SetActive(false);
-		return go;
-	}
-
-	public static T Add<T>(GameObject parent, string path) where T : Component => Child(parent, path).AddComponent<T>();
-
-	/// <summary>A button whose tap sends the method (with its argument) to the target, or to the scene's manager when none is given.</summary>
-	public static GameObject Button(GameObject parent, string path, string method = null, GameObject target = null, object arg = null)
-	{
-		GameObject go = Child(parent, path);
-		go.AddComponent<BoxCollider>();
-		if (method == null) return go;
-		BtnMng btn = go.AddComponent<BtnMng>();
-		btn.strFuncName = method;
-		btn.BtnTarget = target == null ? BtnData.EnumBtnTarget.Tag_SceneManager : BtnData.EnumBtnTarget.SelectObject;
-		btn.goTarget = target;
-		if (arg is int i) btn.Argument_Int = i;
-		else if (arg is string s) btn.Argument_String = s;
-		else if (arg is string[] a) btn.Argument_strArr = a;
-		return go;
-	}
-
-	/// <summary>A sprite with the collider a tap needs (the footer's and the menus' buttons the code greys out).</summary>
-	static GameObject SpriteButton(GameObject parent, string path, string method = null, object arg = null)
-	{
-		GameObject go = Button(parent, path, method, null, arg);
+		GameObject go = Button(parent, path, method: method);
+		if (args != null) go.GetComponent<BtnMng>().Argument_strArr = args;
 		go.AddComponent<UISprite>();
 		return go;
-	}
-
-	/// <summary>Sets a field as the scene file did, public or [SerializeField], declared on the type or a base.</summary>
-	public static void Set(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f == null) continue;
-			f.SetValue(target, value);
-			return;
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
 	static TweenAlpha Fade(GameObject go)
@@ -91,63 +31,14 @@ public static class StoryScenes
 		return tw;
 	}
 
-	// ---- what InitApp keeps ----------------------------------------------------------------
-
-	/// <summary>The managers InitApp builds and keeps, each on its own root; a frame runs their Start
-	/// (AppManager fills the saved keys of a fresh install). The time server, when given, is the one the game asks.</summary>
-	public static void App(Servers.NtpServer ntp = null)
-	{
-		if (ntp != null)
-		{
-			NtpTimeManager.NtpHost = ntp.Host;
-			NtpTimeManager.NtpPort = ntp.Port;
-		}
-		GlobalData.sPlayingCsvName = string.Empty;
-		GlobalData.sPlayingShortStoryName = string.Empty;
-		GlobalData.iChallengeChapter = GlobalData.iChallengeStgNum = -1;
-		GlobalData.stSessionTicketPayDate = string.Empty;
-		GlobalData.bContinuousGame = false;
-		GlobalData.PopUpView = false;
-
-		Player.BeginDefer();
-		GameObject goApp = Root("AppManager", "AppManager");
-		AppManager app = goApp.AddComponent<AppManager>();
-		goApp.AddComponent<StageDataManager>();
-		app.GC_TicketManager = goApp.AddComponent<TicketManager>();
-		app.GC_CoinManager = goApp.AddComponent<CoinManager>();
-		app.GC_ExpManager = goApp.AddComponent<ExpManager>();
-		app.GC_EarlyClearManager = goApp.AddComponent<EarlyClearManager>();
-		Root("PPManager").AddComponent<PPManager>();
-		AbdlManager abdl = Root("AbdlManager").AddComponent<AbdlManager>();
-		abdl.ResourcesLoad = true;
-		Root("AudioManager").AddComponent<AudioManager>();
-		Root("SceneLoadManager").AddComponent<SceneLoadManager>();
-		Root("GlobalData").AddComponent<GlobalData>();
-		Root("HotelTimeManager").AddComponent<HotelTimeManager>();
-		Root("SocialManager", "SocialManager").AddComponent<SocialManager>();
-		Root("TelvovoAdsManagerController").AddComponent<TelvovoAdsManagerController>();
-		Player.EndDefer();
-		Player.Step();
-		Debug.unityLogger.logEnabled = true;
-	}
-
-	/// <summary>How many times the sound was played (0 when it was never set).</summary>
-	public static int Played(string sound)
-	{
-		Transform t = AudioManager.instance.transform.Find(sound);
-		return t == null ? 0 : t.GetComponent<AudioSource>().PlayCount;
-	}
-
 	// ---- the scenes ------------------------------------------------------------------------
 
-	/// <summary>Registers the scenes the story passes through, in a table of their names, and the prefabs they load.</summary>
+	/// <summary>Registers the scenes the story passes through and the prefabs they load (after
+	/// EndingsGalleryScenes.App, which makes the app objects and the Load scene).</summary>
 	public static void Register()
 	{
-		SceneManager.Register("Load", () => Root("SceneManager", "SceneManager").AddComponent<SM_Load>());
-		SceneManager.Register("OP", () => MakeUI());
-		SceneManager.Register("Home", () => MakeUI());
-		SceneManager.Register("MyRoom", () => MakeUI());
-		SceneManager.Register("Title", () => MakeUI());
+		foreach (string name in new[] { "OP", "Home", "MyRoom", "Title" })
+			SceneManager.Register(name, () => MakeUI());
 		SceneManager.Register("ChapterTitle", ChapterTitle);
 		SceneManager.Register("Game", Game);
 		SceneManager.Register("LoadForGame", LoadForGame);
@@ -158,68 +49,24 @@ public static class StoryScenes
 		RegisterPrefabs();
 	}
 
-	/// <summary>Loads a scene at once, as the player does when it is opened.</summary>
-	public static void Open(string scene)
+	/// <summary>A scene's NGUI root, its anchors tagged as the stage classes find them ("Top", "Middle", "Bottom").</summary>
+	static UI MakeUI()
 	{
-		SceneManager.LoadNow(scene);
-	}
-
-	/// <summary>The scene's UI: "UI Root", its camera (tagged MainCamera, with the UICamera), the anchors and the RayBlock.</summary>
-	public sealed class UI
-	{
-		public GameObject root, camera, top, middle, bottom;
-	}
-
-	public static UI MakeUI()
-	{
-		var ui = new UI { root = Root("UI Root") };
-		ui.camera = Child(ui.root, "Camera");
-		ui.camera.tag = "MainCamera";
-		ui.camera.AddComponent<UICamera>();
-		ui.top = Child(ui.root, "TopObj");
+		UI ui = SceneUI();
 		ui.top.tag = "Top";
-		ui.middle = Child(ui.root, "MiddleObj");
 		ui.middle.tag = "Middle";
-		ui.bottom = Child(ui.root, "BottomObj");
 		ui.bottom.tag = "Bottom";
-		RayBlock block = Add<RayBlock>(ui.root, "RayBlock");
-		Set(block, "ParentUIRoot", ui.root);
-		Set(block, "InstRayBlock", Resources.Load<GameObject>("Test/RayBlockPanel"));
 		return ui;
 	}
 
-	static T Manager<T>(UI ui) where T : MainSceneManager
+	/// <summary>The header (EndingsGalleryScenes.Header) with its answer, shop and title buttons.</summary>
+	static void HeaderWithButtons(CommonSceneManager sm, UI ui)
 	{
-		T sm = Root("SceneManager", "SceneManager").AddComponent<T>();
-		sm.goUIRootObj = ui.root;
-		sm.goTopObj = ui.top;
-		sm.goMiddleObj = ui.middle;
-		sm.goBottomObj = ui.bottom;
-		return sm;
-	}
-
-	/// <summary>The header of the scenes that show tickets and coins, with its answer and shop buttons.</summary>
-	static Common_header Header(CommonSceneManager sm, UI ui)
-	{
-		Common_header header = Add<Common_header>(ui.top, "Common_header");
-		GameObject goTicket = Child(header.gameObject, "header_ticket");
-		for (int i = 1; i <= 5; i++) Add<UISprite>(goTicket, "ticket_barS/ticket_bar_" + i);
-		Add<UILabel>(goTicket, "header_ticket_frame/Label_TicketCount");
-		GameObject goCoin = Child(header.gameObject, "header_coin");
-		Add<UILabel>(goCoin, "Label_CoinCount");
-		GameObject goBell = Child(header.gameObject, "header_bell");
-		Add<UILabel>(goBell, "Label_CoinCount");
-		GameObject goShop = Button(header.gameObject, "button_header_shop", "click_shop", header.gameObject);
-		Child(goShop, "home_timesale");
-		Set(header, "go_header_ticket", goTicket);
-		Set(header, "go_header_coin", goCoin);
-		Set(header, "go_header_bell", goBell);
-		Set(header, "go_button_header_shop", goShop);
-		Set(header, "go_button_header_answer", Button(header.gameObject, "button_header_answer", "click_answer", header.gameObject));
-		Set(header, "go_button_Title", Button(header.gameObject, "button_Title", "click_MoveTitle", header.gameObject));
-		Set(header, "go_Text_PlaceName", Child(header.gameObject, "Text_PlaceName"));
-		Set(sm, "GC_Common_header", header);
-		return header;
+		Header(sm, ui);
+		GameObject go = ui.top.transform.Find("Common_header").gameObject;
+		Button(go, "button_header_answer", target: go, method: "click_answer");
+		Button(go, "button_header_shop", target: go, method: "click_shop");
+		Button(go, "button_Title", target: go, method: "click_MoveTitle");
 	}
 
 	static CsvManager Tables(GameObject parent, params string[] names)
@@ -237,7 +84,7 @@ public static class StoryScenes
 		Set(sm, "GC_CsvManager", Tables(sm.gameObject, "ChapterTitle"));
 		Add<UILabel>(ui.middle, "StageStart/Label_ChapterNo");
 		Add<UILabel>(ui.middle, "StageStart/Label_ChapterTitle");
-		Button(ui.middle, "StageStart/btn_Tap", "click_MoveGame");
+		Button(ui.middle, "StageStart/btn_Tap", method: "click_MoveGame");
 	}
 
 	/// <summary>GameOver and GameOver2: the tap that shows after a while and goes home.</summary>
@@ -245,7 +92,7 @@ public static class StoryScenes
 	{
 		UI ui = MakeUI();
 		SM_GameOver sm = Manager<SM_GameOver>(ui);
-		sm.goTap = Button(ui.middle, "Tap", "SceneLoad_MyPage");
+		sm.goTap = Button(ui.middle, "Tap", method: "SceneLoad_MyPage");
 		sm.goTap.SetActive(false);
 	}
 
@@ -257,8 +104,8 @@ public static class StoryScenes
 		UI ui = MakeUI();
 		SM_Game sm = Manager<SM_Game>(ui);
 		sm.gameObject.AddComponent<ItemManager>();
-		Header(sm, ui);
-		sm.goCameraUI = ui.camera;
+		HeaderWithButtons(sm, ui);
+		sm.goCameraUI = Child(ui.root, "Camera");
 		sm.goCameraGame = Child(ui.root, "CameraGame");
 		sm.goCameraGame.AddComponent<UICamera>();
 
@@ -282,14 +129,14 @@ public static class StoryScenes
 		GameObject tenmetu = Child(sm.goTalkCommon, "tenmetu");
 		Fade(tenmetu);
 		tenmetu.AddComponent<TweenPosition>().enabled = false;
-		sm.goTap = Button(sm.goTalkCommon, "Tap", "Call_TapEvent");
+		sm.goTap = Button(sm.goTalkCommon, "Tap", method: "Call_TapEvent");
 		sm.goTyperText = Hidden(sm.goTalkCommon, "TyperText");
 		TypingText typer = sm.goTyperText.AddComponent<TypingText>();
 		typer.fNormalSpeedText = 0.05f;
 		typer.fFastSpeedText = 0.001f;
 		typer.fHighSpeedText = 0.03f;
 		typer.fLowSpeedText = 0.1f;
-		sm.goSkip = Button(ui.top, "Skip", "Call_TextSkip");
+		sm.goSkip = Button(ui.top, "Skip", method: "Call_TextSkip");
 
 		// The talking character.
 		CharacterInstanceManager chara = Add<CharacterInstanceManager>(sm.goMiddleObj_UI, "Character");
@@ -304,22 +151,30 @@ public static class StoryScenes
 		sm.goBackLog = Hidden(ui.top, "BackLog");
 		Add<UIScrollView>(sm.goBackLog, "Scroll View");
 		sm.uilBackLog = Add<UILabel>(sm.goBackLog, "Scroll View/Label");
-		Button(sm.goBackLog, "Close", "closeBackLog");
+		Button(sm.goBackLog, "Close", method: "closeBackLog");
 		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
-		Button(sm.goMiddleBtn, "bt_Log", "openBackLog");
+		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
 		sm.goMenuReset = Button(ui.middle, "MenuReset");
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 
 		// The footer: search, file and move; the menus they open.
+		// The footer's menu (the talk-speed button opens it) with the auto buttons; its "Footer" clip
+		// calls Animation_Init at its start and Animation_Finished at its end.
 		sm.goFooter = Child(ui.bottom, "Footer");
-		Hidden(sm.goFooter, "SettingMenu");
-		Child(sm.goFooter, "SettingMenu/bt_Close");
+		GameObject menu = Hidden(sm.goFooter, "SettingMenu");
+		Button(menu, "bt_Close", target: sm.goFooter, method: "WindowClose");
+		Button(menu, "bt_Auto", method: "Call_TextAuto", arg: 1);
+		Button(menu, "bt_Auto2", method: "Call_TextAuto", arg: 2);
 		Child(sm.goFooter, "AutoModeButton/Auto");
 		Child(sm.goFooter, "AutoModeButton/Auto_2");
-		sm.goFooter.AddComponent<Animation>();
+		var clip = new AnimationClip { length = 0.3f };
+		clip.AddEvent(new AnimationEvent { functionName = "Animation_Init", time = 0f });
+		clip.AddEvent(new AnimationEvent { functionName = "Animation_Finished", time = 0.3f });
+		sm.goFooter.AddComponent<Animation>().AddClip(clip, "Footer");
 		sm.goFooter.AddComponent<Am_Footer>();
+		Button(sm.goMiddleBtn, "bt_TalkSpeedMenu", target: sm.goFooter, method: "WindowOpen");
 		sm.goSearchBtn = SpriteButton(sm.goFooter, "btn_Search", "openFooterMenu", new[] { "Search", "SoundOn" });
 		sm.goFileBtn = SpriteButton(sm.goFooter, "btn_File", "openFooterMenu", new[] { "File", "SoundOn" });
 		sm.goMoveBtn = SpriteButton(sm.goFooter, "btn_Move", "openFooterMenu", new[] { "Move", "SoundOn" });
@@ -426,7 +281,7 @@ public static class StoryScenes
 	static void LoadForGame()
 	{
 		UI ui = MakeUI();
-		Header(Manager<SM_LoadForGame>(ui), ui);
+		HeaderWithButtons(Manager<SM_LoadForGame>(ui), ui);
 	}
 
 	/// <summary>Mission: the cat, the two banners that slide in and out, the text and the door.</summary>
@@ -455,7 +310,7 @@ public static class StoryScenes
 	{
 		UI ui = MakeUI();
 		SM_StageSelect sm = Manager<SM_StageSelect>(ui);
-		Header(sm, ui);
+		HeaderWithButtons(sm, ui);
 		Set(sm, "GC_CsvManager", Tables(sm.gameObject, "StageSelect"));
 		Set(sm, "uit_ChapterBannerS", new[] { Add<UITexture>(ui.middle, "Banner/Front"), Add<UITexture>(ui.middle, "Banner/Back") });
 		Set(sm, "twa_ChapterBanner_Front", Fade(Child(ui.middle, "Banner/Front")));
@@ -467,7 +322,7 @@ public static class StoryScenes
 		Array tabs = Array.CreateInstance(tabType, 8);
 		for (int i = 0; i < 8; i++)
 		{
-			GameObject tab = Button(ui.middle, "Header/Chapters/Chapter" + (i + 1), "click_ChapterButton", null, i);
+			GameObject tab = Button(ui.middle, "Header/Chapters/Chapter" + (i + 1), method: "click_ChapterButton", arg: i);
 			object c = Activator.CreateInstance(tabType);
 			Set(c, "uiwMain", tab.AddComponent<UIWidget>());
 			Set(c, "uisBtn", Add<UISprite>(tab, "Sprite"));
@@ -490,16 +345,16 @@ public static class StoryScenes
 
 		Add<UILabel>(ui.middle, "Texture_Title/Label_Count");
 		Add<UILabel>(ui.middle, "Header/chapter_number/Label_chapter_number");
-		Button(ui.middle, "Header/button_readS/button_read", "click_ReadBack");
+		Button(ui.middle, "Header/button_readS/button_read", method: "click_ReadBack");
 		Child(ui.middle, "Header/button_readS/button_read_ok");
-		Button(ui.middle, "Header/btn_Home", "click_MoveHome");
+		Button(ui.middle, "Header/btn_Home", method: "click_MoveHome");
 	}
 
 	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission
 	/// and hint icons, the early-clear mark on the chapter's last stage; a tap asks for the stage.</summary>
 	static GameObject CreateStage(int chapter)
 	{
-		GameObject go = Root("CreateStage_" + chapter);
+		GameObject go = new GameObject("CreateStage_" + chapter);
 		go.AddComponent<CreateStage>();
 		string[,] missions = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/Mission_Data", true, false);
 		var answers = MyExtensions.LoadCSVToListDictionary("StageAnswer");
@@ -514,8 +369,8 @@ public static class StoryScenes
 			Set(sb, "pStageNo", stage);
 			sb.uilTitle = Add<UILabel>(btn, "Label_Title");
 			sb.uilTitle.text = csv;
-			Set(sb, "goIconMission", Button(btn, "icon_Mission", "click_MissionButtton", btn));
-			Set(sb, "goIconHint", Button(btn, "icon_Hint", "click_HintButtton", btn));
+			Set(sb, "goIconMission", Button(btn, "icon_Mission", method: "click_MissionButtton", target: btn));
+			Set(sb, "goIconHint", Button(btn, "icon_Hint", method: "click_HintButtton", target: btn));
 			Child(btn, "icon_EarlyClearFlg");
 			bool bMission = false;
 			for (int i = 0; i < missions.GetLength(0); i++) bMission |= missions[i, 0] == csv;
@@ -535,13 +390,6 @@ public static class StoryScenes
 
 	static void RegisterPrefabs()
 	{
-		Resources.RegisterPrefab("Test/RayBlockPanel", () => new GameObject("RayBlockPanel", typeof(BoxCollider)));
-		Resources.RegisterPrefab("Effect/BlackFadeOut_Panel", () =>
-		{
-			GameObject go = new GameObject("BlackFadeOut_Panel", typeof(UIPanel));
-			Add<UISprite>(go, "Fade").gameObject.AddComponent<TweenAlpha>();
-			return go;
-		});
 		for (int chapter = 1; chapter <= 8; chapter++)
 		{
 			int c = chapter;
@@ -557,22 +405,14 @@ public static class StoryScenes
 		Resources.RegisterPrefab("PopUpView/PopUp_ReviewView", PopUp_ReviewView);
 		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClearMini", PopUp_EarlyClearMini);
 		Resources.RegisterPrefab("PopUpView/PopUp_StageCompSNSshare", PopUp_StageCompSNSshare);
-		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () =>
-		{
-			Popup_HomeReturn popup = Popup<Popup_HomeReturn>("Popup_HomeReturn", "Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2");
-			PopupButton(popup, "Btn_Yes", "Btn_Yes_Click");
-			return popup.gameObject;
-		});
+		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () => Popup<Popup_HomeReturn>(
+			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
-		Resources.RegisterPrefab("PopUpView/PopUp_DontEnoughCoin", () =>
-		{
-			PopUp_DontEnoughCoin popup = Popup<PopUp_DontEnoughCoin>("PopUp_DontEnoughCoin", "Label/confirm_Title", "Label/confirm_Info");
-			PopupButton(popup, "Btn_Shop", "Btn_Click_Shop");
-			return popup.gameObject;
-		});
+		Resources.RegisterPrefab("PopUpView/PopUp_DontEnoughCoin", () => Popup<PopUp_DontEnoughCoin>(
+			"Label/confirm_Title", "Label/confirm_Info", "Btn_Shop:Btn_Click_Shop").gameObject);
 		Resources.RegisterPrefab("PopUpView/PopUp_ContentsOpen", () =>
 		{
-			PopUp_ContentsOpen popup = Popup<PopUp_ContentsOpen>("PopUp_ContentsOpen", "Label/confirm_Title", "Info_text/Label", "Info_Img/Label");
+			PopUp_ContentsOpen popup = Popup<PopUp_ContentsOpen>("Label/confirm_Title", "Info_text/Label", "Info_Img/Label");
 			Hidden(popup.gameObject, "PopUpBase/Info_text");
 			Hidden(popup.gameObject, "PopUpBase/Info_Img");
 			Set(popup, "uisProfile", Add<UISprite>(popup.gameObject, "PopUpBase/Info_Img/Profile"));
@@ -582,35 +422,20 @@ public static class StoryScenes
 		Resources.RegisterPrefab("PopUpView/PopUp_Answers", PopUp_Answers);
 	}
 
-	/// <summary>A popup: its component, the table named after it, the base that grows in, the given labels
-	/// under the base, and the close button.</summary>
-	static T Popup<T>(string name, params string[] labels) where T : PopUpManager
-	{
-		GameObject go = new GameObject(name, typeof(UIPanel));
-		T popup = go.AddComponent<T>();
-		Set(popup, "CsvNameList", new[] { name });
-		GameObject basis = Child(go, "PopUpBase");
-		TweenScale grow = basis.AddComponent<TweenScale>();
-		grow.from = Vector3.zero;
-		grow.to = Vector3.one;
-		grow.duration = 0.2f;
-		Set(popup, "goPopUpBase", basis);
-		Set(popup, "TwS_Sprite_Popup", grow);
-		Set(popup, "uis_BackOverRay", Add<UISprite>(go, "BackOverRay"));
-		foreach (string label in labels) Add<UILabel>(basis, label);
-		PopupButton(popup, "Btn_Close", "Btn_Close_Click");
-		return popup;
-	}
+	/// <summary>A popup (EndingsGalleryScenes.Popup) whose table is named after it: its labels and "path:method" buttons.</summary>
+	static T Popup<T>(params string[] parts) where T : PopUpManager =>
+		EndingsGalleryScenes.Popup<T>(new[] { typeof(T).Name }, parts).GetComponent<T>();
 
-	/// <summary>A button of the popup whose tap sends the method to the popup.</summary>
-	static GameObject PopupButton(Component popup, string path, string method, object arg = null) =>
-		Button(popup.transform.Find("PopUpBase") != null ? popup.transform.Find("PopUpBase").gameObject : popup.gameObject, path, method, popup.gameObject, arg);
+	/// <summary>A button of the popup, under its base, whose tap sends the method with the argument to the popup.</summary>
+	static GameObject PopupButton(Component popup, string path, string method, object arg) =>
+		Button(popup.transform.Find("PopUpBase").gameObject, path, target: popup.gameObject, method: method, arg: arg);
 
 	/// <summary>The ticket popup: title, text and note; the five free tickets and the stock; yes / no, or the shop.</summary>
 	static GameObject PopUp_Ticket()
 	{
-		PopUp_Ticket popup = Popup<PopUp_Ticket>("PopUp_Ticket", "Title/Label_Title", "Info/Label_Info", "Info/Label_Attention",
-			"TicketsObj/Label_AddTiime", "TicketsObj/Stock_Ticket/Label_Ticket", "TicketsObj/Stock_Ticket/Label_Ticket_Next");
+		PopUp_Ticket popup = Popup<PopUp_Ticket>("Title/Label_Title", "Info/Label_Info", "Info/Label_Attention",
+			"TicketsObj/Label_AddTiime", "TicketsObj/Stock_Ticket/Label_Ticket", "TicketsObj/Stock_Ticket/Label_Ticket_Next",
+			"Button/Btn_Yes:Btn_Yes_Click", "Button/Btn_No:Btn_Close_Click", "Button_Shop/Btn_Shop:Btn_Shop_Click");
 		GameObject basis = popup.transform.Find("PopUpBase").gameObject;
 		Child(basis, "TicketsObj/Stock_Ticket").AddComponent<Animation>();
 		var free = new Transform[5];
@@ -622,40 +447,33 @@ public static class StoryScenes
 			free[i] = ticket.transform;
 		}
 		Set(popup, "tfFreeTicket", free);
-		PopupButton(popup, "Button/Btn_Yes", "Btn_Yes_Click");
-		PopupButton(popup, "Button/Btn_No", "Btn_Close_Click");
-		PopupButton(popup, "Button_Shop/Btn_Shop", "Btn_Shop_Click");
 		return popup.gameObject;
 	}
 
 	/// <summary>The mission popup: the EXP against the target and its buttons, or the mission complete.</summary>
 	static GameObject PopUp_Mission()
 	{
-		PopUp_Mission popup = Popup<PopUp_Mission>("PopUp_Mission", "MissionChallenge/Label_Challenge", "MissionChallenge/Label_Attention",
+		PopUp_Mission popup = Popup<PopUp_Mission>("MissionChallenge/Label_Challenge", "MissionChallenge/Label_Attention",
 			"MissionChallenge/PointList/mission_clearpoint1/Label", "MissionChallenge/PointList/mission_clearpoint2/Label",
-			"MissionChallenge/PointList/mission_clearpoint3/Label", "MissionComplete/Label_Complete");
+			"MissionChallenge/PointList/mission_clearpoint3/Label", "MissionComplete/Label_Complete", "MissionChallenge/Btn_Close:Btn_Close_Click");
 		Child(popup.gameObject, "PopUpBase/MissionChallenge/PointList/mission_clearpoint3/ImgClear");
 		PopupButton(popup, "MissionChallenge/BtnNext", "Btn_Event_Click", 1);
 		PopupButton(popup, "MissionChallenge/BtnNextRock", "Btn_Event_Click", 3);
 		PopupButton(popup, "MissionChallenge/BtnMyRoom", "Btn_Event_Click", 3);
-		PopupButton(popup, "MissionChallenge/Btn_Close", "Btn_Close_Click");
 		PopupButton(popup, "MissionComplete/BtnOK", "Btn_Event_Click", 2);
 		return popup.gameObject;
 	}
 
 	static GameObject PopUp_ReviewView()
 	{
-		PopUp_ReviewView popup = Popup<PopUp_ReviewView>("PopUp_ReviewView", "Label/confirm_Title", "Label/confirm_Info");
-		PopupButton(popup, "Button_1/Btn_Yes", "Btn_Yes_Click");
-		PopupButton(popup, "Button_1/Btn_No", "Btn_No_Click");
-		PopupButton(popup, "Button_2/Btn_Yes", "Btn_Yes_Click");
-		return popup.gameObject;
+		return Popup<PopUp_ReviewView>("Label/confirm_Title", "Label/confirm_Info",
+			"Button_1/Btn_Yes:Btn_Yes_Click", "Button_1/Btn_No:Btn_No_Click", "Button_2/Btn_Yes:Btn_Yes_Click").gameObject;
 	}
 
 	static GameObject PopUp_EarlyClearMini()
 	{
-		PopUp_EarlyClearMini popup = Popup<PopUp_EarlyClearMini>("PopUp_EarlyClearMini", "Label/confirm_Title",
-			"Info01/Label_Bonus1", "Info01/Label_Bonus2", "Info02/Label_Info", "Info04/Label_Info");
+		PopUp_EarlyClearMini popup = Popup<PopUp_EarlyClearMini>("Label/confirm_Title",
+			"Info01/Label_Bonus1", "Info01/Label_Bonus2", "Info02/Label_Info", "Info04/Label_Info", "Info02/Btn_NextStage:Btn_NextStage");
 		GameObject basis = popup.transform.Find("PopUpBase").gameObject;
 		Child(basis, "Effect");
 		Add<UITexture>(basis, "Info01/Still_earlystill");
@@ -669,34 +487,31 @@ public static class StoryScenes
 		Set(popup, "profile1Base2", two);
 		Set(popup, "texProfileThumbnail", new Texture[11]);
 		Set(popup, "texGallaryThumbnail", new Texture[8]);
-		PopupButton(popup, "Info02/Btn_NextStage", "Btn_NextStage");
 		return popup.gameObject;
 	}
 
 	static GameObject PopUp_StageCompSNSshare()
 	{
-		PopUp_StageCompSNSshare popup = Popup<PopUp_StageCompSNSshare>("PopUp_StageCompSNSshare",
-			"Common/confirm_Title", "Common/confirm_Info", "Common/confirm_Comp");
+		PopUp_StageCompSNSshare popup = Popup<PopUp_StageCompSNSshare>(
+			"Common/confirm_Title", "Common/confirm_Info", "Common/confirm_Comp", "Common/Btn_Share:Btn_Share_Click");
 		Set(popup, "GC_ShareMissionController", popup.gameObject.AddComponent<ShareMissionController>());
-		PopupButton(popup, "Common/Btn_Share", "Btn_Share_Click");
 		return popup.gameObject;
 	}
 
 	/// <summary>The read-back popup: the offer, then the confirmation with the buy button.</summary>
 	static GameObject PopUp_ReadBack()
 	{
-		PopUp_ReadBack popup = Popup<PopUp_ReadBack>("PopUp_ReadBack", "InfoBase/Label/Label_Yomikaesi_03");
+		PopUp_ReadBack popup = Popup<PopUp_ReadBack>("InfoBase/Label/Label_Yomikaesi_03",
+			"InfoBase/Btn_Yes:CheckBaceInit", "CheckBase/Btn_Buy:Btn_Buy_Coin");
 		GameObject basis = popup.transform.Find("PopUpBase").gameObject;
 		Set(popup, "BaseList", new[] { Child(basis, "InfoBase"), Hidden(basis, "CheckBase") });
-		PopupButton(popup, "InfoBase/Btn_Yes", "CheckBaceInit");
-		PopupButton(popup, "CheckBase/Btn_Buy", "Btn_Buy_Coin");
 		return popup.gameObject;
 	}
 
 	/// <summary>The answers popup: a table of cells made from a hidden cell, in a scroll view.</summary>
 	static GameObject PopUp_Answers()
 	{
-		PopUp_Answers popup = Popup<PopUp_Answers>("PopUp_Answers");
+		PopUp_Answers popup = Popup<PopUp_Answers>();
 		GameObject view = Child(popup.gameObject, "PopUpBase/Scroll View");
 		view.AddComponent<UIScrollView>();
 		popup.oTable = Add<UITable>(view, "Table");
@@ -711,7 +526,7 @@ public static class StoryScenes
 	{
 		Resources.RegisterPrefab("icon/" + name, () =>
 		{
-			GameObject go = Root(name, tag);
+			GameObject go = new GameObject(name) { tag = tag };
 			go.AddComponent<BoxCollider>();
 			go.AddComponent<UISprite>();
 			Hidden(go, "select");
@@ -730,7 +545,7 @@ public static class StoryScenes
 		go.AddComponent<TweenAlpha>().enabled = false;
 		for (int i = 1; i <= 4; i++)
 		{
-			GameObject ans = Button(go, "Ans" + i, "setQuestionAns", null, i.ToString());
+			GameObject ans = Button(go, "Ans" + i, method: "setQuestionAns", arg: i.ToString());
 			ans.AddComponent<UISprite>();
 			ans.AddComponent<TweenColor>().enabled = false;
 			Add<UILabel>(ans, "QuestionText");

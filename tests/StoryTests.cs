@@ -6,6 +6,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static EndingsGalleryScenes;
 
 public class StoryTests : World
 {
@@ -13,8 +14,14 @@ public class StoryTests : World
 
 	public StoryTests()
 	{
+		NtpTimeManager.NtpHost = ntp.Host;
+		NtpTimeManager.NtpPort = ntp.Port;
+		GlobalData.sPlayingCsvName = string.Empty;
+		GlobalData.iChallengeChapter = GlobalData.iChallengeStgNum = -1;
+		GlobalData.stSessionTicketPayDate = string.Empty;
+		GlobalData.bContinuousGame = false;
+		App();
 		StoryScenes.Register();
-		StoryScenes.App(ntp);
 	}
 
 	public override void Dispose()
@@ -25,9 +32,12 @@ public class StoryTests : World
 
 	static string Active => SceneManager.GetActiveScene().name;
 
+	/// <summary>The last errors and exceptions logged, for a failure's message.</summary>
+	static string Recent() => string.Join("\n", Debug.Logs.Where(l => l.type != LogType.Log).Select(l => l.message).Reverse().Take(5));
+
 	/// <summary>Runs frames until the scene is loaded (the fade, the Load scene, then the scene itself).</summary>
 	static void RunUntilScene(string scene, float seconds = 10f) =>
-		Assert.True(Player.RunUntil(() => Active == scene, seconds), "scene " + scene + " not reached; at " + Active + "\n" + string.Join("\n", Debug.Logs.Where(l => l.type != LogType.Log).Select(l => l.message)));
+		Assert.True(Player.RunUntil(() => Active == scene, seconds), "scene " + scene + " not reached; at " + Active + "\n" + Recent());
 
 	/// <summary>Runs frames, letting the time server's answer arrive, until the condition holds.</summary>
 	static void RunUntilAnswered(System.Func<bool> condition)
@@ -37,7 +47,7 @@ public class StoryTests : World
 			Player.Step();
 			Thread.Sleep(2);
 		}
-		Assert.True(condition(), string.Join("\n", Debug.Logs.Skip(Debug.Logs.Count - 25).Where(l => !l.message.StartsWith("山本")).Select(l => l.type + " " + l.message)));
+		Assert.True(condition(), Recent());
 	}
 
 	static GameObject Find(string path) => GameObject.Find(path);
@@ -50,10 +60,10 @@ public class StoryTests : World
 	[Fact]
 	public void GameOverPlaysItsMusicAndAfterFiveSecondsATapGoesHome()
 	{
-		StoryScenes.Open("GameOver2");
+		SceneManager.LoadNow("GameOver2");
 		Player.Step();
-		Assert.Equal(1, StoryScenes.Played("gameover2"));
-		Assert.Equal(0, StoryScenes.Played("gameover"));
+		Assert.Equal(1, Played("gameover2"));
+		Assert.Equal(0, Played("gameover"));
 
 		GameObject tap = Find("SceneManager").GetComponent<SM_GameOver>().goTap;
 		Player.Run(5f);
@@ -70,17 +80,18 @@ public class StoryTests : World
 	public void ChapterTitleShowsTheChapterAndATapOpensTheGame()
 	{
 		StageDataManager.instance.MainStory_StartSetting("3_0", 0);
-		StoryScenes.Open("ChapterTitle");
+		SceneManager.LoadNow("ChapterTitle");
 		Player.Step();
 		Assert.Equal("第3章", Label("UI Root/MiddleObj/StageStart/Label_ChapterNo"));
 		Assert.Equal("第3章のはじまり", Label("UI Root/MiddleObj/StageStart/Label_ChapterTitle"));
-		Assert.Equal(1, StoryScenes.Played("stagestart"));
+		Assert.Equal(1, Played("stagestart"));
 
 		Player.Run(1.6f);
 		Tap("UI Root/MiddleObj/StageStart/btn_Tap");
-		Assert.Equal(1, StoryScenes.Played("kaien"));
+		Assert.Equal(1, Played("kaien"));
 		RunUntilScene("Game");
 		Assert.Equal(new[] { "ChapterTitle", "Load", "Game" }, SceneManager.History.ToArray());
+		Assert.Empty(Exceptions());
 	}
 
 	// ---- playing a stage -------------------------------------------------------------------
@@ -93,14 +104,14 @@ public class StoryTests : World
 		TypingText typer = Game.goTyperText.GetComponent<TypingText>();
 		Player.RunUntil(() => Game.goTyperText.activeSelf && !typer.bAnimeStart && Game.uilFullLabel.text == line, 10f);
 		Player.Run(0.2f);
-		Assert.True(line == Game.uilFullLabel.text, Game.uilFullLabel.text + "\n" + string.Join("\n", Debug.Logs.Skip(Debug.Logs.Count - 60).Select(l => l.message)));
+		Assert.True(line == Game.uilFullLabel.text, "the talk shows " + Game.uilFullLabel.text + "\n" + Recent());
 	}
 
 	[Fact]
-	public void ATutorialStageTypesItsLinesThenClearsAndTheNextOneFollowsSeamlessly()
+	public void ATutorialStageTypesItsLinesOnTapsOrByItselfThenClearsAndTheNextOneFollowsSeamlessly()
 	{
 		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Player.Step();
 		Assert.NotNull(Game.GetComponent<Stg_1_2>());
 
@@ -115,8 +126,13 @@ public class StoryTests : World
 		Assert.Equal("わたし", Game.UilNameRabel.text);
 		Assert.Equal(Color.white, Game.uilFullLabel.color);
 
-		Tap(Game.goTap);
+		// Auto, from the footer's menu: the talk moves on by itself, and stops at the stage's end.
+		Tap("UI Root/MiddleObj/MiddleBtn/bt_TalkSpeedMenu");
+		Player.Run(0.4f);
+		Tap("UI Root/BottomObj/Footer/SettingMenu/bt_Auto");
+		Assert.True(Find("UI Root/BottomObj/Footer/AutoModeButton/Auto").activeSelf);
 		Line("次の場所へ向かう。");
+		Assert.False(Find("UI Root/BottomObj/Footer").transform.Find("AutoModeButton").gameObject.activeSelf);
 
 		// The back log holds the lines read, each under its speaker's name.
 		Tap("UI Root/MiddleObj/MiddleBtn/bt_Log");
@@ -145,7 +161,7 @@ public class StoryTests : World
 	public void SkipStopsAtAQuestionWhichShowsItsAnswersAndTheOneChosenLeadsOnMarkedWhenAskedAgain()
 	{
 		StageDataManager.instance.MainStory_StartSetting("5_28", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Line("第5章 第28話。");
 		Tap(Game.goSkip);
 		Line("どちらの扉を開けよう？");
@@ -160,7 +176,7 @@ public class StoryTests : World
 		Assert.False(menu.Find("Ans1/chk").gameObject.activeSelf);
 		Assert.False(Game.goTap.activeSelf);
 		Tap(menu.Find("Ans1").gameObject);
-		Assert.Equal(1, StoryScenes.Played("get"));
+		Assert.Equal(1, Played("get"));
 		Line("右の扉は開かなかった。");
 		Assert.Null(Answers());
 
@@ -184,14 +200,14 @@ public class StoryTests : World
 	public void AStagesSceneryAndAnItemPickedUpInTheTalkAreShownThenItsSearchTalkGoesOnAndTheStageKeepsThem()
 	{
 		StageDataManager.instance.MainStory_StartSetting("8_6", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Line("第8章 第6話。");
 		Assert.Equal("駅", Game.UilPlaceNameRabel.text);
 		Assert.NotNull(Game.goBottomObj.transform.Find("bg_station(Clone)"));
 		Assert.Equal("bar", AudioManager.instance.PlayBGMName);
 		Tap(Game.goTap);
 		Line("机の上に何かある。");
-		Assert.Equal(1, StoryScenes.Played("don"));
+		Assert.Equal(1, Played("don"));
 		Assert.True(Game.GC_StillManager.goScrollStill.transform.Find("Scroll View").gameObject.activeSelf);
 		Tap(Game.goTap);
 
@@ -200,7 +216,7 @@ public class StoryTests : World
 		Assert.False(Game.goTalkCommon.activeSelf);
 		Assert.Equal("kirikopuzzle", Game.goItemBack.transform.Find("item/itemNameLabel").GetComponent<UILabel>().text);
 		Assert.Equal("手に入れた品物。", Game.goItemBack.transform.Find("item/itemExplainLabel").GetComponent<UILabel>().text);
-		Assert.Equal(1, StoryScenes.Played("get"));
+		Assert.Equal(1, Played("get"));
 
 		// Closing it plays the item's search talk: SA_item_kirikopuzzle, which the script has as SE_.
 		Player.Step();
@@ -221,7 +237,7 @@ public class StoryTests : World
 	public void PresentingTheRightEvidenceToTheCharacterPlaysTheStagesSuccessTalk()
 	{
 		StageDataManager.instance.MainStory_StartSetting("2_11", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Line("第2章 第11話。");
 		Tap(Game.goTap);
 
@@ -249,7 +265,7 @@ public class StoryTests : World
 	public void TheWrongEvidenceEmptiesTheGaugeAndTheStageRoutesToItsBadEndThenGameOver()
 	{
 		StageDataManager.instance.MainStory_StartSetting("2_12", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Line("第2章 第12話。");
 		Assert.True(Game.goPowerGauge.activeSelf);
 		Tap(Game.goTap);
@@ -259,7 +275,7 @@ public class StoryTests : World
 
 		Line("それは違う。");
 		Assert.Equal(0f, Game.goEXPhide.GetComponent<UISprite>().fillAmount);
-		Assert.Equal(1, StoryScenes.Played("miss"));
+		Assert.Equal(1, Played("miss"));
 		Tap(Game.goTap);
 
 		// The bad end this stage routes to (2_21) is played on in the same scene, and ends the game.
@@ -302,7 +318,7 @@ public class StoryTests : World
 	public void AStageStartAsksForATicketAndOnYesSpendsAFreeOneAndOpensTheGame()
 	{
 		ReadUpTo("2_7");
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Step();
 		Tap("UI Root/MiddleObj/Header/Chapters/Chapter2");
 		Player.Step();
@@ -312,10 +328,10 @@ public class StoryTests : World
 		Assert.Equal("チケットを1枚使って進みますか？", PopupLabel(popup, "Info/Label_Info"));
 		Assert.True(popup.transform.Find("PopUpBase/TicketsObj").gameObject.activeSelf);
 		Assert.Equal("+0", PopupLabel(popup, "TicketsObj/Stock_Ticket/Label_Ticket"));
-		Assert.Equal(1, StoryScenes.Played("pera"));
+		Assert.Equal(1, Played("pera"));
 
 		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
-		RunUntilAnswered(() => StoryScenes.Played("start") == 1);
+		RunUntilAnswered(() => Played("start") == 1);
 		RunUntilScene("Game");
 		Assert.Equal(4, PlayerPrefs.GetInt("Ticket.Free"));
 		Assert.Equal("2_7", PlayerPrefs.GetString("Playing.CsvName"));
@@ -341,7 +357,7 @@ public class StoryTests : World
 	public void TutorialReadBackAndBadEndStagesAreFreeAndWithoutTicketsTheShopIsOffered()
 	{
 		ReadUpTo("1_3");
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Step();
 
 		// Until 2_5 is read the stages are the tutorial's: free.
@@ -378,7 +394,7 @@ public class StoryTests : World
 	{
 		ReadUpTo("2_8");
 		StageDataManager.instance.MainStory_StartSetting("2_7", 0);
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Step();
 
 		PopUp_Ticket popup = Ask("2_7");
@@ -400,7 +416,7 @@ public class StoryTests : World
 	[Fact]
 	public void TheFirstStageOpensTheOpeningAndAChaptersFirstTheChapterTitleAfterTheEarlyClearSkip()
 	{
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Step();
 		Tap(Ask("1_0").transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
 		RunUntilAnswered(() => Active == "OP");
@@ -409,7 +425,7 @@ public class StoryTests : World
 		// Chapter 2 raced and still in time: asking for 3_0 first offers to end the race there.
 		ReadUpTo("3_0");
 		PlayerPrefs.SetString("EarlyClearing.ChapterComp", "21000000");
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Run(0.1f);
 		Find("SceneManager").GetComponent<SM_StageSelect>().StageButtonAction(1, "3_0");
 		RunUntilAnswered(() => Object.FindObjectOfType<PopUp_EarlyClearMini>() != null);
@@ -446,7 +462,7 @@ public class StoryTests : World
 			StageDataManager.instance.MainStory_StartSetting(chapter[i], 0);
 			StageDataManager.instance.MainStory_ClearSetting(chapter[i + 1]);
 		}
-		StoryScenes.Open("Home");
+		SceneManager.LoadNow("Home");
 		SingletonMB<SceneLoadManager>.Instance.LoadScene_StageClear(0.5f);
 		RunUntilScene("LoadForGame");
 
@@ -483,7 +499,7 @@ public class StoryTests : World
 		StageDataManager.instance.MainStory_StartSetting("2_2", 0);
 		StageDataManager.instance.MainStory_ClearSetting("2_3");
 		AppManager.instance.GC_ExpManager.ExpUpdate(40);
-		StoryScenes.Open("LoadForGame");
+		SceneManager.LoadNow("LoadForGame");
 
 		PopUp_Mission mission = null;
 		RunUntilAnswered(() => (mission = Object.FindObjectOfType<PopUp_Mission>()) != null);
@@ -501,7 +517,7 @@ public class StoryTests : World
 		RunUntilScene("Mission");
 		Player.Step();
 		SM_Mission sm = Find("SceneManager").GetComponent<SM_Mission>();
-		Assert.Equal(1, StoryScenes.Played("mission_start"));
+		Assert.Equal(1, Played("mission_start"));
 		Assert.True(Player.RunUntil(() => sm.goDoor.activeSelf, 10f));
 		sm.FinishAnimation();
 		RunUntilScene("LoadForGame");
@@ -524,7 +540,7 @@ public class StoryTests : World
 	{
 		ReadUpTo("2_7");
 		PlayerPrefs.SetString("EarlyClearing.ChapterComp", "21000000");
-		StoryScenes.Open("StageSelect");
+		SceneManager.LoadNow("StageSelect");
 		Player.Run(0.1f);
 
 		Assert.Equal("読んだ話 13/213", Label(Middle + "Texture_Title/Label_Count"));
@@ -579,12 +595,12 @@ public class StoryTests : World
 	public void TheHeadersAnswerButtonShowsOnlyForAStageWithAnswersAndListsThemAfterTheMovie()
 	{
 		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Player.Step();
 		Assert.False(Find("UI Root/TopObj/Common_header").transform.Find("button_header_answer").gameObject.activeSelf);
 
 		StageDataManager.instance.MainStory_StartSetting("1_1", 0);
-		StoryScenes.Open("Game");
+		SceneManager.LoadNow("Game");
 		Player.Step();
 		Tap("UI Root/TopObj/Common_header/button_header_answer");
 		PopUp_Answers popup = Popup<PopUp_Answers>();

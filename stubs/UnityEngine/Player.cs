@@ -275,9 +275,7 @@ namespace UnityEngine
 				&& v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 			{
 				// a [Serializable] class is copied field by field, as Unity's serializer does
-				Type vt = v.GetType();
-				object copy = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(vt, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
+				object copy = Activator.CreateInstance(v.GetType(), true);
 				CopyFields(v, copy, typeof(object), map);
 				return copy;
 			}
