@@ -1,12 +1,14 @@
 /*
- * The prefabs the boot, the title and its start button load from Resources, registered at their
- * paths since the prefab files were not written: each holds the component the code gets from it
- * and the children and references that component reads; buttons carry the collider a tap needs.
- * Nothing is laid out or drawn.
+ * The prefabs the game loads from Resources, registered at their paths since the prefab files were
+ * not written: here those of the boot and the title's start button; the title's and home's popups
+ * (TitleHome.cs), the shop's, bonuses' and early-clear ones (ShopBonus.cs) and the story's
+ * (Story.cs) are registered with them; MyRoom's and the gallery's with their scenes (MyRoom.cs,
+ * EndingsGallery.cs). Each holds the component the code gets from it and the children and
+ * references that component reads; buttons carry the collider a tap needs. Nothing is laid out or drawn.
  */
 using UnityEngine;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	/// <summary>Where the scenes' RayBlock finds the blocker it clones (a prefab the scenes referred to, not one under Resources).</summary>
 	public const string RayBlockPanel = "Host/RayBlockPanel";
@@ -19,10 +21,13 @@ public static class Prefabs
 		Resources.RegisterPrefab("PopUpView/PopUp_Text", PopUp_Text);
 		Resources.RegisterPrefab("PopUpView/CheckInternetDialog", () => Dialog<CheckInternetDialog>("CheckInternetDialog"));
 		Resources.RegisterPrefab("PopUpView/ReturnTitleDialog", () => Dialog<ReturnTitleViewController>("ReturnTitleDialog"));
+		RegisterTitleHome();
+		RegisterShopBonus();
+		RegisterStory();
 	}
 
 	/// <summary>The black panel SceneLoadManager fades in over a scene change: its "Fade" child's TweenAlpha runs as long as the wait.</summary>
-	static GameObject BlackFadeOut_Panel()
+	public static GameObject BlackFadeOut_Panel()
 	{
 		GameObject go = new GameObject("BlackFadeOut_Panel", typeof(UIPanel));
 		GameObject fade = Build.Child(go, "Fade");
@@ -45,7 +50,7 @@ public static class Prefabs
 	}
 
 	/// <summary>The asset-bundle popup: the confirmation (download / close), the progress, and the result (play).</summary>
-	static GameObject PopUp_AssetBundle()
+	public static GameObject PopUp_AssetBundle()
 	{
 		GameObject go = new GameObject("PopUp_AssetBundle", typeof(UIPanel));
 		PopUp_AssetBundle popup = go.AddComponent<PopUp_AssetBundle>();
@@ -87,7 +92,7 @@ public static class Prefabs
 		Build.Add<UILabel>(popup, "confirmData/confirm_Title");
 		Build.Add<UILabel>(popup, "confirmData/confirm_Info");
 		Build.Add<UILabel>(popup, "Attention");
-		Build.TargetButton(popup, "Btn_Yes", go, "Btn_Yes_Clicked");
+		Build.Button(popup, "Btn_Yes", go, "Btn_Yes_Clicked");
 		go.AddComponent<T>();
 		return go;
 	}

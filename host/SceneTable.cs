@@ -5,7 +5,8 @@
  * UI hangs from ("UI Root", its camera tagged "MainCamera" with the UICamera, the anchors TopObj,
  * MiddleObj and BottomObj tagged "Top", "Middle" and "Bottom", the scene's RayBlock), and only the
  * objects and references its manager reads in its Awake and Start; nothing is laid out.
- * Register also registers the prefabs those scenes and their first taps load (Prefabs.cs).
+ * The scenes are built by area (TitleHome.cs, Story.cs, StoryScenes.cs, MyRoom.cs, EndingsGallery.cs);
+ * Register also registers the prefabs those scenes and their taps load (Prefabs.cs and the same files).
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,52 +31,35 @@ public static partial class SceneTable
 		SceneManager.Register(SceneLoadManager.SceneName_Game, Game);
 		SceneManager.Register(SceneLoadManager.SceneName_LoadForGame, LoadForGame);
 		SceneManager.Register(SceneLoadManager.SceneName_Mission, Mission);
-		SceneManager.Register(SceneLoadManager.SceneName_MyRoom, MyRoom);
-		SceneManager.Register(SceneLoadManager.SceneName_Gallery, Gallery);
-		SceneManager.Register(SceneLoadManager.SceneName_SpecialStory, SpecialStory);
-		SceneManager.Register(SceneLoadManager.SceneName_TrueEnd, TrueEnd);
-		SceneManager.Register(SceneLoadManager.SceneName_AnotherEnd, AnotherEnd);
+		MyRoomScene.Register();
 		SceneManager.Register(SceneLoadManager.SceneName_GameOver, GameOver);
-		SceneManager.Register(SceneLoadManager.SceneName_GameOver2, GameOver2);
-		SceneManager.Register(SceneLoadManager.SceneName_EndCredits, EndCredits);
+		SceneManager.Register(SceneLoadManager.SceneName_GameOver2, GameOver);
+		EndingsGalleryScene.Register();
 	}
 
 	// ---- what every scene has ------------------------------------------------------------
 
-	/// <summary>The scene's UI: "UI Root", its camera and the three anchors, with the scene's RayBlock.</summary>
-	sealed class UI
+	/// <summary>The scene's CSV tables: a CsvManager holding the names it loads.</summary>
+	static CsvManager Tables(GameObject go, params string[] names)
 	{
-		public GameObject root, camera, top, middle, bottom;
+		CsvManager csv = go.AddComponent<CsvManager>();
+		Build.Set(csv, "CsvNameList", names);
+		return csv;
 	}
 
-	static UI MakeUI()
+	/// <summary>The builder the table registers under the scene's name (for tests that take a few of the scenes).</summary>
+	public static System.Action Scene(string name)
 	{
-		var ui = new UI { root = Build.Root("UI Root") };
-		ui.camera = Build.Child(ui.root, "Camera");
-		ui.camera.tag = "MainCamera";
-		ui.camera.AddComponent<UICamera>();
-		ui.top = Build.Child(ui.root, "TopObj");
-		ui.top.tag = "Top";
-		ui.middle = Build.Child(ui.root, "MiddleObj");
-		ui.middle.tag = "Middle";
-		ui.bottom = Build.Child(ui.root, "BottomObj");
-		ui.bottom.tag = "Bottom";
-
-		RayBlock block = Build.Add<RayBlock>(ui.root, "RayBlock");
-		Build.Set(block, "ParentUIRoot", ui.root);
-		Build.Set(block, "InstRayBlock", Resources.Load<GameObject>(Prefabs.RayBlockPanel));
-		return ui;
-	}
-
-	/// <summary>The scene's manager on the "SceneManager" root, with the anchors MainSceneManager holds.</summary>
-	static T Manager<T>(UI ui) where T : MainSceneManager
-	{
-		T sm = Build.Root("SceneManager", "SceneManager").AddComponent<T>();
-		sm.goUIRootObj = ui.root;
-		sm.goTopObj = ui.top;
-		sm.goMiddleObj = ui.middle;
-		sm.goBottomObj = ui.bottom;
-		return sm;
+		switch (name)
+		{
+			case "ChapterTitle": return ChapterTitle;
+			case "Game": return Game;
+			case "LoadForGame": return LoadForGame;
+			case "StageSelect": return StageSelect;
+			case "Mission": return Mission;
+			case "GameOver": case "GameOver2": return GameOver;
+			default: throw new System.ArgumentException(name);
+		}
 	}
 
 	// ---- the boot ------------------------------------------------------------------------
@@ -89,52 +73,15 @@ public static partial class SceneTable
 	/// <summary>Build index 1: the objects kept for the whole run (each its own root, as DontDestroyOnLoad keeps roots).</summary>
 	static void InitApp()
 	{
-		GameObject goApp = Build.Root("AppManager", "AppManager");
-		AppManager app = goApp.AddComponent<AppManager>();
-		goApp.AddComponent<StageDataManager>();
-		app.GC_TicketManager = goApp.AddComponent<TicketManager>();
-		app.GC_CoinManager = goApp.AddComponent<CoinManager>();
-		app.GC_ExpManager = goApp.AddComponent<ExpManager>();
-		app.GC_EarlyClearManager = goApp.AddComponent<EarlyClearManager>();
+		Build.AppObjects();
 
-		Build.Root("PPManager").AddComponent<PPManager>();
-
-		AbdlManager abdl = Build.Root("AbdlManager").AddComponent<AbdlManager>();
-		abdl.ResourcesLoad = true;
-		abdl.bundleNames = (string[])BundleNames.Clone();
-
-		Build.Root("AudioManager").AddComponent<AudioManager>();
-		Build.Root("SceneLoadManager").AddComponent<SceneLoadManager>();
-		Build.Root("GlobalData").AddComponent<GlobalData>();
-		Build.Root("HotelTimeManager").AddComponent<HotelTimeManager>();
-		Build.Root("SocialManager", "SocialManager").AddComponent<SocialManager>();
-		Build.Root("PurchaseManager").AddComponent<PurchaseManager>();
-		Build.Root("TelvovoAdsManagerController").AddComponent<TelvovoAdsManagerController>();
-
-		UI ui = MakeUI();
-		Manager<SM_InitApp>(ui).gameObject.AddComponent<ToTitle>();
+		Build.UI ui = Build.SceneUI();
+		Build.Manager<SM_InitApp>(ui).gameObject.AddComponent<ToTitle>();
 	}
 
 	/// <summary>The scene between two scenes: SM_Load opens the scene SceneLoadManager recorded.</summary>
-	static void Load()
+	public static void Load()
 	{
 		Build.Root("SceneManager", "SceneManager").AddComponent<SM_Load>();
-	}
-
-	// ---- the title -----------------------------------------------------------------------
-
-	static void Title()
-	{
-		UI ui = MakeUI();
-		SM_Title sm = Manager<SM_Title>(ui);
-
-		// The loading view the start button runs: the asset-bundle check, then the page SM_Title.LoadMyPage decides.
-		GameLoading loading = Build.Add<GameLoading>(ui.middle, "GameLoading");
-		loading.oPopupLoading = Build.Hidden(loading.gameObject, "PopupLoading");
-		Build.Set(loading, "uiLabel", Build.Add<UILabel>(loading.oPopupLoading, "Label"));
-		sm.mLoadingView = loading;
-
-		// The start button: its tap sends btn_DownloadCheckDialog_click to the scene's manager.
-		Build.SceneButton(ui.middle, "btn_Start", "btn_DownloadCheckDialog_click");
 	}
 }

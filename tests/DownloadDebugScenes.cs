@@ -2,11 +2,12 @@
 // bundles a test builds into a temp folder it deletes, the asset-bundle popup the title's loading
 // view adds, and the development build's game scene holding the debug panel and its mini stage
 // select (the scene and prefab files were not written): only what the code reads. It builds with
-// EndingsGalleryScenes' blocks.
+// host/Build.cs's blocks.
 using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using static Build;
 using static EndingsGalleryScenes;
 
 public static class DownloadDebugScenes
@@ -46,36 +47,9 @@ public static class DownloadDebugScenes
 		}
 	}
 
-	/// <summary>The asset-bundle popup: the confirmation (download / close), the progress, and the result (play).</summary>
-	public static void RegisterAssetBundlePopup()
-	{
-		Resources.RegisterPrefab("PopUpView/PopUp_AssetBundle", () =>
-		{
-			GameObject go = new GameObject("PopUp_AssetBundle", typeof(UIPanel));
-			PopUp_AssetBundle popup = go.AddComponent<PopUp_AssetBundle>();
-			popup.mBaseView = View(go, "BaseView");
-			popup.mButtonDownload = Button(popup.mBaseView, "Btn_Download");
-			popup.mButtonClose = Button(popup.mBaseView, "Btn_Close");
-			popup.mDownloadingView = View(go, "DownloadingView");
-			popup.oProgress_Guage = Add<UISprite>(popup.mDownloadingView, "Progress_Guage");
-			popup.oProgress_Text = Add<UILabel>(popup.mDownloadingView, "Progress_Text");
-			popup.oProgress_File = Add<UILabel>(popup.mDownloadingView, "Progress_File");
-			popup.mResultView = View(go, "ResultView");
-			popup.mButtonPlayGame = Button(popup.mResultView, "Btn_PlayGame");
-			return go;
-		});
-	}
-
-	/// <summary>A view hidden until shown, growing in with a TweenScale.</summary>
-	static GameObject View(GameObject parent, string path)
-	{
-		GameObject view = Hidden(parent, path);
-		TweenScale tween = view.AddComponent<TweenScale>();
-		tween.from = Vector3.zero;
-		tween.to = Vector3.one;
-		tween.duration = 0.2f;
-		return view;
-	}
+	/// <summary>The asset-bundle popup (the start's, Prefabs.PopUp_AssetBundle): the confirmation (download / close),
+	/// the progress, and the result (play).</summary>
+	public static void RegisterAssetBundlePopup() => Resources.RegisterPrefab("PopUpView/PopUp_AssetBundle", Prefabs.PopUp_AssetBundle);
 
 	public const string DebugPanel = "UI Root/UIPanel_UI/TopUI/DebugGame";
 

@@ -8,6 +8,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 
 public class DownloadDebugTests : World

@@ -6,6 +6,7 @@ using Servers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 
 public class EndingsGalleryTests : World
@@ -16,8 +17,9 @@ public class EndingsGalleryTests : World
 	{
 		NtpTimeManager.NtpPort = ntp.Port;
 		TitleHomeScenes.Register();
-		ShopBonusScenes.Register();
 		RegisterEndingsGallery();
+		// the stage-clear hub is the story's: here only its arrival counts (its time request would outlive these tests' scene changes)
+		SceneManager.Register("LoadForGame", () => Build.SceneUI());
 	}
 
 	public override void Dispose()

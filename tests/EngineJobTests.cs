@@ -5,31 +5,6 @@ using Xunit;
 
 public class EngineJobTests : World
 {
-	/// <summary>The cut-in prefab as SM_MyRoom loads it ("MyRoom/CutIn/CutIn_n"): a panel whose alpha tween
-	/// (off until the drift ends) fades it out, and under it the CutInCtrl with the character and background
-	/// tweens, the shadow, the sparkles and the line shown in the second phase.</summary>
-	internal static GameObject CutInPrefab()
-	{
-		var go = new GameObject("CutIn_1", typeof(UIPanel));
-		TweenAlpha fade = go.AddComponent<TweenAlpha>();
-		fade.from = 1f;
-		fade.to = 0f;
-		fade.duration = 0.5f;
-		fade.enabled = false;
-		var ctrlGo = new GameObject("CutIn");
-		ctrlGo.transform.SetParent(go.transform, false);
-		CutInCtrl ctrl = ctrlGo.AddComponent<CutInCtrl>();
-		ctrl.twaParrent = fade;
-		ctrl.fCharaImgYpos = -40f;
-		ctrl.twpCharaObj = Child(ctrlGo, "Chara", true).AddComponent<TweenPosition>();
-		ctrl.twpBgObj = Child(ctrlGo, "Bg", true).AddComponent<TweenPosition>();
-		ctrl.twpBgObj.transform.localPosition = new Vector3(-838f, 0f, 0f);	// off screen, where its tween starts
-		ctrl.goShadow = Child(ctrlGo, "Shadow", false);
-		ctrl.goParticleKira = Child(ctrlGo, "Particle_Kira", false);
-		ctrl.goSerif = Child(ctrlGo, "Serif", false);
-		return go;
-	}
-
 	static GameObject Child(GameObject parent, string name, bool active)
 	{
 		var go = new GameObject(name);
@@ -52,7 +27,7 @@ public class EngineJobTests : World
 	[Fact]
 	public void TheHelperCutInSlidesInDriftsFadesAndHandsOverToTheHelper()
 	{
-		Resources.RegisterPrefab("MyRoom/CutIn/CutIn_1", CutInPrefab);
+		Resources.RegisterPrefab("MyRoom/CutIn/CutIn_1", MyRoomScene.CutInPrefab);
 		Resources.RegisterPrefab("MyRoom/HelpChara/HelpChara", () =>
 		{
 			var go = new GameObject("HelpChara", typeof(TweenPosition));

@@ -6,8 +6,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 using static MyRoomScenes;
+using static MyRoomScene;
 
 public class MyRoomTests : World
 {
@@ -18,7 +20,7 @@ public class MyRoomTests : World
 		NtpTimeManager.NtpHost = ntp.Host;
 		NtpTimeManager.NtpPort = ntp.Port;
 		UnityEngine.Analytics.Analytics.Sent.Clear();
-		Register();
+		MyRoomScenes.Register();
 	}
 
 	public override void Dispose()
@@ -262,7 +264,7 @@ public class MyRoomTests : World
 	[Fact]
 	public void AFooterShopButtonOpensThePaidShopAtItsTabAndWhatWasBoughtThereShowsInTheRoom()
 	{
-		ShopBonusScenes.Register();
+		Prefabs.RegisterShopBonus();
 		PlayerPrefs.SetInt("Shop.iConfirmTerms", 1);
 		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", DateTime.Now.AddDays(-1).ToString());
 		Save(2, 12);

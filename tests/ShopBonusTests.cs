@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Store;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 
 public class ShopBonusTests : World
@@ -24,7 +25,6 @@ public class ShopBonusTests : World
 		GlobalData.stSessionTicketPayDate = string.Empty;
 		ShareSheet.Shared.Clear();
 		TitleHomeScenes.Register();
-		ShopBonusScenes.Register();
 	}
 
 	public override void Dispose()
@@ -151,7 +151,7 @@ public class ShopBonusTests : World
 			AppStore.Prices[id] = ("¥" + (100 + AppStore.Prices.Count), 100 + AppStore.Prices.Count, "JPY");
 		SyncDay();
 		Load("Home");
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.Null(GameObject.Find(Shop + "PopUpBase"));
 		Tap(Confirm + "Btn_Yes");
 		Assert.NotNull(GameObject.Find(Confirm));
@@ -177,23 +177,23 @@ public class ShopBonusTests : World
 		Assert.Equal(DateTime.Parse(PlayerPrefs.GetString("Ntp.iFirstInstallTimer")).AddDays(5).ToString("yyyy/MM/dd hh:mm"), sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);
 		Assert.Equal("shop_timesale", sale.transform.Find("Type").GetComponent<UISprite>().spriteName);
 		Assert.Equal("shop_biginer", Cell("Coin", "コイン はじめて1").transform.Find("Type").GetComponent<UISprite>().spriteName);
-		Assert.Null(GameObject.Find("UI Root/TopObj/Header/button_header_shop"));
+		Assert.Null(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
 
 		// unpaid: nothing, and the header stays
 		Buy("Coin", "コイン 小");
 		Assert.Equal(new[] { "tasohote_coin_1_tc" }, AppStore.Requests);
 		Assert.Null(GameObject.Find(Shop + "LoadingView"));
-		Assert.Equal((0, "0"), (Coins, Text("UI Root/TopObj/Header/header_coin/Label_CoinCount")));
+		Assert.Equal((0, "0"), (Coins, Text("UI Root/TopObj/Common_header/header_coin/Label_CoinCount")));
 
 		// paid: the coins, the header, and the sale leaves the list
 		AppStore.Paid = true;
 		Buy("Coin", "コイン 期間限定");
-		Assert.Equal((1000, "1000"), (Coins, Text("UI Root/TopObj/Header/header_coin/Label_CoinCount")));
+		Assert.Equal((1000, "1000"), (Coins, Text("UI Root/TopObj/Common_header/header_coin/Label_CoinCount")));
 		Assert.Equal(1, PlayerPrefs.GetInt("Purchased.LimitedTimeCoin"));
 		Assert.DoesNotContain("コイン 期間限定", Titles("Coin"));
 		Assert.Equal(8, Titles("Coin").Length);
 		Buy("Ticket", "チケット 5枚");
-		Assert.Equal("+5", Text("UI Root/TopObj/Header/header_ticket/header_ticket_frame/Label_TicketCount"));
+		Assert.Equal("+5", Text("UI Root/TopObj/Common_header/header_ticket/header_ticket_frame/Label_TicketCount"));
 
 		// bought once: sold out
 		Buy("Other", "特別編");
@@ -203,7 +203,7 @@ public class ShopBonusTests : World
 
 		Tap(Shop + "PopUpBase/Btn_Close");
 		Assert.Null(GameObject.Find(Shop));
-		Assert.NotNull(GameObject.Find("UI Root/TopObj/Header/button_header_shop/home_timesale"));
+		Assert.NotNull(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop/home_timesale"));
 		Assert.Empty(Exceptions());
 	}
 
@@ -215,18 +215,18 @@ public class ShopBonusTests : World
 		PlayerPrefs.SetInt("Shop.iConfirmTerms", 1);
 		PlayerPrefs.SetInt("Purchased.BeginnerCoinA", 1);
 		Load("Home");
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.True(WaitWithServer(() => GameObject.Find(ShopView) != null && GameObject.Find(Shop + "LoadingView") == null));
 		Assert.Equal((2, 2), (PlayerPrefs.GetInt("Purchased.LimitedTimeTicker"), PlayerPrefs.GetInt("Purchased.LimitedTimeCoin")));
 		Tap(Shop + "PopUpBase/Btn_Close");
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.Equal(new[] { "コイン はじめて2", "コイン 小" }, Titles("Coin").Take(2));
 		Assert.DoesNotContain("チケット 期間限定", Titles("Ticket"));
 		Tap(Shop + "PopUpBase/Btn_Close");
-		Assert.Null(GameObject.Find("UI Root/TopObj/Header/button_header_shop/home_timesale"));
+		Assert.Null(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop/home_timesale"));
 
 		Application.internetReachability = NetworkReachability.NotReachable;
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.Null(GameObject.Find(Shop));
 		Assert.Equal("通信できませんでした。\nもう一度お試しください。", Text("UI Root/CheckInternetDialog(Clone)/Sprite_Popup/confirmData/confirm_Info"));
 		Assert.Empty(Exceptions());
@@ -246,6 +246,7 @@ public class ShopBonusTests : World
 	{
 		SyncDay();
 		Load("Home");
+		Player.Run(1.2f);		// the home's intro, whose end gives the day's login bonus
 		Tap(HomeUI + "ButtonS_1/button_gacha");
 		Assert.True(WaitWithServer(() => GameObject.Find(Machine) != null && Tappable()));
 	}
@@ -266,7 +267,7 @@ public class ShopBonusTests : World
 			GameObject value = GameObject.Find(Prize + "Label_Value");
 			Assert.True(got.Count(n => n != 0) <= 1);
 			Assert.Equal(value == null ? "0" : value.GetComponent<UILabel>().text, got.Max().ToString());
-			Assert.Equal(Coins.ToString(), Text("UI Root/TopObj/Header/header_coin/Label_CoinCount"));
+			Assert.Equal(Coins.ToString(), Text("UI Root/TopObj/Common_header/header_coin/Label_CoinCount"));
 			if (draw < 3)
 			{
 				Assert.Equal(draw == 1 ? "gacha_twomore" : "gacha_onemore", Find<UISprite>(Prize + "Button_WatchAds/Sprite").spriteName);
@@ -304,10 +305,11 @@ public class ShopBonusTests : World
 	{
 		OpenGacha();
 		PlayerPrefs.SetString("Gacha.LastTimeGacha", DateTime.Now.AddDays(-1).ToString());
+		var before = (Coins, Tickets[1]);
 		Tap(Machine + "Button_Play");
 		Assert.True(WaitWithServer(() => GameObject.Find(Machine + "PopUp_GachaRefresh") != null));
 		Assert.Equal("くじが新しくなりました。", Text(Machine + "PopUp_GachaRefresh/PopUpBase/Label/confirm_Info"));
-		Assert.Equal((0, 0), (Coins, Tickets[1]));
+		Assert.Equal(before, (Coins, Tickets[1]));
 		Tap(Machine + "PopUp_GachaRefresh/PopUpBase/Btn_Yes");
 		Assert.True(Player.RunUntil(() => ActiveScene == "Title", 3f));
 		Assert.Empty(Exceptions());
@@ -346,7 +348,7 @@ public class ShopBonusTests : World
 
 		Tap(Login + "Main/Sprite_BG_Login/Button_OK");
 		Assert.Equal("4日目\nコイン100枚とチケット1枚", Text(Login + "Result/Sprite_BG/Label_Detail"));
-		Assert.Equal(("+1", "100"), (Text("UI Root/TopObj/Header/header_ticket/header_ticket_frame/Label_TicketCount"), Text("UI Root/TopObj/Header/header_coin/Label_CoinCount")));
+		Assert.Equal(("+1", "100"), (Text("UI Root/TopObj/Common_header/header_ticket/header_ticket_frame/Label_TicketCount"), Text("UI Root/TopObj/Common_header/header_coin/Label_CoinCount")));
 		Tap(Login + "Result/Button_OK");
 		Assert.Null(GameObject.Find(Login));
 		Assert.NotNull(GameObject.Find(AdsLogin));		// then the video bonus
@@ -497,7 +499,7 @@ public class ShopBonusTests : World
 		Tap(Present + "Btn_Close");
 		Assert.Null(GameObject.Find(Present));
 		Assert.Null(GameObject.Find(HomeUI + "ButtonS_1/button_present/button_present_count"));
-		Assert.Equal("+12", Text("UI Root/TopObj/Header/header_ticket/header_ticket_frame/Label_TicketCount"));
+		Assert.Equal("+12", Text("UI Root/TopObj/Common_header/header_ticket/header_ticket_frame/Label_TicketCount"));
 		Assert.Empty(Exceptions());
 	}
 

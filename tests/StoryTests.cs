@@ -6,6 +6,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 
 public class StoryTests : World
@@ -347,7 +348,7 @@ public class StoryTests : World
 
 	static void Close(Component popup)
 	{
-		Tap(popup.transform.Find("PopUpBase/Btn_Close").gameObject);
+		Tap((popup.transform.Find("PopUpBase/Btn_Close") ?? popup.transform.Find("PopUpBase/Button/Btn_Close")).gameObject);
 		Player.Step();
 	}
 
@@ -432,7 +433,7 @@ public class StoryTests : World
 		PopUp_EarlyClearMini skip = Object.FindObjectOfType<PopUp_EarlyClearMini>();
 		Assert.Equal("第2章の早解きは終わりました。\n第3章へ進みますか？", PopupLabel(skip, "Info02/Label_Info").Replace(System.Environment.NewLine, "\n"));
 		Player.Run(0.3f);
-		Tap(skip.transform.Find("PopUpBase/Info02/Btn_NextStage").gameObject);
+		Tap(skip.transform.Find("PopUpBase/Btn_Next").gameObject);
 		PopUp_Ticket popup = TicketPopup();
 		Assert.Equal("読みかけの話はなくなりました。", PopupLabel(popup, "Info/Label_Info"));
 		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);

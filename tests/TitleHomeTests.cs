@@ -7,6 +7,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Build;
 using static EndingsGalleryScenes;
 
 public class TitleHomeTests : World
@@ -366,7 +367,7 @@ public class TitleHomeTests : World
 		}
 		MovesTo(HomeUI + "ButtonS_2/button_gallery", "Gallery");
 		MovesTo(HomeUI + "ButtonS_2/button_myroom", "MyRoom");
-		MovesTo("UI Root/TopObj/Header/button_Title", "Title");
+		MovesTo("UI Root/TopObj/Common_header/button_Title", "Title");
 		MovesTo("UI Root/BottomObj/Footer/button_myroom", "MyRoom");
 
 		// the special stories, open to a player who has read the true ending and bought them
@@ -387,23 +388,22 @@ public class TitleHomeTests : World
 	public void TheHeaderShopButtonOpensTheShopBehindItsTermsAndClosingItRestoresTheHeader()
 	{
 		TitleHomeScenes.Register();
-		ShopBonusScenes.Register();
 		Load("Home");
-		Assert.NotNull(GameObject.Find("UI Root/TopObj/Header/button_header_shop"));
+		Assert.NotNull(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
 
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.Equal(1, Played("button"));
 		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/CheckBox"));
 		Assert.Null(GameObject.Find("UI Root/PopUp_PaidShop/PopUpBase"));
-		Assert.Null(GameObject.Find("UI Root/TopObj/Header/button_header_shop"));
+		Assert.Null(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
 
 		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/Btn_Close");
 		Assert.Null(GameObject.Find("UI Root/PopUp_PaidShop"));
-		Assert.NotNull(GameObject.Find("UI Root/TopObj/Header/button_header_shop"));
+		Assert.NotNull(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
 		Assert.False(PlayerPrefs.GetInt("Shop.iConfirmTerms") == 1);
 
 		// terms accepted: the shop itself, its tickets listed
-		Tap("UI Root/TopObj/Header/button_header_shop");
+		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/CheckBox");
 		Tap("UI Root/PopUp_PaidShop/PopUp_ShopConfirm/PopUpBase/Btn_Yes");
 		Assert.Equal(1, PlayerPrefs.GetInt("Shop.iConfirmTerms"));

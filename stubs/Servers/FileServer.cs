@@ -39,13 +39,13 @@ namespace Servers
 
 		void Serve()
 		{
+			TcpListener listening = listener;
 			while (true)
 			{
 				TcpClient client;
-				try { client = listener.AcceptTcpClient(); }
-				catch (SocketException) { return; }
-				catch (ObjectDisposedException) { return; }
-				catch (InvalidOperationException) { return; }
+				// a stopped listener throws here in one of several ways: the server has stopped
+				try { client = listening.AcceptTcpClient(); }
+				catch (Exception) { return; }
 				new Thread(() => Answer(client)) { IsBackground = true }.Start();
 			}
 		}
@@ -76,9 +76,7 @@ namespace Servers
 					Requests++;
 				}
 			}
-			catch (IOException) { }
-			catch (SocketException) { }
-			catch (ObjectDisposedException) { }
+			catch (Exception) { }	// the client went away or the server stopped: nothing to answer
 		}
 
 		static string ReadHead(NetworkStream stream)

@@ -33,13 +33,14 @@ namespace Servers
 
 		void Serve()
 		{
+			UdpClient listening = socket;
 			while (true)
 			{
 				var from = new IPEndPoint(IPAddress.Any, 0);
 				byte[] request;
-				try { request = socket.Receive(ref from); }
-				catch (SocketException) { return; }
-				catch (ObjectDisposedException) { return; }
+				// a closed socket throws here in one of several ways: the server has stopped
+				try { request = listening.Receive(ref from); }
+				catch (Exception) { return; }
 				if (request.Length < 48) continue;
 
 				var reply = new byte[48];
@@ -51,9 +52,9 @@ namespace Servers
 				WriteTime(reply, 16, now);	// reference
 				WriteTime(reply, 32, now);	// receive
 				WriteTime(reply, 40, now);	// transmit
-				try { socket.Send(reply, reply.Length, from); Answered++; }
+				try { listening.Send(reply, reply.Length, from); Answered++; }
 				catch (SocketException) { }
-				catch (ObjectDisposedException) { return; }
+				catch (Exception) { return; }
 			}
 		}
 

@@ -1,75 +1,36 @@
-// Test helper for the shop, gacha, bonus, present and early-clear jobs: the few objects the home and
-// the stage-clear (LoadForGame) scenes held for them and the prefabs they load (the scene and prefab
-// files were not written), only what the code reads. It builds with EndingsGalleryScenes' blocks
-// and adds to the home of TitleHomeScenes what these jobs need each time that scene loads.
+/*
+ * What home held for the shop, gacha, bonus, present and early-clear jobs (the calendars' and the
+ * banner's prefabs, the gacha view and its button, the MyRoom food marks, the banner's and the ads
+ * bonus's taps, the early-clear panel with its chapter icons), and the popups and prefabs those jobs
+ * load (the paid shop and its confirmation, the gacha's views and notes, the login, ads and new-year
+ * calendars, the present box, the stage-clear share, the early-clear popups), at their Resources paths.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using static EndingsGalleryScenes;
+using static Build;
 
-public static class ShopBonusScenes
+public static partial class SceneTable
 {
-	/// <summary>Registers the prefabs, the stage-clear scene and the home's additions; call after TitleHomeScenes.Register.</summary>
-	public static void Register()
-	{
-		SceneManager.sceneLoaded += scene => { if (scene.name == "Home") HomeParts(); };
-		SceneManager.Register("LoadForGame", () => Manager<SM_LoadForGame>(SceneUI()));
-
-		Resources.RegisterPrefab("PopUpView/PopUp_PaidShop", PopUp_PaidShop);
-		Resources.RegisterPrefab("PopUpView/PopUp_ShopConfirm", PopUp_ShopConfirm);
-		Resources.RegisterPrefab("Tests/ShopCell", ShopCell);
-		Resources.RegisterPrefab("Tests/GachaMainView", GachaMainView);
-		Resources.RegisterPrefab("Tests/GachaResultView", GachaResultView);
-		Resources.RegisterPrefab("PopUpView/PopUp_Info01", () => PopUp<PopUp_Info01>("PopUp_Info01", "Label/confirm_Title", "Label/confirm_Info", "Btn_Close:Btn_Close_Click"));
-		Resources.RegisterPrefab("PopUpView/PopUp_Info02", () =>
-		{
-			GameObject go = PopUp<PopUp_Info02>("PopUp_Info02", "Label/confirm_Title", "Label/confirm_Info", "Btn_Close:Btn_Close_Click");
-			var odds = new UILabel[5];
-			for (int i = 0; i < odds.Length; i++) odds[i] = Add<UILabel>(go, "PopUpBase/Odds/Label" + i);
-			go.GetComponent<PopUp_Info02>().oArrayLabel = odds;
-			return go;
-		});
-		Resources.RegisterPrefab("PopUpView/PopUp_GachaRefresh", () =>
-			PopUp<PopUp_GachaRefresh>("PopUp_GachaRefresh", "Label/confirm_Title", "Label/confirm_Info", "Btn_Yes:Btn_Yes_Click"));
-		Resources.RegisterPrefab("Tests/LoginBonusCell", () => BonusCell("LoginBonusCell"));
-		Resources.RegisterPrefab("Tests/ShogatsuBonusCell", () => BonusCell("ShogatsuBonusCell"));
-		Resources.RegisterPrefab("Tests/LoginBonus", LoginBonus);
-		Resources.RegisterPrefab("Tests/AdsLoginBonus", AdsLoginBonus);
-		Resources.RegisterPrefab("Tests/ShogatsuBonus", ShogatsuBonus);
-		Resources.RegisterPrefab("PopUpView/PopUp_Present", PopUp_Present);
-		Resources.RegisterPrefab("PopUpView/PopUp_StageCompSNSshare", () =>
-		{
-			GameObject go = PopUp<PopUp_StageCompSNSshare>("PopUp_StageCompSNSshare", "Common/confirm_Title", "Common/confirm_Info", "Common/confirm_Comp",
-				"Common/Btn_Share:Btn_Share_Click", "Btn_Close:Btn_Close_Click");
-			Set(go.GetComponent<PopUp_StageCompSNSshare>(), "GC_ShareMissionController", go.AddComponent<ShareMissionController>());
-			return go;
-		});
-		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClear", () => EarlyClear<PopUp_EarlyClear>("PopUp_EarlyClear"));
-		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClear_StageStart", () => EarlyClear<PopUp_EarlyClear_StageStart>("PopUp_EarlyClear"));
-		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClearMini", PopUp_EarlyClearMini);
-	}
-
 	// ---- the home's parts for these jobs ---------------------------------------------------
 
 	/// <summary>What the home held for these jobs: the calendars' and the banner's prefabs, the gacha
 	/// view and its button, the MyRoom food marks, the banner's and the ads bonus's taps, and the
 	/// early-clear panel with its chapter icons.</summary>
-	static void HomeParts()
+	static void HomeParts(SM_Home sm)
 	{
-		SM_Home sm = GameObject.FindWithTag("SceneManager").GetComponent<SM_Home>();
 		GameObject middle = sm.goMiddleObj;
-		sm.LoginBonusPrefabsRef = Resources.Load<GameObject>("Tests/LoginBonus");
-		sm.AdsLoginBonusPrefabsRef = Resources.Load<GameObject>("Tests/AdsLoginBonus");
-		sm.ShogatsuBonusPrefabsRef = Resources.Load<GameObject>("Tests/ShogatsuBonus");
+		sm.LoginBonusPrefabsRef = Resources.Load<GameObject>("Host/LoginBonus");
+		sm.AdsLoginBonusPrefabsRef = Resources.Load<GameObject>("Host/AdsLoginBonus");
+		sm.ShogatsuBonusPrefabsRef = Resources.Load<GameObject>("Host/ShogatsuBonus");
 		Set(sm, "go_myroom_max", new[] { Child(middle, "myroom_max/On"), Child(middle, "myroom_max/Off") });
 		Button(sm.goShogatsuBonusBanner.transform.parent.gameObject, sm.goShogatsuBonusBanner.name, sm.gameObject, "SetupShogatsuBonus");
 		sm.goBottomObj.transform.Find("Footer/buttonLeft/button_bonus").gameObject.AddComponent<BoxCollider>();
 
 		GachaViewController gacha = Add<GachaViewController>(middle, "GachaView");
 		gacha.oKatenTexture = Add<UITexture>(gacha.gameObject, "Katen").gameObject;
-		gacha.GachaMainViewPrefabsRef = Resources.Load<GameObject>("Tests/GachaMainView");
-		gacha.GachaResultViewPrefabsRef = Resources.Load<GameObject>("Tests/GachaResultView");
+		gacha.GachaMainViewPrefabsRef = Resources.Load<GameObject>("Host/GachaMainView");
+		gacha.GachaResultViewPrefabsRef = Resources.Load<GameObject>("Host/GachaResultView");
 		gacha.gameObject.SetActive(false);
 		sm.oGachaView = gacha.gameObject;
 		Button(middle, "HomeAnimatio_UI/ButtonS_1/button_gacha", null, "ButtonGachaClicked");
@@ -87,6 +48,46 @@ public static class ShopBonusScenes
 			Hidden(goIcons[i], "earlycrear_crear");
 		}
 		Set(icons, "EarlyCleaIcon", goIcons);
+	}
+}
+
+public static partial class Prefabs
+{
+	/// <summary>The shop's, gacha's, bonuses', present box's and early-clear popups and prefabs.</summary>
+	public static void RegisterShopBonus()
+	{
+		Resources.RegisterPrefab("PopUpView/PopUp_PaidShop", PopUp_PaidShop);
+		Resources.RegisterPrefab("PopUpView/PopUp_ShopConfirm", PopUp_ShopConfirm);
+		Resources.RegisterPrefab("Host/ShopCell", ShopCell);
+		Resources.RegisterPrefab("Host/GachaMainView", GachaMainView);
+		Resources.RegisterPrefab("Host/GachaResultView", GachaResultView);
+		Resources.RegisterPrefab("PopUpView/PopUp_Info01", () => Popup<PopUp_Info01>(new[] { "PopUp_Info01" }, "Label/confirm_Title", "Label/confirm_Info", "Btn_Close:Btn_Close_Click"));
+		Resources.RegisterPrefab("PopUpView/PopUp_Info02", () =>
+		{
+			GameObject go = Popup<PopUp_Info02>(new[] { "PopUp_Info02" }, "Label/confirm_Title", "Label/confirm_Info", "Btn_Close:Btn_Close_Click");
+			var odds = new UILabel[5];
+			for (int i = 0; i < odds.Length; i++) odds[i] = Add<UILabel>(go, "PopUpBase/Odds/Label" + i);
+			go.GetComponent<PopUp_Info02>().oArrayLabel = odds;
+			return go;
+		});
+		Resources.RegisterPrefab("PopUpView/PopUp_GachaRefresh", () =>
+			Popup<PopUp_GachaRefresh>(new[] { "PopUp_GachaRefresh" }, "Label/confirm_Title", "Label/confirm_Info", "Btn_Yes:Btn_Yes_Click"));
+		Resources.RegisterPrefab("Host/LoginBonusCell", () => BonusCell("LoginBonusCell"));
+		Resources.RegisterPrefab("Host/ShogatsuBonusCell", () => BonusCell("ShogatsuBonusCell"));
+		Resources.RegisterPrefab("Host/LoginBonus", LoginBonus);
+		Resources.RegisterPrefab("Host/AdsLoginBonus", AdsLoginBonus);
+		Resources.RegisterPrefab("Host/ShogatsuBonus", ShogatsuBonus);
+		Resources.RegisterPrefab("PopUpView/PopUp_Present", PopUp_Present);
+		Resources.RegisterPrefab("PopUpView/PopUp_StageCompSNSshare", () =>
+		{
+			GameObject go = Popup<PopUp_StageCompSNSshare>(new[] { "PopUp_StageCompSNSshare" }, "Common/confirm_Title", "Common/confirm_Info", "Common/confirm_Comp",
+				"Common/Btn_Share:Btn_Share_Click", "Btn_Close:Btn_Close_Click");
+			Set(go.GetComponent<PopUp_StageCompSNSshare>(), "GC_ShareMissionController", go.AddComponent<ShareMissionController>());
+			return go;
+		});
+		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClear", () => EarlyClear<PopUp_EarlyClear>("PopUp_EarlyClear"));
+		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClear_StageStart", () => EarlyClear<PopUp_EarlyClear_StageStart>("PopUp_EarlyClear"));
+		Resources.RegisterPrefab("PopUpView/PopUp_EarlyClearMini", PopUp_EarlyClearMini);
 	}
 
 	// ---- the paid shop ---------------------------------------------------------------------
@@ -117,7 +118,7 @@ public static class ShopBonusScenes
 		view.oGridTicket = List("Ticket/Scroll/Grid");
 		view.oGridCoin = List("Coin/Scroll/Grid");
 		view.oTableOther = List("Other/Scroll/Grid");
-		view.oCellPrefabsRef = view.oCellOtherPrefabsRef = Resources.Load<GameObject>("Tests/ShopCell");
+		view.oCellPrefabsRef = view.oCellOtherPrefabsRef = Resources.Load<GameObject>("Host/ShopCell");
 		shop.oShopViewController = view;
 		return go;
 	}
@@ -267,7 +268,7 @@ public static class ShopBonusScenes
 		Add<UILabel>(login.oMainView, "Sprite_BG_Login/Label_Title");
 		Add<UILabel>(login.oMainView, "Sprite_BG_Campaign/Label_Title");
 		login.oResultView = Result(go, "Button_OK", out login.Result_Icon, out login.oLabelResultDetail);
-		login.oLoginBonusCellPrefabsRef = Resources.Load<GameObject>("Tests/LoginBonusCell");
+		login.oLoginBonusCellPrefabsRef = Resources.Load<GameObject>("Host/LoginBonusCell");
 		return go;
 	}
 
@@ -285,7 +286,7 @@ public static class ShopBonusScenes
 		tween.duration = 0.3f;
 		tween.enabled = false;
 		ads.oResultView = Result(go, "Button_OK", out ads.Result_Icon, out ads.oLabelResultDetail);
-		ads.oLoginBonusCellPrefabsRef = Resources.Load<GameObject>("Tests/LoginBonusCell");
+		ads.oLoginBonusCellPrefabsRef = Resources.Load<GameObject>("Host/LoginBonusCell");
 		return go;
 	}
 
@@ -302,7 +303,7 @@ public static class ShopBonusScenes
 		GameObject board = Hidden(campaign.oMainView, "Sprite_BG");
 		foreach (string button in new[] { "Button", "Button_NoTap", "Button_Close" }) Button(board, button);
 		campaign.oResultView = Result(go, "Button_Close", out campaign.Result_Icon, out campaign.oLabelResultDetail);
-		campaign.oShogatsuBonusCellPrefabsRef = Resources.Load<GameObject>("Tests/ShogatsuBonusCell");
+		campaign.oShogatsuBonusCellPrefabsRef = Resources.Load<GameObject>("Host/ShogatsuBonusCell");
 		return go;
 	}
 
@@ -313,7 +314,7 @@ public static class ShopBonusScenes
 	/// mission keeper beside it.</summary>
 	static GameObject PopUp_Present()
 	{
-		GameObject go = PopUp<PopUp_Present>("PopUp_Present", "Label/confirm_Title", "MainView/ButtonFollow/Label", "MainView/ButtonShare/Label",
+		GameObject go = Popup<PopUp_Present>(new[] { "PopUp_Present" }, "Label/confirm_Title", "MainView/ButtonFollow/Label", "MainView/ButtonShare/Label",
 			"ConfirmInfo/Label", "ConfirmInfo/ButtonConfirm/Label", "Result/LabelResult",
 			"MainView/ButtonFollow:Button_Follow_Clicked", "MainView/ButtonShare:Button_Share_Clicked", "MainView/ButtonCampaign:Button_Campaign_Clicked",
 			"ConfirmInfo/ButtonConfirm:Button_Comfirm_Clicked:0", "Btn_Close:Btn_Close_Click");
@@ -343,7 +344,7 @@ public static class ShopBonusScenes
 			"HelpBase/Gallery/Title/Label_Title", "HelpBase/Gallery/Label_Info",
 			"Btn_ClearList:Btn_Click_ClearListInit", "Btn_Help:Btn_Click_HelpInit", "Btn_Yes:Btn_Yes_Click", "Btn_Close:Btn_Close_Click" };
 		for (int i = 1; i <= 8; i++) parts.Add("ClearListBase/EarlyClearLabelList/ClearList_Bonus_" + i.ToString("00"));
-		GameObject go = PopUp<T>(table, parts.ToArray());
+		GameObject go = Popup<T>(new[] { table }, parts.ToArray());
 		Set(go.GetComponent<T>(), "BaseList", new[] { "StatusBase", "ClearListBase", "HelpBase" }.Select(b => Child(go, "PopUpBase/" + b)).ToArray());
 		return go;
 	}
@@ -352,7 +353,7 @@ public static class ShopBonusScenes
 	/// the skip-the-chapter page and the received page, the effect, and the next and close buttons.</summary>
 	static GameObject PopUp_EarlyClearMini()
 	{
-		GameObject go = PopUp<PopUp_EarlyClearMini>("PopUp_EarlyClearMini", "Label/confirm_Title", "Info01/Label_Bonus1", "Info01/Label_Bonus2",
+		GameObject go = Popup<PopUp_EarlyClearMini>(new[] { "PopUp_EarlyClearMini" }, "Label/confirm_Title", "Info01/Label_Bonus1", "Info01/Label_Bonus2",
 			"Info02/Label_Info", "Info04/Label_Info", "Btn_Next:Btn_NextStage", "Btn_Close:Btn_Close_Click");
 		PopUp_EarlyClearMini mini = go.GetComponent<PopUp_EarlyClearMini>();
 		GameObject popupBase = Child(go, "PopUpBase");
@@ -372,34 +373,7 @@ public static class ShopBonusScenes
 	static Texture[] Textures(string name, int first, int count)
 	{
 		var textures = new Texture[count];
-		for (int i = 0; i < count; i++) textures[i] = Resources.Load<Texture>("Tests/" + name + (first + i));
+		for (int i = 0; i < count; i++) textures[i] = Resources.Load<Texture>("Host/" + name + (first + i));
 		return textures;
-	}
-
-	// ---- blocks ----------------------------------------------------------------------------
-
-	/// <summary>A PopUpManager popup named after its class's text table: its base (which scales in),
-	/// the back overlay, and under the base a label for each path, or a button for "path:Method" (with
-	/// an int argument for "path:Method:n") that sends the method to the popup.</summary>
-	static GameObject PopUp<T>(string table, params string[] parts) where T : PopUpManager
-	{
-		GameObject go = new GameObject(typeof(T).Name, typeof(UIPanel));
-		T popup = go.AddComponent<T>();
-		Set(popup, "CsvNameList", new[] { table });
-		GameObject popupBase = Child(go, "PopUpBase");
-		TweenScale tween = popupBase.AddComponent<TweenScale>();
-		tween.from = Vector3.zero;
-		tween.to = Vector3.one;
-		tween.duration = 0.2f;
-		Set(popup, "goPopUpBase", popupBase);
-		Set(popup, "TwS_Sprite_Popup", tween);
-		Set(popup, "uis_BackOverRay", Add<UISprite>(go, "BackOverRay"));
-		foreach (string part in parts)
-		{
-			string[] p = part.Split(':');
-			if (p.Length == 1) Add<UILabel>(popupBase, part);
-			else Button(popupBase, p[0], go, p[1], p.Length > 2 ? (object)int.Parse(p[2]) : null);
-		}
-		return go;
 	}
 }

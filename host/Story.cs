@@ -1,0 +1,204 @@
+/*
+ * Stage select as its scene file held it (the chapter banners and tabs, the stage list in its scroll
+ * view, the read-back and home buttons), and the prefabs the story loads: each chapter's stage
+ * buttons (StageSelect/CreateStage_N), the question menu, the item and character icons, and the
+ * mission, review, home-return, read-back and answers popups, at their Resources paths.
+ */
+using System;
+using System.Reflection;
+using UnityEngine;
+using MyBtnLib;
+using static Build;
+
+public static partial class SceneTable
+{
+	/// <summary>StageSelect: the chapter tabs and banners, the list the chapter's stage buttons are put
+	/// in, the read-back button, the counts, and the header.</summary>
+	public static void StageSelect()
+	{
+		UI ui = SceneUI();
+		SM_StageSelect sm = Manager<SM_StageSelect>(ui);
+		Header(sm, ui);
+		Set(sm, "GC_CsvManager", Tables(sm.gameObject, "StageSelect"));
+		Set(sm, "uit_ChapterBannerS", new[] { Add<UITexture>(ui.middle, "Banner/Front"), Add<UITexture>(ui.middle, "Banner/Back") });
+		Set(sm, "twa_ChapterBanner_Front", Fade(Child(ui.middle, "Banner/Front")));
+		Texture[] banners = new Texture[8];
+		for (int i = 0; i < 8; i++) banners[i] = Resources.Load<Texture>("StageSelect/banner_" + (i + 1));
+		Set(sm, "txChapterBanner", banners);
+
+		Type tabType = typeof(SM_StageSelect).GetNestedType("ClassChapterButtonS", BindingFlags.NonPublic);
+		Array tabs = Array.CreateInstance(tabType, 8);
+		for (int i = 0; i < 8; i++)
+		{
+			GameObject tab = Button(ui.middle, "Header/Chapters/Chapter" + (i + 1), method: "click_ChapterButton", arg: i);
+			object c = Activator.CreateInstance(tabType);
+			Set(c, "uiwMain", tab.AddComponent<UIWidget>());
+			Set(c, "uisBtn", Add<UISprite>(tab, "Sprite"));
+			Set(c, "bcBtn", tab.GetComponent<BoxCollider>());
+			Set(c, "tfMain", tab.transform);
+			tabs.SetValue(c, i);
+		}
+		Set(sm, "C_ChapterButtonS", tabs);
+
+		GameObject view = Child(ui.middle, "Scroll View");
+		view.AddComponent<UIPanel>();
+		view.AddComponent<UIScrollView>();
+		view.AddComponent<SpringPanel>();
+		GameObject list = Child(view, "CreateStageList");
+		Set(sm, "goParentCreateStageList", list);
+		Set(sm, "twaParentCreateStageList", Fade(list));
+		SelectUIScrollview scroll = Child(ui.middle, "SelectUIScrollview").AddComponent<SelectUIScrollview>();
+		Set(scroll, "goUIScrollview", view);
+		Set(sm, "GC_SelectUIScrollview", scroll);
+
+		Add<UILabel>(ui.middle, "Texture_Title/Label_Count");
+		Add<UILabel>(ui.middle, "Header/chapter_number/Label_chapter_number");
+		Button(ui.middle, "Header/button_readS/button_read", method: "click_ReadBack");
+		Child(ui.middle, "Header/button_readS/button_read_ok");
+		Button(ui.middle, "Header/btn_Home", method: "click_MoveHome");
+	}
+}
+
+public static partial class Prefabs
+{
+	/// <summary>The stage list's chapters, the question menu, the item and character icons, and the story's popups.</summary>
+	public static void RegisterStory()
+	{
+		for (int chapter = 1; chapter <= 8; chapter++)
+		{
+			int c = chapter;
+			Resources.RegisterPrefab("StageSelect/CreateStage_" + c, () => CreateStage(c));
+		}
+		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
+		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
+		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
+		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
+		for (int j = 1; j < charas.GetLength(1); j++) Icon(charas[0, j], "CharaIcon");
+		Resources.RegisterPrefab("PopUpView/PopUp_Mission", PopUp_Mission);
+		Resources.RegisterPrefab("PopUpView/PopUp_ReviewView", PopUp_ReviewView);
+		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () => Named<Popup_HomeReturn>(
+			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
+		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
+		Resources.RegisterPrefab("PopUpView/PopUp_Answers", PopUp_Answers);
+	}
+
+	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission
+	/// and hint icons, the early-clear mark on the chapter's last stage; a tap asks for the stage.</summary>
+	static GameObject CreateStage(int chapter)
+	{
+		GameObject go = new GameObject("CreateStage_" + chapter);
+		go.AddComponent<CreateStage>();
+		string[,] missions = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/Mission_Data", true, false);
+		var answers = MyExtensions.LoadCSVToListDictionary("StageAnswer");
+		for (int stage = 0; stage < PPKey.MAX_DATA_StageCount(chapter); stage++)
+		{
+			string csv = chapter + "_" + stage;
+			GameObject btn = Child(go, "Stg_" + chapter + "_" + stage);
+			btn.AddComponent<BoxCollider>();
+			StageButtton sb = btn.AddComponent<StageButtton>();
+			Set(sb, "pCsvName", csv);
+			Set(sb, "pChapterNo", chapter);
+			Set(sb, "pStageNo", stage);
+			sb.uilTitle = Add<UILabel>(btn, "Label_Title");
+			sb.uilTitle.text = csv;
+			Set(sb, "goIconMission", Button(btn, "icon_Mission", method: "click_MissionButtton", target: btn));
+			Set(sb, "goIconHint", Button(btn, "icon_Hint", method: "click_HintButtton", target: btn));
+			Child(btn, "icon_EarlyClearFlg");
+			bool bMission = false;
+			for (int i = 0; i < missions.GetLength(0); i++) bMission |= missions[i, 0] == csv;
+			Set(sb, "bMissionFlg", bMission);
+			var hint = answers.Find(row => row["StageTag"] == csv);
+			Set(sb, "bHintFlg", hint != null);
+			Set(sb, "sHintString", hint == null ? "" : hint["Answer"]);
+			Set(sb, "pTrueRootEnd", StageDataManager.instance.StageClearEvent(csv));
+			BtnMng tap = btn.AddComponent<BtnMng>();
+			tap.BtnTarget = BtnData.EnumBtnTarget.ThisObject;
+			tap.strFuncName = "click_StageButtton";
+		}
+		return go;
+	}
+
+	/// <summary>A popup (Build.Popup) whose table is named after it: its labels and "path:method" buttons.</summary>
+	static T Named<T>(params string[] parts) where T : PopUpManager =>
+		Build.Popup<T>(new[] { typeof(T).Name }, parts).GetComponent<T>();
+
+	/// <summary>A button of the popup, under its base, whose tap sends the method with the argument to the popup.</summary>
+	static GameObject PopupButton(Component popup, string path, string method, object arg) =>
+		Button(popup.transform.Find("PopUpBase").gameObject, path, target: popup.gameObject, method: method, arg: arg);
+
+	/// <summary>The mission popup: the EXP against the target and its buttons, or the mission complete.</summary>
+	static GameObject PopUp_Mission()
+	{
+		PopUp_Mission popup = Named<PopUp_Mission>("MissionChallenge/Label_Challenge", "MissionChallenge/Label_Attention",
+			"MissionChallenge/PointList/mission_clearpoint1/Label", "MissionChallenge/PointList/mission_clearpoint2/Label",
+			"MissionChallenge/PointList/mission_clearpoint3/Label", "MissionComplete/Label_Complete", "MissionChallenge/Btn_Close:Btn_Close_Click");
+		Child(popup.gameObject, "PopUpBase/MissionChallenge/PointList/mission_clearpoint3/ImgClear");
+		PopupButton(popup, "MissionChallenge/BtnNext", "Btn_Event_Click", 1);
+		PopupButton(popup, "MissionChallenge/BtnNextRock", "Btn_Event_Click", 3);
+		PopupButton(popup, "MissionChallenge/BtnMyRoom", "Btn_Event_Click", 3);
+		PopupButton(popup, "MissionComplete/BtnOK", "Btn_Event_Click", 2);
+		return popup.gameObject;
+	}
+
+	static GameObject PopUp_ReviewView()
+	{
+		return Named<PopUp_ReviewView>("Label/confirm_Title", "Label/confirm_Info",
+			"Button_1/Btn_Yes:Btn_Yes_Click", "Button_1/Btn_No:Btn_No_Click", "Button_2/Btn_Yes:Btn_Yes_Click").gameObject;
+	}
+
+	/// <summary>The read-back popup: the offer, then the confirmation with the buy button.</summary>
+	static GameObject PopUp_ReadBack()
+	{
+		PopUp_ReadBack popup = Named<PopUp_ReadBack>("InfoBase/Label/Label_Yomikaesi_03",
+			"InfoBase/Btn_Yes:CheckBaceInit", "CheckBase/Btn_Buy:Btn_Buy_Coin");
+		GameObject basis = popup.transform.Find("PopUpBase").gameObject;
+		Set(popup, "BaseList", new[] { Child(basis, "InfoBase"), Hidden(basis, "CheckBase") });
+		return popup.gameObject;
+	}
+
+	/// <summary>The answers popup: a table of cells made from a hidden cell, in a scroll view.</summary>
+	static GameObject PopUp_Answers()
+	{
+		PopUp_Answers popup = Named<PopUp_Answers>();
+		GameObject view = Child(popup.gameObject, "PopUpBase/Scroll View");
+		view.AddComponent<UIScrollView>();
+		popup.oTable = Add<UITable>(view, "Table");
+		popup.oCell = Hidden(popup.gameObject, "PopUpBase/Cell");
+		Add<UILabel>(popup.oCell, "Label_Title");
+		Add<UILabel>(popup.oCell, "Label_Answer");
+		return popup.gameObject;
+	}
+
+	/// <summary>An item's or character's icon in the file (icon/NAME): a tap selects it by its name, "select" marks it.</summary>
+	static void Icon(string name, string tag)
+	{
+		Resources.RegisterPrefab("icon/" + name, () =>
+		{
+			GameObject go = new GameObject(name) { tag = tag };
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<UISprite>();
+			Hidden(go, "select");
+			BtnMng btn = go.AddComponent<BtnMng>();
+			btn.BtnTarget = BtnData.EnumBtnTarget.Tag_SceneManager;
+			btn.strFuncName = "selectItem";
+			btn.DataType = BtnData.EnumBtnDataType.ObjectName;
+			return go;
+		});
+	}
+
+	/// <summary>The question's answers: four bars, each with its text and check mark, a tap answering it.</summary>
+	static GameObject QuestionMenu()
+	{
+		GameObject go = new GameObject("QuestionMenu", typeof(UIPanel));
+		go.AddComponent<TweenAlpha>().enabled = false;
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject ans = Button(go, "Ans" + i, method: "setQuestionAns", arg: i.ToString());
+			ans.AddComponent<UISprite>();
+			ans.AddComponent<TweenColor>().enabled = false;
+			Add<UILabel>(ans, "QuestionText");
+			Hidden(ans, "chk");
+		}
+		return go;
+	}
+}
