@@ -13,8 +13,8 @@ public class EngineJobTests : World
 		return go;
 	}
 
-	/// <summary>The tween ends the prefab's inspector points at CutInCtrl (the stand-in's EventDelegate holds
-	/// callbacks only, which a copy does not carry): the first legs start the second phase, the fade's end closes.</summary>
+	/// <summary>The tween ends the prefab's inspector points at CutInCtrl, wired on the copy: the first legs
+	/// start the second phase, the fade's end closes.</summary>
 	static CutInCtrl WireAsThePrefabDoes(GameObject cutIn)
 	{
 		CutInCtrl ctrl = cutIn.GetComponentInChildren<CutInCtrl>();
