@@ -2,7 +2,6 @@
 // real scene managers, the prefabs' scripts and the app's managers on the stand-in engine, with the
 // time server on this machine.
 using System.Linq;
-using Servers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,11 +10,9 @@ using static EndingsGalleryScenes;
 
 public class EndingsGalleryTests : World
 {
-	readonly NtpServer ntp = NtpServer.Start();
-
 	public EndingsGalleryTests()
 	{
-		NtpTimeManager.NtpPort = ntp.Port;
+		StartTimeServer();
 		TitleHomeScenes.Register();
 		RegisterEndingsGallery();
 		// the stage-clear hub is the story's: here only its arrival counts (its time request would outlive these tests' scene changes)
@@ -25,7 +22,6 @@ public class EndingsGalleryTests : World
 	public override void Dispose()
 	{
 		Store.AppStore.Paid = false;
-		ntp.Dispose();
 		base.Dispose();
 	}
 

@@ -13,20 +13,11 @@ using static MyRoomScene;
 
 public class MyRoomTests : World
 {
-	readonly Servers.NtpServer ntp = Servers.NtpServer.Start();
-
 	public MyRoomTests()
 	{
-		NtpTimeManager.NtpHost = ntp.Host;
-		NtpTimeManager.NtpPort = ntp.Port;
+		StartTimeServer();
 		UnityEngine.Analytics.Analytics.Sent.Clear();
 		MyRoomScenes.Register();
-	}
-
-	public override void Dispose()
-	{
-		ntp.Stop();
-		base.Dispose();
 	}
 
 	// ---- helpers ----------------------------------------------------------------------------------

@@ -16,12 +16,11 @@ using static EndingsGalleryScenes;
 
 public class ShopBonusTests : World
 {
-	readonly Servers.NtpServer ntp = Servers.NtpServer.Start();
+	readonly Servers.NtpServer ntp;
 
 	public ShopBonusTests()
 	{
-		NtpTimeManager.NtpHost = ntp.Host;
-		NtpTimeManager.NtpPort = ntp.Port;
+		ntp = StartTimeServer();
 		GlobalData.stSessionTicketPayDate = string.Empty;
 		ShareSheet.Shared.Clear();
 		TitleHomeScenes.Register();
@@ -32,7 +31,6 @@ public class ShopBonusTests : World
 		AppStore.Paid = false;
 		AppStore.Requests.Clear();
 		AppStore.Prices.Clear();
-		ntp.Stop();
 		base.Dispose();
 	}
 

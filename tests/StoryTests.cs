@@ -11,24 +11,15 @@ using static EndingsGalleryScenes;
 
 public class StoryTests : World
 {
-	readonly Servers.NtpServer ntp = Servers.NtpServer.Start();
-
 	public StoryTests()
 	{
-		NtpTimeManager.NtpHost = ntp.Host;
-		NtpTimeManager.NtpPort = ntp.Port;
+		StartTimeServer();
 		GlobalData.sPlayingCsvName = string.Empty;
 		GlobalData.iChallengeChapter = GlobalData.iChallengeStgNum = -1;
 		GlobalData.stSessionTicketPayDate = string.Empty;
 		GlobalData.bContinuousGame = false;
 		App();
 		StoryScenes.Register();
-	}
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		ntp.Dispose();
 	}
 
 	static string Active => SceneManager.GetActiveScene().name;

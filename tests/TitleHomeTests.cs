@@ -3,7 +3,6 @@
 // engine, with the local time server standing in for the NTP server the game asks.
 using System;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,34 +11,11 @@ using static EndingsGalleryScenes;
 
 public class TitleHomeTests : World
 {
-	readonly Servers.NtpServer ntp = Servers.NtpServer.Start();
-
 	public TitleHomeTests()
 	{
-		NtpTimeManager.NtpHost = ntp.Host;
-		NtpTimeManager.NtpPort = ntp.Port;
+		StartTimeServer();
 		GlobalData.stSessionTicketPayDate = string.Empty;
 		UnityEngine.Analytics.Analytics.Sent.Clear();
-	}
-
-	public override void Dispose()
-	{
-		ntp.Stop();
-		base.Dispose();
-	}
-
-	/// <summary>Runs frames until the condition holds, at a pace that gives the time server's answer
-	/// (over UDP, in real time) the frames it would have at the player's pace.</summary>
-	static bool Wait(Func<bool> condition, float seconds = 10f)
-	{
-		float end = Time.time + seconds;
-		while (!condition())
-		{
-			if (Time.time >= end) return false;
-			Player.Step();
-			Thread.Sleep(1);
-		}
-		return true;
 	}
 
 	static bool InScene(string name) => SceneManager.GetActiveScene().name == name;
@@ -115,7 +91,7 @@ public class TitleHomeTests : World
 		Assert.Equal((int)GlobalData.GachaStatus.FirstTimeResult, PlayerPrefs.GetInt("Gacha.Status"));
 
 		// the day of this play, from the time server
-		Assert.True(Wait(() => HotelTimeManager.instance.GetDataComplete));
+		Assert.True(WaitWithServer(() => HotelTimeManager.instance.GetDataComplete));
 		Assert.NotEqual("", PlayerPrefs.GetString("Ntp.iTicketPayData"));
 		Assert.Equal(PlayerPrefs.GetString("Ntp.iTicketPayData"), GlobalData.stSessionTicketPayDate);
 		Assert.Equal(1, PlayerPrefs.GetInt("Ntp.bIsGetLoginBonus"));
@@ -149,11 +125,11 @@ public class TitleHomeTests : World
 		TitleHomeScenes.Register();
 		AbdlManager.Instance.AssetBundleLoaded = true;
 		Load("Title");
-		Assert.True(Wait(() => HotelTimeManager.instance.GetDataComplete));
+		Assert.True(WaitWithServer(() => HotelTimeManager.instance.GetDataComplete));
 
 		Tap("UI Root/MiddleObj/btn_Start");
 		Assert.Equal(1, TelvovoAdsManagerController.Instance.Fetches);
-		Assert.True(Wait(() => Played("start") == 1));
+		Assert.True(WaitWithServer(() => Played("start") == 1));
 		Assert.True(Player.RunUntil(() => InScene("OP"), 4f));
 		Assert.Equal(("1_0", ""), (PlayerPrefs.GetString("Playing.CsvName"), PlayerPrefs.GetString("Playing.NextCsvName")));
 		Assert.Equal(5, PlayerPrefs.GetInt("Ticket.Free"));
@@ -163,7 +139,7 @@ public class TitleHomeTests : World
 		PlayerPrefs.SetString("Playing.CsvName", "1_2");
 		Load("Title");
 		Tap("UI Root/MiddleObj/btn_Start");
-		Assert.True(Wait(() => InScene("Game")));
+		Assert.True(WaitWithServer(() => InScene("Game")));
 		Assert.Equal("1_2", PlayerPrefs.GetString("Playing.CsvName"));
 
 		PlayerPrefs.SetInt("TutorialEnd.Stage1", 1);
@@ -184,7 +160,7 @@ public class TitleHomeTests : World
 		Load("Title");
 
 		Tap("UI Root/MiddleObj/btn_Start");
-		Assert.True(Wait(() => GameObject.Find("UI Root/MiddleObj/PopUp_ERROR(Clone)") != null));
+		Assert.True(WaitWithServer(() => GameObject.Find("UI Root/MiddleObj/PopUp_ERROR(Clone)") != null));
 		Assert.Equal("ERROR:Title-0001", Label("UI Root/MiddleObj/PopUp_ERROR(Clone)/PopUpBase/Label/confirm_Info"));
 		Assert.Equal(1, PlayerPrefs.GetInt("TutorialEnd.Stage1"));
 		Assert.Equal("2_0", PlayerPrefs.GetString("Playing.NextCsvName"));
@@ -260,7 +236,7 @@ public class TitleHomeTests : World
 		Assert.Null(GameObject.Find("UI Root/TopObj/btn_Skip"));
 		Assert.Equal("ある夜のこと。", Label("UI Root/MiddleObj/Label_First"));
 		Assert.Equal("kowai", AudioManager.instance.PlayBGMName);
-		Assert.True(Wait(() => PlayerPrefs.HasKey("FirstStartGame")));
+		Assert.True(WaitWithServer(() => PlayerPrefs.HasKey("FirstStartGame")));
 		Assert.Equal("000", PlayerPrefs.GetString("UnityAnalyticsSaveFlg"));
 
 		Player.Run(30f, 0.25f);
@@ -307,7 +283,7 @@ public class TitleHomeTests : World
 		Load("Home");
 
 		Tap(HomeUI + "ButtonS_1/button_start");
-		Assert.True(Wait(() => GameObject.Find(Ticket) != null));
+		Assert.True(WaitWithServer(() => GameObject.Find(Ticket) != null));
 		Assert.Equal("読みかけの話があります。", Label(Ticket + "Info/Label_Info"));
 		Assert.Equal("読みかけ：第1章 3", Label(Ticket + "Info/Label_Attention"));
 		Tap(Ticket + "Button/Btn_Close");
@@ -318,11 +294,11 @@ public class TitleHomeTests : World
 		PlayerPrefs.SetString("Playing.CsvName", "");
 		PlayerPrefs.SetString("Playing.NextCsvName", "1_4");
 		Tap(HomeUI + "ButtonS_1/button_start");
-		Assert.True(Wait(() => GameObject.Find(Ticket) != null));
+		Assert.True(WaitWithServer(() => GameObject.Find(Ticket) != null));
 		Assert.Equal("無料で進みますか？", Label(Ticket + "Info/Label_Info"));
 		Assert.Equal("はじめの章はチケットなしで読めます。", Label(Ticket + "Info/Label_Attention"));
 		Tap(Ticket + "Button/Btn_Yes");
-		Assert.True(Wait(() => Played("start") == 1));
+		Assert.True(WaitWithServer(() => Played("start") == 1));
 		Assert.True(Player.RunUntil(() => InScene("Game"), 4f));
 		Assert.Equal("1_4", PlayerPrefs.GetString("Playing.CsvName"));
 		Assert.Equal(5, PlayerPrefs.GetInt("Ticket.Free"));

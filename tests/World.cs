@@ -41,5 +41,20 @@ public abstract class World : IDisposable
 		return true;
 	}
 
-	public virtual void Dispose() => Player.Reset();
+	Servers.NtpServer timeServer;
+
+	/// <summary>Starts the local time server for this test and points NtpTimeManager at it; it stops when the test ends.</summary>
+	protected Servers.NtpServer StartTimeServer()
+	{
+		timeServer = Servers.NtpServer.Start();
+		NtpTimeManager.NtpHost = timeServer.Host;
+		NtpTimeManager.NtpPort = timeServer.Port;
+		return timeServer;
+	}
+
+	public virtual void Dispose()
+	{
+		Player.Reset();
+		timeServer?.Stop();
+	}
 }
