@@ -24,6 +24,7 @@ public static partial class Prefabs
 		RegisterTitleHome();
 		RegisterShopBonus();
 		RegisterStory();
+		RegisterBackgrounds();
 	}
 
 	/// <summary>The black panel SceneLoadManager fades in over a scene change: its "Fade" child's TweenAlpha runs as long as the wait.</summary>
