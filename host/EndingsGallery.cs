@@ -323,7 +323,10 @@ public static class EndingsGalleryScene
 		Set(tab, "goScrollView", views);
 		Set(tab, "goScrollOption", options);
 		GameObject list = Child(views[0], "ViewParent/BGMList");
-		string[] sounds = { "title", "bar", "kanekono" };
+		// a cell each track of the music table (its rows after the three text rows)
+		string[,] table = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/GalleryBGM", true, false);
+		string[] sounds = new string[table.GetLength(0) - 4];
+		for (int i = 0; i < sounds.Length; i++) sounds[i] = table[i + 4, 0];
 		BGMCellController[] cells = new BGMCellController[sounds.Length];
 		for (int i = 0; i < sounds.Length; i++)
 		{

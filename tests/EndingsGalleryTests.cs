@@ -308,7 +308,6 @@ public class EndingsGalleryTests : World
 		AppManager.instance.GC_CoinManager.CoinUpdate(150);
 		SceneManager.LoadNow("Gallery");
 		Player.Step();
-		AudioManager.instance.transform.Find("bar").GetComponent<AudioSource>().clip.length = 120f;
 		Tap(Tabs + "button_gallary_bgm");
 		Player.Step();
 		string tab = Body + "GalleryBGM(Clone)/", title = tab + "Confirm/ViewParent/BGMList/title/";
@@ -332,18 +331,21 @@ public class EndingsGalleryTests : World
 		Assert.Equal("音楽室がひらきました。", Text("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_text/Label"));
 		CloseContentsOpen();
 
-		// open: the whole track, and a seek to its middle
-		string bar = tab + "BGMObtaining/ViewParent/BGMList/bar/";
-		Assert.Equal("曲名：酒場\n場面：ゲームの中で\n長さ：短め", Text(bar + "Label_Info"));
-		Tap(bar + "Btn_Play");
-		Assert.Equal((true, "2:00"), (Playing("bar"), Text(bar + "Label_Time")));
-		Player.Run(10f);
-		Assert.True(Playing("bar"));
-		BGMCellController cell = Find<BGMCellController>(bar.TrimEnd('/'));
+		// open: every track of the table, whole (a blank clip lasts 3 seconds), a seek to its middle, played to its end
+		string song = tab + "BGMObtaining/ViewParent/BGMList/endingT/";
+		Assert.Equal("曲名：エンディング\n場面：ゲームの中で\n長さ：短め", Text(song + "Label_Info"));
+		Tap(song + "Btn_Play");
+		Assert.Equal((true, "0:03"), (Playing("endingT"), Text(song + "Label_Time")));
+		Player.Run(1f);
+		BGMCellController cell = Find<BGMCellController>(song.TrimEnd('/'));
 		cell.sliderPress();
-		Find<UISlider>(bar + "Slider").value = 0.5f;
+		Find<UISlider>(song + "Slider").value = 0.5f;
 		cell.sliderOnChange();
-		Assert.InRange(AudioManager.instance.transform.Find("bar").GetComponent<AudioSource>().time, 59.9f, 60.1f);
+		Assert.InRange(AudioManager.instance.transform.Find("endingT").GetComponent<AudioSource>().time, 1.4f, 1.6f);
+		Player.Run(1f);
+		Assert.True(Playing("endingT"));
+		Player.Run(1.5f);
+		Assert.Equal((false, "", "gallary_bgm_play2"), (Playing("endingT"), Text(song + "Label_Time"), Find<UISprite>(song + "Btn_Play").spriteName));
 		Assert.Empty(Exceptions());
 	}
 

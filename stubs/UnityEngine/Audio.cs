@@ -1,4 +1,5 @@
-// Stand-in for Unity's audio: AudioClip (a sound asset; a blank one where the art is missing) and
+// Stand-in for Unity's audio: AudioClip (a sound asset; a blank one where the art is missing, which
+// lasts a plain fixed 3 seconds so that a track plays, counts and ends) and
 // AudioSource, which plays nothing but records what it was given: the clip, looped or not, the
 // volume, the pitch, and the play position, which runs on with the player's clock while it plays.
 using System;
@@ -7,8 +8,8 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		/// <summary>The length in seconds: 0 for a blank clip.</summary>
-		public float length { get; internal set; }
+		/// <summary>The length in seconds: a fixed 3 for a blank clip.</summary>
+		public float length { get; internal set; } = 3f;
 	}
 
 	public class AudioSource : Behaviour
