@@ -7,8 +7,9 @@
  * Tapping an open profile shows its page. Tapping another shows the early-clear lock panel
  * (EarlyClearBonus_GalleryProfile) for its chapter: view 1 before the chapter is challenged,
  * 2 while it is (stage and time limit), 3 once the challenge is over, 4 once no chapter is left
- * to challenge. The unlock button opens PopUp_ProfileOpen at the row's price; when bought through
- * BuyCoinEvent, every met profile of that chapter opens and PopUp_ContentsOpen announces it.
+ * to challenge. The unlock button opens PopUp_ProfileOpen at the row's price; once the true ending
+ * is read, when bought through BuyCoinEvent, every met profile of that chapter opens and
+ * PopUp_ContentsOpen announces it (before it, as the popup says, nothing is bought).
  */
 using UnityEngine;
 
@@ -144,7 +145,8 @@ public class GalleryProfile : GalleryContentsManager
 		GC_SM_Gallery.InstantiateObj("PopUpView/PopUp_ProfileOpen", InstPos.Middle, ref instObj);
 		PopUp_ProfileOpen obj = instObj.GetComponent<PopUp_ProfileOpen>();
 		obj.ViewDialog(ViewProfileChapter, Price);
-		obj.AddEventCallback(BuyCoinEvent, true);
+		// 本編を最後まで読むまでは（ポップアップのとおり）買えない
+		obj.AddEventCallback(mBuyFlg => BuyCoinEvent(mBuyFlg && AppManager.instance.CheckEndFlg_Stage8_TrueRoute()), true);
 		instObj = null;
 		RayBlock.instance.RayBlockActive(false);
 	}

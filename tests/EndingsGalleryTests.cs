@@ -258,7 +258,7 @@ public class EndingsGalleryTests : World
 	}
 
 	[Fact]
-	public void AProfileMetInTheStoryOpensForCoinsWithItsChapterAndTheOthersShowTheirEarlyClearLock()
+	public void AProfileMetInTheStoryOpensForCoinsOnlyAfterTheTrueEndWithItsChapterAndTheOthersShowTheirEarlyClearLock()
 	{
 		// met in the story: the stages that introduce the manager and Ando (both chapter 2's bonus)
 		AppManager.instance.SaveProfileData(string.Empty, "1_3", '1');
@@ -283,6 +283,15 @@ public class EndingsGalleryTests : World
 		string open = "UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Label/";
 		Assert.Equal(("マネージャーとアンドウのプロフィールは早解き特典です。", "本編を最後まで読むとコインでひらけます。", "コイン50枚でひらきますか？"),
 			(Text(open + "confirm_Info"), Text(open + "confirm_Info2"), Text(open + "ContentsOpen")));
+		// before the true ending, as the popup says, nothing is bought; after it, the chapter's met profiles are
+		Tap("UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Btn_Buy");
+		Player.Run(0.5f);
+		Assert.Equal((100, '1'), (Coins, PlayerPrefs.GetString("Gallery.Profile")[2]));
+		Assert.Null(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
+		PPManager.instance.SetStringArrayPrefs(PPKey.Stage_Comp(8), 24, "2");
+		Tap(met + "/Btn_UnLock");
+		Player.Run(0.3f);
+		Assert.Equal("", Text(open + "confirm_Info2"));
 		Tap("UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Btn_Buy");
 		string profiles = PlayerPrefs.GetString("Gallery.Profile");
 		Assert.Equal((50, '2', '2', '0'), (Coins, profiles[2], profiles[5], profiles[0]));
