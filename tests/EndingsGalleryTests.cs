@@ -188,7 +188,7 @@ public class EndingsGalleryTests : World
 		Tap(open + "Btn_Buy");
 		Player.Run(0.3f);
 		string shortfall = "UI Root/MiddleObj/PopUp_DontEnoughCoin(Clone)/PopUpBase/";
-		Assert.Equal("コインが足りません。", Text(shortfall + "Label/confirm_Info"));
+		Assert.Equal("コインが20枚足りません。", Text(shortfall + "Label/confirm_Info"));
 		Assert.Equal((10, '1'), (Coins, PlayerPrefs.GetString("Gallery.Still")[5]));
 		Tap(shortfall + "Btn_Shop");
 		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop"));

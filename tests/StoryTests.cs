@@ -562,7 +562,7 @@ public class StoryTests : World
 		Tap(readBack.transform.Find("PopUpBase/InfoBase/Btn_Yes").gameObject);
 		Tap(readBack.transform.Find("PopUpBase/CheckBase/Btn_Buy").gameObject);
 		PopUp_DontEnoughCoin lacking = Popup<PopUp_DontEnoughCoin>();
-		Assert.Equal("コインが足りません。", PopupLabel(lacking, "Label/confirm_Info"));
+		Assert.Equal("コインが100枚足りません。", PopupLabel(lacking, "Label/confirm_Info"));
 		Assert.True(Shown(lacking, "Btn_Shop"));
 		Close(lacking);
 		Assert.Equal("11000000", PlayerPrefs.GetString("Stage.OpenChapter"));
