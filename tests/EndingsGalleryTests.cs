@@ -226,6 +226,29 @@ public class EndingsGalleryTests : World
 	}
 
 	[Fact]
+	public void TheAnimatedStillsOpenInTheFullViewAndStillFourteenPlaysItsClipThrough()
+	{
+		AppManager.instance.SetStillData("still02", '2');
+		AppManager.instance.SetStillData("still14", '2');
+		AppManager.instance.SaveStillData();
+		SceneManager.LoadNow("Gallery");
+		Player.Step();
+		Tap(Tabs + "button_gallary_still");
+		Player.Step();
+		string tab = Body + "GalleryStill(Clone)/", ex = tab + "StillManager_Gallery/ExStillPanel/ExStillObj/";
+		Tap(tab + "Thumbnails/still14");
+		Player.Step();
+		Assert.True(Find<still14_anime>(ex + "still14_anime(Clone)").AnimationisPlaying);
+		Player.Run(5.5f);
+		Assert.False(Find<still14_anime>(ex + "still14_anime(Clone)").AnimationisPlaying);
+		Tap(tab + "StillManager_Gallery/UI/BtnClose");
+		Tap(tab + "Thumbnails/still02");
+		Player.Step();
+		Assert.Equal(new[] { "still02_anime(Clone)" }, Obj(ex.TrimEnd('/')).transform.Cast<Transform>().Select(t => t.name));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void TheFirstStillSlotReplaysTheOpeningAndTheOpeningComesBackToTheStills()
 	{
 		// what the opening saved when it was first seen
