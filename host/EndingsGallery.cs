@@ -2,7 +2,7 @@
  * The endings (the other ending, the true ending, the end credits), the special stories and the
  * gallery as their scene files held them (only what the code reads), and the prefabs they load: the
  * inquiry window, the special stories' help and hint, the gallery's profile, still and music tabs,
- * and the unlock popups, at their Resources paths.
+ * the animated stills (which the story opens too), and the unlock popups, at their Resources paths.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,6 +36,8 @@ public static class EndingsGalleryScene
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryProfile", GalleryProfile);
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryStill", GalleryStill);
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryBGM", GalleryBGM);
+		Resources.RegisterPrefab("Production/still02_anime", () => new GameObject("still02_anime"));
+		Resources.RegisterPrefab("Production/still14_anime", Still14_anime);
 		Resources.RegisterPrefab("PopUpView/PopUp_BGMRock", () =>
 			Popup<PopUp_BGMRock>(new[] { "PopUp_BGMRock" }, "Label/confirm_Title", "Label/confirm_Info"));
 		Resources.RegisterPrefab("PopUpView/PopUp_BGMOpen", () =>
@@ -302,6 +304,16 @@ public static class EndingsGalleryScene
 		return go;
 	}
 
+	/// <summary>The animated still 14 (the gallery's full view and stage 7-30 open it): its script and the
+	/// clip it plays, here 5 seconds. Still 02's (the gallery's and stage 1-1's) is a bare object: its code reads nothing of it.</summary>
+	static GameObject Still14_anime()
+	{
+		GameObject go = new GameObject("still14_anime");
+		go.AddComponent<Animation>().AddClip(new AnimationClip { name = "still14_anime", length = 5f }, "still14_anime");
+		go.AddComponent<still14_anime>();
+		return go;
+	}
+
 	/// <summary>The music room: the list of tracks (one cell each, its play button, time, rhythm mark and
 	/// seek slider), moved between the room's view and the locked view, the lock frame with its unlock
 	/// button, and the drag area.</summary>
@@ -323,7 +335,10 @@ public static class EndingsGalleryScene
 		Set(tab, "goScrollView", views);
 		Set(tab, "goScrollOption", options);
 		GameObject list = Child(views[0], "ViewParent/BGMList");
-		string[] sounds = { "title", "bar", "kanekono" };
+		// a cell each track of the music table (its rows after the three text rows)
+		string[,] table = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/GalleryBGM", true, false);
+		string[] sounds = new string[table.GetLength(0) - 4];
+		for (int i = 0; i < sounds.Length; i++) sounds[i] = table[i + 4, 0];
 		BGMCellController[] cells = new BGMCellController[sounds.Length];
 		for (int i = 0; i < sounds.Length; i++)
 		{

@@ -188,7 +188,7 @@ public class EndingsGalleryTests : World
 		Tap(open + "Btn_Buy");
 		Player.Run(0.3f);
 		string shortfall = "UI Root/MiddleObj/PopUp_DontEnoughCoin(Clone)/PopUpBase/";
-		Assert.Equal("コインが足りません。", Text(shortfall + "Label/confirm_Info"));
+		Assert.Equal("コインが20枚足りません。", Text(shortfall + "Label/confirm_Info"));
 		Assert.Equal((10, '1'), (Coins, PlayerPrefs.GetString("Gallery.Still")[5]));
 		Tap(shortfall + "Btn_Shop");
 		Assert.NotNull(GameObject.Find("UI Root/PopUp_PaidShop"));
@@ -226,6 +226,29 @@ public class EndingsGalleryTests : World
 	}
 
 	[Fact]
+	public void TheAnimatedStillsOpenInTheFullViewAndStillFourteenPlaysItsClipThrough()
+	{
+		AppManager.instance.SetStillData("still02", '2');
+		AppManager.instance.SetStillData("still14", '2');
+		AppManager.instance.SaveStillData();
+		SceneManager.LoadNow("Gallery");
+		Player.Step();
+		Tap(Tabs + "button_gallary_still");
+		Player.Step();
+		string tab = Body + "GalleryStill(Clone)/", ex = tab + "StillManager_Gallery/ExStillPanel/ExStillObj/";
+		Tap(tab + "Thumbnails/still14");
+		Player.Step();
+		Assert.True(Find<still14_anime>(ex + "still14_anime(Clone)").AnimationisPlaying);
+		Player.Run(5.5f);
+		Assert.False(Find<still14_anime>(ex + "still14_anime(Clone)").AnimationisPlaying);
+		Tap(tab + "StillManager_Gallery/UI/BtnClose");
+		Tap(tab + "Thumbnails/still02");
+		Player.Step();
+		Assert.Equal(new[] { "still02_anime(Clone)" }, Obj(ex.TrimEnd('/')).transform.Cast<Transform>().Select(t => t.name));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void TheFirstStillSlotReplaysTheOpeningAndTheOpeningComesBackToTheStills()
 	{
 		// what the opening saved when it was first seen
@@ -258,7 +281,7 @@ public class EndingsGalleryTests : World
 	}
 
 	[Fact]
-	public void AProfileMetInTheStoryOpensForCoinsWithItsChapterAndTheOthersShowTheirEarlyClearLock()
+	public void AProfileMetInTheStoryOpensForCoinsOnlyAfterTheTrueEndWithItsChapterAndTheOthersShowTheirEarlyClearLock()
 	{
 		// met in the story: the stages that introduce the manager and Ando (both chapter 2's bonus)
 		AppManager.instance.SaveProfileData(string.Empty, "1_3", '1');
@@ -283,6 +306,15 @@ public class EndingsGalleryTests : World
 		string open = "UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Label/";
 		Assert.Equal(("マネージャーとアンドウのプロフィールは早解き特典です。", "本編を最後まで読むとコインでひらけます。", "コイン50枚でひらきますか？"),
 			(Text(open + "confirm_Info"), Text(open + "confirm_Info2"), Text(open + "ContentsOpen")));
+		// before the true ending, as the popup says, nothing is bought; after it, the chapter's met profiles are
+		Tap("UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Btn_Buy");
+		Player.Run(0.5f);
+		Assert.Equal((100, '1'), (Coins, PlayerPrefs.GetString("Gallery.Profile")[2]));
+		Assert.Null(GameObject.Find("UI Root/PopUp_ContentsOpen(Clone)"));
+		PPManager.instance.SetStringArrayPrefs(PPKey.Stage_Comp(8), 24, "2");
+		Tap(met + "/Btn_UnLock");
+		Player.Run(0.3f);
+		Assert.Equal("", Text(open + "confirm_Info2"));
 		Tap("UI Root/MiddleObj/PopUp_ProfileOpen(Clone)/PopUpBase/Btn_Buy");
 		string profiles = PlayerPrefs.GetString("Gallery.Profile");
 		Assert.Equal((50, '2', '2', '0'), (Coins, profiles[2], profiles[5], profiles[0]));
@@ -308,7 +340,6 @@ public class EndingsGalleryTests : World
 		AppManager.instance.GC_CoinManager.CoinUpdate(150);
 		SceneManager.LoadNow("Gallery");
 		Player.Step();
-		AudioManager.instance.transform.Find("bar").GetComponent<AudioSource>().clip.length = 120f;
 		Tap(Tabs + "button_gallary_bgm");
 		Player.Step();
 		string tab = Body + "GalleryBGM(Clone)/", title = tab + "Confirm/ViewParent/BGMList/title/";
@@ -332,18 +363,21 @@ public class EndingsGalleryTests : World
 		Assert.Equal("音楽室がひらきました。", Text("UI Root/PopUp_ContentsOpen(Clone)/PopUpBase/Info_text/Label"));
 		CloseContentsOpen();
 
-		// open: the whole track, and a seek to its middle
-		string bar = tab + "BGMObtaining/ViewParent/BGMList/bar/";
-		Assert.Equal("曲名：酒場\n場面：ゲームの中で\n長さ：短め", Text(bar + "Label_Info"));
-		Tap(bar + "Btn_Play");
-		Assert.Equal((true, "2:00"), (Playing("bar"), Text(bar + "Label_Time")));
-		Player.Run(10f);
-		Assert.True(Playing("bar"));
-		BGMCellController cell = Find<BGMCellController>(bar.TrimEnd('/'));
+		// open: every track of the table, whole (a blank clip lasts 3 seconds), a seek to its middle, played to its end
+		string song = tab + "BGMObtaining/ViewParent/BGMList/endingT/";
+		Assert.Equal("曲名：エンディング\n場面：ゲームの中で\n長さ：短め", Text(song + "Label_Info"));
+		Tap(song + "Btn_Play");
+		Assert.Equal((true, "0:03"), (Playing("endingT"), Text(song + "Label_Time")));
+		Player.Run(1f);
+		BGMCellController cell = Find<BGMCellController>(song.TrimEnd('/'));
 		cell.sliderPress();
-		Find<UISlider>(bar + "Slider").value = 0.5f;
+		Find<UISlider>(song + "Slider").value = 0.5f;
 		cell.sliderOnChange();
-		Assert.InRange(AudioManager.instance.transform.Find("bar").GetComponent<AudioSource>().time, 59.9f, 60.1f);
+		Assert.InRange(AudioManager.instance.transform.Find("endingT").GetComponent<AudioSource>().time, 1.4f, 1.6f);
+		Player.Run(1f);
+		Assert.True(Playing("endingT"));
+		Player.Run(1.5f);
+		Assert.Equal((false, "", "gallary_bgm_play2"), (Playing("endingT"), Text(song + "Label_Time"), Find<UISprite>(song + "Btn_Play").spriteName));
 		Assert.Empty(Exceptions());
 	}
 
