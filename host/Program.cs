@@ -2,8 +2,8 @@
  * The start: does the Unity player's part and no more. It points the stand-in engine at the data
  * beside the program, the saved-data file, the local time server and the local data server, builds
  * scene 0 from the scene table and runs frames at the player's pace, printing what the game logs
- * and each scene it loads. A line "tap <object path>" on standard input taps that object between
- * two frames; "--seconds N" stops after N seconds of game time.
+ * and each scene it loads. Lines on standard input (show, tap <object path>: see Commands.cs) run
+ * between two frames; "--seconds N" stops after N seconds of game time.
  *
  *   dotnet run --project host -- [--seconds N] [--prefs FILE]
  */
@@ -75,19 +75,10 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>One line of standard input: "tap &lt;object path&gt;".</summary>
+	/// <summary>One line of standard input, run by Commands.</summary>
 	static void Command(string line)
 	{
-		if (line.Length == 0) return;
-		if (!line.StartsWith("tap ", StringComparison.Ordinal))
-		{
-			Console.WriteLine("?? " + line + " (say: tap <object path>)");
-			return;
-		}
-		string path = line.Substring(4).Trim();
-		GameObject go = GameObject.Find(path);
-		if (go == null) Console.WriteLine("== tap " + path + ": no such active object");
-		else if (!UICamera.Tap(go)) Console.WriteLine("== tap " + path + ": it takes no tap now");
-		else Console.WriteLine("== tap " + path);
+		string said = Commands.Run(line);
+		if (said.Length > 0) Console.WriteLine(said);
 	}
 }

@@ -17,12 +17,17 @@ public class UICamera : MonoBehaviour
 	/// <summary>Clicks the object as a tap on the screen would; false when nothing could take the tap.</summary>
 	public static bool Tap(GameObject go)
 	{
-		if (go == null || !go.activeInHierarchy) return false;
-		Collider col = go.GetComponent<Collider>();
-		if (col == null || !col.enabled) return false;
-		if (!Allows(go)) return false;
+		if (!Takes(go)) return false;
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		return true;
+	}
+
+	/// <summary>Whether a tap on the object would reach it now.</summary>
+	public static bool Takes(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Collider col = go.GetComponent<Collider>();
+		return col != null && col.enabled && Allows(go);
 	}
 
 	/// <summary>Whether the UICamera that sees the object is enabled (true where no UICamera exists).</summary>

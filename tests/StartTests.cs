@@ -1,0 +1,45 @@
+// The start's commands (host/Commands.cs) as a person types them: show to read the screen, tap by
+// a path with places among same-named objects.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static EndingsGalleryScenes;
+
+public class StartTests : World
+{
+	public StartTests() => StartTimeServer();
+
+	static void Run(string line) => Assert.Equal("== " + line, Commands.Run(line));
+
+	[Fact]
+	public void ShowReadsTheFirstStoryLine()
+	{
+		App();
+		StoryScenes.Register();
+		StageDataManager.instance.MainStory_StartSetting("1_0", 0);
+		SceneManager.LoadNow("Game");
+		const string close = "UI Root/MiddleObj/PopUp_EarlyClear(Clone)/PopUpBase/Btn_Close";
+		Player.RunUntil(() => Commands.Find(close) != null, 5f);
+		Run("tap " + close);
+		Run("tap UI Root/MiddleObj/PopUp_EarlyClear_StageStart(Clone)/PopUpBase/Btn_Yes");
+		Player.Run(3f);
+		string screen = Commands.Run("show");
+		Assert.StartsWith("== show: scene Game\n", screen);
+		Assert.True(screen.Contains(": 第1章 第0話。\n"), screen);
+	}
+
+	[Fact]
+	public void TheSecondHowToPlayCellOpensByItsPlace()
+	{
+		TitleHomeScenes.Register();
+		SceneManager.LoadNow("Home");
+		Player.Run(1f);
+		Run("tap UI Root/MiddleObj/HomeAnimatio_UI/ButtonS_2/button_setting");
+		Run("tap UI Root/PopUp_Setting/BaseView/Btn_HTP");
+		Player.Run(1.5f);
+		const string cell = "UI Root/PopUp_Setting/Popup_HowToPlay/MainView/Scroll/Table/Cell[2]";
+		Assert.Contains("\ntap " + cell + "\n", Commands.Run("show"));
+		Run("tap " + cell);
+		Assert.Contains(": 気になる場所をタップすると調べられます。", Commands.Run("show"));
+	}
+}
