@@ -122,7 +122,7 @@ public static class MyRoomScene
 		sm.twaAddExp = sm.goAddExp.AddComponent<TweenAlpha>();
 		sm.twpAddExp.enabled = sm.twaAddExp.enabled = false;
 		sm.goAddExpParticle = Hidden(ui.top, "Status/AddExpParticle");
-		sm.goAllNoneActive = Hidden(ui.middle, "AllNoneActive");
+		sm.goAllNoneActive = Hidden(Panel(Blocker(ui.middle, "AllNoneActive"), PopupDepth), "");
 
 		GameObject copies = Child(room, "Copies");
 		foreach (string name in new[] { "goCoinParticle", "goTapParticle", "goGetExpParticle", "goAttackParticle", "goAttackParticleMax", "goAttackParticleIdol" })

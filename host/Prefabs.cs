@@ -15,7 +15,7 @@ public static partial class Prefabs
 
 	public static void Register()
 	{
-		Resources.RegisterPrefab(RayBlockPanel, () => new GameObject("RayBlockPanel", typeof(BoxCollider)));
+		Resources.RegisterPrefab(RayBlockPanel, Build.RayBlockPanel);
 		Resources.RegisterPrefab("Effect/BlackFadeOut_Panel", BlackFadeOut_Panel);
 		Resources.RegisterPrefab("PopUpView/PopUp_AssetBundle", PopUp_AssetBundle);
 		Resources.RegisterPrefab("PopUpView/PopUp_Text", PopUp_Text);
@@ -52,7 +52,8 @@ public static partial class Prefabs
 	/// <summary>The asset-bundle popup: the confirmation (download / close), the progress, and the result (play).</summary>
 	public static GameObject PopUp_AssetBundle()
 	{
-		GameObject go = new GameObject("PopUp_AssetBundle", typeof(UIPanel));
+		GameObject go = Build.Panel(new GameObject("PopUp_AssetBundle"), Build.PopupDepth);
+		Build.Blocker(go, "BackOverRay");
 		PopUp_AssetBundle popup = go.AddComponent<PopUp_AssetBundle>();
 		popup.mBaseView = View(go, "BaseView");
 		popup.mButtonDownload = Build.Button(popup.mBaseView, "Btn_Download");
@@ -70,6 +71,7 @@ public static partial class Prefabs
 	static GameObject PopUp_Text()
 	{
 		GameObject go = new GameObject("PopUp_Text", typeof(UIPanel));
+		Build.Blocker(go, "BackOverRay");
 		PopUp_Text popup = go.AddComponent<PopUp_Text>();
 		popup.mBaseView = View(go, "BaseView");
 		popup.oLabelTitle = Build.Add<UILabel>(popup.mBaseView, "Label_Title");
@@ -83,7 +85,8 @@ public static partial class Prefabs
 	/// <summary>A DialogViewManager dialog: the "Sprite_Popup" that scales in, its texts, and the OK button sending Btn_Yes_Clicked to the dialog.</summary>
 	static GameObject Dialog<T>(string name) where T : DialogViewManager
 	{
-		GameObject go = new GameObject(name, typeof(UIPanel));
+		GameObject go = Build.Panel(new GameObject(name), Build.PopupDepth);
+		Build.Blocker(go, "BackOverRay");
 		GameObject popup = Build.Child(go, "Sprite_Popup");
 		TweenScale tween = popup.AddComponent<TweenScale>();
 		tween.from = Vector3.zero;

@@ -260,7 +260,8 @@ public static partial class Prefabs
 	/// one is shown) and the result.</summary>
 	static GameObject LoginBonus()
 	{
-		GameObject go = new GameObject("LoginBonus");
+		GameObject go = Panel(new GameObject("LoginBonus"), PopupDepth);
+		Blocker(go, "BackOverRay");
 		LoginViewController login = go.AddComponent<LoginViewController>();
 		login.oMainView = Child(go, "Main");
 		login.oListButtonLoginBonus = Calendar(Hidden(login.oMainView, "Sprite_BG_Login"), "Button_OK");
@@ -275,7 +276,8 @@ public static partial class Prefabs
 	/// <summary>The video login bonus: its board (the video and OK buttons, the done label) and the result.</summary>
 	static GameObject AdsLoginBonus()
 	{
-		GameObject go = new GameObject("AdsLoginBonus");
+		GameObject go = Panel(new GameObject("AdsLoginBonus"), PopupDepth);
+		Blocker(go, "BackOverRay");
 		AdsLoginViewController ads = go.AddComponent<AdsLoginViewController>();
 		ads.oMainView = Child(go, "Main");
 		GameObject board = Hidden(ads.oMainView, "Sprite_BG_AdsLogin");

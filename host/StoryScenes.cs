@@ -66,7 +66,7 @@ public static partial class SceneTable
 		sm.UilPlaceNameRabel = Add<UILabel>(ui.top, "PlaceName");
 
 		// The talk window: the label the typer fills, the name plate, the blinking cue and the tap.
-		sm.goTalkCommon = Hidden(sm.goBottomObj_UI, "TalkCommon");
+		sm.goTalkCommon = Hidden(Panel(Child(sm.goBottomObj_UI, "TalkCommon"), 1), "");	// drawn above RayBlock, which a still keeps on as the talk goes on
 		sm.uilFullLabel = Add<UILabel>(sm.goTalkCommon, "Label");
 		sm.goNamePlate = Child(sm.goTalkCommon, "NamePlate");
 		sm.UilNameRabel = Add<UILabel>(sm.goNamePlate, "Label");
@@ -135,7 +135,7 @@ public static partial class SceneTable
 		sm.goMoveScrollBtn = Child(sm.goMoveMenu, "MoveMenu/SelectBtns/Scroll View/Grid");
 
 		// The enlarged item or character, and its close button.
-		sm.goItemBack = Hidden(ui.middle, "ItemBack");
+		sm.goItemBack = Hidden(Panel(Child(ui.middle, "ItemBack"), 1), "");	// above RayBlock, as the talk
 		Add<UILabel>(sm.goItemBack, "item/itemExplainLabel");
 		Add<UILabel>(sm.goItemBack, "item/itemNameLabel");
 		Add<UILabel>(sm.goItemBack, "chara/charaExplainLabel");

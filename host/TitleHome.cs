@@ -181,7 +181,7 @@ public static partial class Prefabs
 	/// onChange set as the prefab's inspector did), and the no, close, inquiry, how-to-play and Q&A buttons.</summary>
 	static GameObject PopUp_Setting()
 	{
-		GameObject go = new GameObject("PopUp_Setting");
+		GameObject go = Panel(new GameObject("PopUp_Setting"), PopupDepth);
 		Popup_Setting setting = go.AddComponent<Popup_Setting>();
 		setting.mBaseView = Child(go, "BaseView");
 		TweenScale tween = setting.mBaseView.AddComponent<TweenScale>();
@@ -203,7 +203,7 @@ public static partial class Prefabs
 			toggle.gameObject.AddComponent<InspectorOnChange>().Call(setting, method);
 		}
 		Child(table, "Cell_CM/Label_Annotation");
-		Child(go, "BackOverRay");
+		Blocker(go, "BackOverRay");
 		Button(setting.mBaseView, "Btn_No", go, "Btn_No_Clicked");
 		Button(setting.mBaseView, "Btn_Close", go, "BtnClose_BaseView_Click");
 		Button(setting.mBaseView, "Btn_Inquiry", go, "BtnInquiry_BaseView_Click");

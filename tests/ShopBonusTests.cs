@@ -244,7 +244,12 @@ public class ShopBonusTests : World
 	{
 		SyncDay();
 		Load("Home");
-		Player.Run(1.2f);		// the home's intro, whose end gives the day's login bonus
+		// the home's intro, whose end gives the day's login bonus; its calendars are closed first
+		Assert.True(Player.RunUntil(() => GameObject.Find(Login) != null, 3f));
+		Player.Run(2f);
+		Tap(Login + "Main/Sprite_BG_Campaign/Button_OK");
+		Tap(Login + "Result/Button_OK");
+		Tap(AdsLogin + "Main/Sprite_BG_AdsLogin/Button_OK");
 		Tap(HomeUI + "ButtonS_1/button_gacha");
 		Assert.True(WaitWithServer(() => GameObject.Find(Machine) != null && Tappable()));
 	}
@@ -290,6 +295,7 @@ public class ShopBonusTests : World
 		Tap(Machine + "PopUp_Info01/PopUpBase/Btn_Close");
 		Tap(Machine + "Button_Info02");
 		Assert.Equal(new[] { "10", "1", "1", "50", "3" }, Enumerable.Range(0, 5).Select(i => Text(Machine + "PopUp_Info02/PopUpBase/Odds/Label" + i)));
+		Tap(Machine + "PopUp_Info02/PopUpBase/Btn_Close");
 
 		Tap(Machine + "Button_Close");
 		Player.Run(2f);
@@ -387,6 +393,7 @@ public class ShopBonusTests : World
 	public void WatchingTheVideoGivesTodaysExtraRewardOnce()
 	{
 		SyncDay();
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		Tap("UI Root/BottomObj/Footer/buttonLeft/button_bonus");
 		Assert.Equal("動画視聴1日目\nコイン50枚", GameObject.Find(AdsLogin).transform.Find("Result/Sprite_BG/Label_Detail").GetComponent<UILabel>().text);

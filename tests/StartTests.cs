@@ -42,4 +42,20 @@ public class StartTests : World
 		Run("tap " + cell);
 		Assert.Contains(": 気になる場所をタップすると調べられます。", Commands.Run("show"));
 	}
+
+	[Fact]
+	public void ASecondTapOnTheTitlesStartIsRefusedWhileTheDownloadPopupIsOpen()
+	{
+		using var data = new DownloadDebugScenes.DataServer();
+		data.Build("bg");
+		data.Build("still");
+		TitleHomeScenes.Register();
+		DownloadDebugScenes.RegisterAssetBundlePopup();
+		SceneManager.LoadNow("Title");
+		Player.Step();
+		Run("tap UI Root/MiddleObj/btn_Start");
+		Assert.True(WaitWithServer(() => Commands.Find("UI Root/MiddleObj/GameLoading/PopUp_AssetBundle/BaseView") != null, 30f));
+		Assert.DoesNotContain("tap UI Root/MiddleObj/btn_Start", Commands.Run("show"));
+		Assert.Equal("== tap UI Root/MiddleObj/btn_Start: it takes no tap now", Commands.Run("tap UI Root/MiddleObj/btn_Start"));
+	}
 }

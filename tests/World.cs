@@ -19,6 +19,7 @@ public abstract class World : IDisposable
 		Debug.Logs.Clear();
 		Debug.unityLogger.logEnabled = true;
 		Application.OpenedURLs.Clear();
+		GlobalData.stSessionTicketPayDate = string.Empty;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		UnityEngine.Random.InitState(1);
 	}

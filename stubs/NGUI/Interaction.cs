@@ -8,6 +8,15 @@
 // nearest one in the hierarchy among them; where no UICamera was built at all the tap goes
 // through. The click is SendMessage("OnClick") to go: it calls UIEventListener.onClick, flips a
 // UIToggle and reaches the game's own OnClick methods.
+//
+// On top: as in NGUI, a tap reaches only what is drawn on top. A screen-wide blocker is an active
+// object whose enabled BoxCollider is larger than the screen both ways (Screen.width x Screen.height:
+// it overhangs the edges; the host gives RayBlock's panel, popups' backgrounds and MyRoom's
+// AllNoneActive such a collider, while a button the game sizes to the screen, as the talk's tap, is
+// no blocker); an object drawn below an active blocker takes no tap. Drawn order is NGUI's raycast depth: the depth of
+// the nearest UIPanel at or above the object x 1000, plus the depth of the object's own UIWidget (0
+// where there is none); at equal depth the object later in the hierarchy is drawn above (roots in the
+// order they were made, each object before its children, children in their order).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -27,7 +36,37 @@ public class UICamera : MonoBehaviour
 	{
 		if (go == null || !go.activeInHierarchy) return false;
 		Collider col = go.GetComponent<Collider>();
-		return col != null && col.enabled && Allows(go);
+		return col != null && col.enabled && Allows(go) && !Covered(go);
+	}
+
+	/// <summary>Whether an active screen-wide blocker is drawn above the object.</summary>
+	static bool Covered(GameObject go)
+	{
+		var order = new List<GameObject>();
+		foreach (GameObject root in Player.LiveObjects().Where(g => g.transform.parent == null && g.activeSelf)) Walk(root.transform, order);
+		int at = order.IndexOf(go), depth = Depth(go);
+		for (int i = 0; i < order.Count; i++)
+		{
+			if (!(order[i].GetComponent<Collider>() is BoxCollider box) || !box.enabled || order[i] == go) continue;
+			if (box.size.x <= Screen.width || box.size.y <= Screen.height) continue;
+			int d = Depth(order[i]);
+			if (d > depth || d == depth && i > at) return true;
+		}
+		return false;
+	}
+
+	static void Walk(Transform t, List<GameObject> order)
+	{
+		order.Add(t.gameObject);
+		foreach (Transform c in t) if (c.gameObject.activeSelf) Walk(c, order);
+	}
+
+	/// <summary>NGUI's raycast depth, as the comment at the top says.</summary>
+	static int Depth(GameObject go)
+	{
+		UIPanel panel = go.GetComponentInParent<UIPanel>();
+		UIWidget widget = go.GetComponent<UIWidget>();
+		return (panel != null ? panel.depth * 1000 : 0) + (widget != null ? widget.depth : 0);
 	}
 
 	/// <summary>Whether the UICamera that sees the object is enabled (true where no UICamera exists).</summary>
