@@ -3,12 +3,16 @@
  *   show                   the active scene, the path and text of every active label, and the path of
  *                          every object that takes a tap now: how a person looks at the screen
  *   tap <path>             what a finger on the object does (UICamera.Tap)
+ *   slide <path> <value>   sets the slider to the value (0..1) as a drag on it would, calling its change handlers
+ *   pause, resume          OnApplicationPause(true), then (false) to every active object, as the player does when
+ *                          the app goes to the background and comes back; no frame runs in between
  * A path is the object's names from its root, separated by '/'. Where one parent holds more than one
  * active object of a name (the how-to-play cells, the shop's rows, MyRoom's foods), "Name[n]" is the
  * n-th of them, counted from 1 in the children's order; show prints them so, and "Name" alone is the first.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -26,8 +30,37 @@ public static class Commands
 		{
 			case "show": return Show();
 			case "tap": return Tap(arg);
+			case "slide": return Slide(arg);
+			case "pause": return Pause(true);
+			case "resume": return Pause(false);
 		}
-		return "?? " + line + " (say: show, tap <path>)";
+		return "?? " + line + " (say: show, tap <path>, slide <path> <value>, pause, resume)";
+	}
+
+	/// <summary>Whether the app is in the background: the start runs no frame then.</summary>
+	public static bool Paused { get; private set; }
+
+	static string Pause(bool pause)
+	{
+		if (Paused == pause) return "== already " + (pause ? "paused" : "running");
+		Paused = pause;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			t.gameObject.SendMessage("OnApplicationPause", pause, SendMessageOptions.DontRequireReceiver);
+		return pause ? "== pause" : "== resume";
+	}
+
+	static string Slide(string arg)
+	{
+		int space = arg.LastIndexOf(' ');
+		string path = space < 0 ? arg : arg.Substring(0, space);
+		if (space < 0 || !float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+			return "?? slide " + arg + " (say: slide <path> <value from 0 to 1>)";
+		GameObject go = Find(path);
+		UIProgressBar bar = go == null ? null : go.GetComponent<UIProgressBar>();
+		if (bar == null) return "== slide " + path + ": no such active slider";
+		if (!UICamera.Takes(go)) return "== slide " + path + ": it takes no drag now";
+		bar.value = value;
+		return "== slide " + path + " " + bar.value.ToString(CultureInfo.InvariantCulture);
 	}
 
 	static string Tap(string path)

@@ -61,6 +61,14 @@ public static class Program
 			while (seconds < 0f || Time.time < seconds - FrameTime / 2f)
 			{
 				while (lines.TryDequeue(out string line)) Command(line.Trim());
+				// In the background the app runs no frame, and its time stands still.
+				if (Commands.Paused)
+				{
+					clock.Stop();
+					Thread.Sleep(TimeSpan.FromSeconds(FrameTime));
+					continue;
+				}
+				clock.Start();
 				Player.Step(FrameTime);
 				if (Application.QuitRequested)
 				{

@@ -193,6 +193,7 @@ public static partial class Prefabs
 		foreach (var (cell, method) in new[] { ("Cell_BGM", "OnBGMValueChange"), ("Cell_SE", "OnSEValueChange"), ("Cell_VOICE", "OnVoiceValueChange") })
 		{
 			UISlider slider = Add<UISlider>(table, cell + "/Slider");
+			slider.gameObject.AddComponent<BoxCollider>();
 			slider.thumb = Add<UISprite>(slider.gameObject, "Thumb").transform;
 			slider.gameObject.AddComponent<InspectorOnChange>().Call(setting, method);
 		}

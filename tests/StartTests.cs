@@ -1,5 +1,7 @@
 // The start's commands (host/Commands.cs) as a person types them: show to read the screen, tap by
 // a path with places among same-named objects.
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -57,5 +59,46 @@ public class StartTests : World
 		Assert.True(WaitWithServer(() => Commands.Find("UI Root/MiddleObj/GameLoading/PopUp_AssetBundle/BaseView") != null, 30f));
 		Assert.DoesNotContain("tap UI Root/MiddleObj/btn_Start", Commands.Run("show"));
 		Assert.Equal("== tap UI Root/MiddleObj/btn_Start: it takes no tap now", Commands.Run("tap UI Root/MiddleObj/btn_Start"));
+	}
+
+	[Fact]
+	public void TheBgmVolumeSlidToAThirdStaysAfterARestart()
+	{
+		TitleHomeScenes.Register();
+		SceneManager.LoadNow("Home");
+		Player.Run(1f);
+		Run("tap UI Root/MiddleObj/HomeAnimatio_UI/ButtonS_2/button_setting");
+		Run("slide UI Root/PopUp_Setting/BaseView/MainView/Table/Cell_BGM/Slider 0.3");
+		Assert.Equal(0.3f, AudioManager.instance.Max_BGM_Volme);
+		Player.Reset();
+		TitleHomeScenes.Register();
+		Assert.Equal(0.3f, AudioManager.instance.Max_BGM_Volme);
+	}
+
+	[Fact]
+	public void AMyRoomFoodGrowsWhileTheAppIsInTheBackground()
+	{
+		MyRoomScenes.Register();
+		PlayerPrefs.SetInt("MyRoom_HelpViewed", 1);
+		SM_MyRoom room = MyRoomScenes.Open();
+		int foods = room.listFoodAppear.Count;
+		Run("pause");
+		PlayerPrefs.SetString("LastFoorAppearTime", DateTime.Now.AddSeconds(-MyRoomScene.FoodTime * 2.5).Ticks.ToString());		// 25 s away
+		Run("resume");
+		Assert.Equal(foods + 2, room.listFoodAppear.Count);
+	}
+
+	[Fact]
+	public void ThePrivacyPolicysAddressIsPrinted()
+	{
+		TitleHomeScenes.Register();
+		SceneManager.LoadNow("Title");
+		Player.Step();
+		TextWriter console = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try { Run("tap UI Root/BottomObj/btn_PrivacyPolicy"); }
+		finally { Console.SetOut(console); }
+		Assert.Equal("[phone] web page " + SocialManager.PrivacyPolicyURL + "\n", printed.ToString().Replace("\r", ""));
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the ad network's client (TelvovoAdsManagerController): it fetches and loads no ad,
-// and a rewarded movie shows nothing and reports Started, then Finished (Failed when offline).
+// and a rewarded movie shows nothing but a printed line and reports Started, then Finished (Failed when offline).
 // It records what it was asked for tests to read.
 using System;
 using UnityEngine;
@@ -50,6 +50,7 @@ public class TelvovoAdsManagerController : MonoBehaviour
 			return;
 		}
 		MoviesPlayed++;
+		Console.WriteLine("[phone] video ad shown");
 		MovieAdsCallBack?.Invoke(MovieAdsStatus.Started);
 		MovieAdsCallBack?.Invoke(MovieAdsStatus.Finished);
 	}

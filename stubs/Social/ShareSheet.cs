@@ -1,5 +1,5 @@
 // Stand-in for the phone's native share sheet (the plugin SocialManager shares through): it shows
-// nothing, records what was offered for sharing, and reports the share as done.
+// nothing but a printed line of what it offers, records what was offered, and reports the share as done.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +19,7 @@ public static class ShareSheet
 	public static void Show(string text, string image, string url, Action<bool> onClosed)
 	{
 		Shared.Add(new Share { text = text, image = image, url = url });
+		Console.WriteLine("[phone] share sheet offers: " + text + (image != null ? ", image " + image : "") + (url != null ? ", " + url : ""));
 		onClosed?.Invoke(true);
 	}
 }

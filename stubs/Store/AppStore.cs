@@ -1,5 +1,5 @@
 // Stand-in for the platform app store that sells the in-app products. It answers unpaid: a
-// purchase never completes and is reported as a declined payment. Only code under tests/ can switch
+// purchase never completes and is reported as a declined payment (the store's own message is printed). Only code under tests/ can switch
 // it to paid (the setter of Paid is visible to the tests assembly alone); a purchase then completes
 // with a new transaction id. Offline, a purchase fails as a network error.
 using System;
@@ -49,6 +49,7 @@ namespace Store
 			}
 			if (!Paid)
 			{
+				Console.WriteLine("[phone] store: the purchase of " + productId + " was declined");
 				onFailed?.Invoke(PurchaseFailureReason.PaymentDeclined);
 				return;
 			}

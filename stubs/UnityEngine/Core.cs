@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's services: Time, Debug, Application, Screen, Handheld, PlayerPrefs,
-// Resources with TextAsset and the assets it hands out, and the script attributes.
+// Resources with TextAsset and the assets it hands out, and the script attributes. What the phone
+// shows outside the game (a web page, the mail composer) is printed, a line each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -74,7 +75,12 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = 30;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
 		public static bool QuitRequested { get; private set; }
-		public static void OpenURL(string url) => OpenedURLs.Add(url);
+		/// <summary>Records the address and prints what the phone opens for it: the mail composer or a web page.</summary>
+		public static void OpenURL(string url)
+		{
+			OpenedURLs.Add(url);
+			Console.WriteLine(url.StartsWith("mailto:") ? "[phone] mail composer, to " + url.Substring(7) : "[phone] web page " + url);
+		}
 		public static void Quit() => QuitRequested = true;
 	}
 
