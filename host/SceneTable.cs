@@ -76,7 +76,7 @@ public static partial class SceneTable
 		Build.AppObjects();
 
 		Build.UI ui = Build.SceneUI();
-		Build.Manager<SM_InitApp>(ui).gameObject.AddComponent<ToTitle>();
+		Build.Manager<SM_InitApp>(ui);
 	}
 
 	/// <summary>The scene between two scenes: SM_Load opens the scene SceneLoadManager recorded.</summary>

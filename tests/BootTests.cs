@@ -1,4 +1,5 @@
-// The start: the boot through the host's own scene table, from a new save to the opening.
+// The start: the boot through the host's own scene table, from a new save (InitApp leaving for the title by its own
+// SM_InitApp) to the opening.
 using System;
 using System.IO;
 using System.Linq;
@@ -28,7 +29,7 @@ public class BootTests : World
 			Assert.True(WaitWithServer(() => SceneManager.GetActiveScene().name == "Title", 10f));
 			Player.Run(2f);
 
-			Assert.Equal(new[] { "InitScene", "InitApp" }, SceneManager.History.Take(2));
+			Assert.Equal(new[] { "InitScene", "InitApp", "Load", "Title" }, SceneManager.History.Take(4));
 			Assert.Equal("1_0", PlayerPrefs.GetString("Playing.NextCsvName"));
 			Assert.Equal("100000", PlayerPrefs.GetString("Stage01_Comp"));
 			Assert.Equal("10000000", PlayerPrefs.GetString("Stage.OpenChapter"));
