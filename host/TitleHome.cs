@@ -236,7 +236,7 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>The Q&A booklet: the question list (its table in a scroll view) and the answer page.</summary>
+	/// <summary>The Q&A booklet: the question list (its table in a scroll view, cells from their own prefab) and the answer page.</summary>
 	static GameObject Popup_QandA()
 	{
 		GameObject go = new GameObject("Popup_QandA");
@@ -244,6 +244,8 @@ public static partial class Prefabs
 		QAViewController qa = go.AddComponent<QAViewController>();
 		qa.mTable = Add<UITable>(go, "QuestionScroll/Table");
 		qa.mTable.transform.parent.gameObject.AddComponent<UIScrollView>();
+		Resources.RegisterPrefab("Host/QandACell", () => Add<UILabel>(new GameObject("Cell", typeof(BoxCollider)), "Label").transform.parent.gameObject);
+		qa.CellPrefabRef = Resources.Load<GameObject>("Host/QandACell");
 		Add<UILabel>(go, "AnswerView/Label_Answer");
 		Add<UILabel>(go, "AnswerView/Label_Question");
 		Button(go, "Btn_Close", go, "Btn_Close_Clicked");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 //========================================================================================
@@ -54,6 +55,11 @@ public class QandAView : PopUpManager {
 	public void Call_AnswerView(string LoadTag)
 	{
 		iViewNo = 2;
+
+		//タグの質問と回答を表示
+		Dictionary<string, string> dict = MyExtensions.LoadCSVToListDictionary("QandA").Find(d => d["Tag"] == LoadTag);
+		Label_Question = dict["Question"];
+		Label_Answer = dict["Answer"];
 
 		//よくあるご質問一覧画面を非表示、知りたいこと詳細画面を表示
 		ActiveQuestionScroll = false;

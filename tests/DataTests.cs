@@ -79,6 +79,7 @@ public class DataTests : World
 	static readonly Dictionary<string, string> ListColumns = new Dictionary<string, string>
 	{
 		["HowToPlay"] = "Title Detail",
+		["QandA"] = "Tag Question Answer",							// QAViewController, QandAView.Call_AnswerView
 		["PaidShop"] = "Tab StoreID Title Detail Image BeginnerORLimit",	// ShopViewController
 		["StageAnswer"] = "StageTag Title Answer",					// StageDataManager.AnswerButtonCheck, PopUp_Answers
 		["TalkMenu"] = "Index# Ans1 Ans2 Ans3 Ans4",				// StageBase.splitTalkMenuText

@@ -466,9 +466,16 @@ public class TitleHomeTests : World
 		Assert.NotNull(GameObject.Find(Setting + "BaseView"));
 
 		Tap(Setting + "BaseView/Btn_QandA");
-		Assert.NotNull(GameObject.Find(Setting + "Popup_QandA/QuestionScroll"));
+		const string qa = Setting + "Popup_QandA/";
+		Assert.Equal(3, GameObject.Find(qa + "QuestionScroll/Table").transform.childCount);
 		Player.Run(1.5f);
-		Tap(Setting + "Popup_QandA/Btn_Close");
+		Tap(qa + "QuestionScroll/Table/Cell");
+		Assert.Null(GameObject.Find(qa + "QuestionScroll"));
+		Assert.Equal("くじは何回ひけますか？", Label(qa + "AnswerView/Label_Question"));
+		Assert.Equal("午前と午後にそれぞれ3回ひけます。2回目と3回目は動画を見るとひけます。", Label(qa + "AnswerView/Label_Answer"));
+		Tap(qa + "Btn_Close");
+		Assert.NotNull(GameObject.Find(qa + "QuestionScroll"));
+		Tap(qa + "Btn_Close");
 		Assert.Null(GameObject.Find(Setting + "Popup_QandA"));
 		Assert.NotNull(GameObject.Find(Setting + "BaseView"));
 
