@@ -97,7 +97,7 @@ public class ShopViewController : ExtendedBehavior
 								if (DateTime.TryParse (PlayerPrefs.GetString ("Ntp.iFirstInstallTimer"), out dateAdd)) {
 										dateAdd = dateAdd.Add (TimeSpan.FromDays (5));
 			
-										shopCellVC.oLabel_Timer.text = dateAdd.ToString ("yyyy/MM/dd hh:mm");
+										shopCellVC.oLabel_Timer.text = dateAdd.ToString ("yyyy/MM/dd HH:mm");
 
 										shopCellVC.oSpriteType.gameObject.SetActive (true);
 										shopCellVC.oSpriteType.spriteName = "shop_timesale";

@@ -162,6 +162,8 @@ public class ShopBonusTests : World
 	[Fact]
 	public void TheShopListsItsTabsWithPricesAndBuysOnlyWhenThePurchaseIsPaid()
 	{
+		DateTime installed = DateTime.Now.Date.AddDays(-4).AddHours(14);
+		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", installed.ToString());
 		OpenShop();
 		Assert.True(PlayerPrefs.GetInt("Shop.iConfirmTerms") == 1);
 		Assert.Equal(2, Played("button"));		// the header's shop button and the terms' yes
@@ -170,9 +172,9 @@ public class ShopBonusTests : World
 		Assert.Equal(9, Titles("Coin").Length);
 		Assert.Equal(new[] { "特典セット", "特別編", "育成パワー", "答えを見る" }, Titles("Other"));
 		Assert.Equal("¥102", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
-		// the time sale ends five days after the first start
+		// the time sale ends five days after the first start, at the 24-hour clock's hour
 		GameObject sale = Cell("Coin", "コイン 期間限定");
-		Assert.Equal(DateTime.Parse(PlayerPrefs.GetString("Ntp.iFirstInstallTimer")).AddDays(5).ToString("yyyy/MM/dd hh:mm"), sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);
+		Assert.Equal(installed.AddDays(5).ToString("yyyy/MM/dd") + " 14:00", sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);
 		Assert.Equal("shop_timesale", sale.transform.Find("Type").GetComponent<UISprite>().spriteName);
 		Assert.Equal("shop_biginer", Cell("Coin", "コイン はじめて1").transform.Find("Type").GetComponent<UISprite>().spriteName);
 		Assert.Null(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
