@@ -6,6 +6,7 @@
  * （Ntp.bIsGetAdsLoginBonus と日数 Ntp.iLoginBonusAdsDay）、期間中のキャンペーンのバナーの受け取り
  * （Ntp.bIsGetWhiteDayAnd15kDLBonus）、1日1回の広告視聴アナリティクスの旗。
  * 時刻を取るたびに、ガチャが引けるか（日付か午前／午後が変わったか）を isShowGacha に入れる。
+ * 時刻を同期するたびに、その日がキャンペーン期間の表（CampaignPeriod）の期間内か（Campaign.CPDuringTheEvent を 1／0）を入れる。
  */
 using System;
 using UnityEngine;
@@ -45,6 +46,7 @@ public class HotelTimeManager : NtpTimeManager
 	public override void SaveCurrentDate(DateTime DT)
 	{
 		CheckGachaHalfDay(DT);
+		CheckCampaignPeriod(DT);
 	}
 
 	/// <summary>
@@ -111,6 +113,15 @@ public class HotelTimeManager : NtpTimeManager
 	{
 		int iMax = TableDays(mTable);
 		return (iMax > 0 && iDay > iMax) ? iMax : iDay;
+	}
+
+	/// <summary>
+	/// 期間中のキャンペーン：日付が表のどれかの期間（Start から End の日まで）に入っていれば 1、外なら 0
+	/// </summary>
+	void CheckCampaignPeriod(DateTime DT)
+	{
+		bool isDuring = MyExtensions.LoadCSVToListDictionary("CampaignPeriod").Exists(d => DateTime.Parse(d["Start"]) <= DT.Date && DT.Date <= DateTime.Parse(d["End"]));
+		PPManager.instance.SetInt("Campaign.CPDuringTheEvent", isDuring ? 1 : 0);
 	}
 
 	/// <summary>

@@ -80,6 +80,7 @@ public class DataTests : World
 	{
 		["HowToPlay"] = "Title Detail",
 		["QandA"] = "Tag Question Answer",							// QAViewController, QandAView.Call_AnswerView
+		["CampaignPeriod"] = "Start End",							// HotelTimeManager.CheckCampaignPeriod
 		["PaidShop"] = "Tab StoreID Title Detail Image BeginnerORLimit",	// ShopViewController
 		["StageAnswer"] = "StageTag Title Answer",					// StageDataManager.AnswerButtonCheck, PopUp_Answers
 		["TalkMenu"] = "Index# Ans1 Ans2 Ans3 Ans4",				// StageBase.splitTalkMenuText

@@ -413,10 +413,13 @@ public class ShopBonusTests : World
 	}
 
 	[Fact]
-	public void DuringTheEventTheBannerGivesItsRewardOnce()
+	public void ASyncInsideTheEventsWindowStartsItsBannerWhichGivesItsRewardOnce()
 	{
-		PlayerPrefs.SetInt("Campaign.CPDuringTheEvent", 1);
 		SyncDay();
+		// the time server's date, inside the window of CampaignPeriod, on a new day
+		HotelTimeManager.instance.SaveCurrentDate(new DateTime(2027, 1, 1, 9, 0, 0));
+		HotelTimeManager.instance.UserLogin(true, false);
+		Assert.Equal(1, PlayerPrefs.GetInt("Campaign.CPDuringTheEvent"));
 		Load("Home");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/ShogatsuBonusBanner/button_present_count"));
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/whiteday_ikusei_txt"));
@@ -437,7 +440,7 @@ public class ShopBonusTests : World
 		Assert.Equal(2, PlayerPrefs.GetInt("Ntp.bIsGetWhiteDayAnd15kDLBonus"));
 		Assert.Equal(3, Tickets[1]);
 
-		PlayerPrefs.SetInt("Campaign.CPDuringTheEvent", 0);
+		HotelTimeManager.instance.SaveCurrentDate(new DateTime(2027, 1, 16, 9, 0, 0));
 		Load("Home");
 		Assert.Null(GameObject.Find("UI Root/MiddleObj/ShogatsuBonusBanner"));
 		Assert.Empty(Exceptions());
