@@ -288,7 +288,7 @@ public class ShopBonusTests : World
 
 		// the odds
 		Tap(Machine + "Button_Info01");
-		Assert.Equal("くじは一日に一度ひけます。", Text(Machine + "PopUp_Info01/PopUpBase/Label/confirm_Info"));
+		Assert.Equal("くじは午前と午後にそれぞれ3回ひけます。2回目と3回目は動画を見るとひけます。", Text(Machine + "PopUp_Info01/PopUpBase/Label/confirm_Info"));
 		Tap(Machine + "PopUp_Info01/PopUpBase/Btn_Close");
 		Tap(Machine + "Button_Info02");
 		Assert.Equal(new[] { "10", "1", "1", "50", "3" }, Enumerable.Range(0, 5).Select(i => Text(Machine + "PopUp_Info02/PopUpBase/Odds/Label" + i)));

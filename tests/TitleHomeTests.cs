@@ -317,7 +317,7 @@ public class TitleHomeTests : World
 		Tap(HomeUI + "ButtonS_1/button_stage");
 		const string rock = "UI Root/MiddleObj/Popup_HomeStageSelectRock(Clone)/PopUpBase/";
 		Assert.Equal("ステージ選択", Label(rock + "Label/confirm_Title"));
-		Assert.Equal("第1章を読み終えるとひらきます。", Label(rock + "Label/confirm_Info"));
+		Assert.Equal("第2章 5を読み終えるとひらきます。", Label(rock + "Label/confirm_Info"));
 		Tap(rock + "Button/Btn_Close");
 		Assert.Null(GameObject.Find(rock));
 		Player.Run(1f);
