@@ -162,6 +162,8 @@ public class ShopBonusTests : World
 	[Fact]
 	public void TheShopListsItsTabsWithPricesAndBuysOnlyWhenThePurchaseIsPaid()
 	{
+		DateTime installed = DateTime.Now.Date.AddDays(-4).AddHours(14);
+		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", installed.ToString());
 		OpenShop();
 		Assert.True(PlayerPrefs.GetInt("Shop.iConfirmTerms") == 1);
 		Assert.Equal(2, Played("button"));		// the header's shop button and the terms' yes
@@ -170,9 +172,9 @@ public class ShopBonusTests : World
 		Assert.Equal(9, Titles("Coin").Length);
 		Assert.Equal(new[] { "特典セット", "特別編", "育成パワー", "答えを見る" }, Titles("Other"));
 		Assert.Equal("¥102", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
-		// the time sale ends five days after the first start
+		// the time sale ends five days after the first start, at the 24-hour clock's hour
 		GameObject sale = Cell("Coin", "コイン 期間限定");
-		Assert.Equal(DateTime.Parse(PlayerPrefs.GetString("Ntp.iFirstInstallTimer")).AddDays(5).ToString("yyyy/MM/dd hh:mm"), sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);
+		Assert.Equal(installed.AddDays(5).ToString("yyyy/MM/dd") + " 14:00", sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);
 		Assert.Equal("shop_timesale", sale.transform.Find("Type").GetComponent<UISprite>().spriteName);
 		Assert.Equal("shop_biginer", Cell("Coin", "コイン はじめて1").transform.Find("Type").GetComponent<UISprite>().spriteName);
 		Assert.Null(GameObject.Find("UI Root/TopObj/Common_header/button_header_shop"));
@@ -291,7 +293,7 @@ public class ShopBonusTests : World
 
 		// the odds
 		Tap(Machine + "Button_Info01");
-		Assert.Equal("くじは一日に一度ひけます。", Text(Machine + "PopUp_Info01/PopUpBase/Label/confirm_Info"));
+		Assert.Equal("くじは午前と午後にそれぞれ3回ひけます。2回目と3回目は動画を見るとひけます。", Text(Machine + "PopUp_Info01/PopUpBase/Label/confirm_Info"));
 		Tap(Machine + "PopUp_Info01/PopUpBase/Btn_Close");
 		Tap(Machine + "Button_Info02");
 		Assert.Equal(new[] { "10", "1", "1", "50", "3" }, Enumerable.Range(0, 5).Select(i => Text(Machine + "PopUp_Info02/PopUpBase/Odds/Label" + i)));
@@ -418,10 +420,13 @@ public class ShopBonusTests : World
 	}
 
 	[Fact]
-	public void DuringTheEventTheBannerGivesItsRewardOnce()
+	public void ASyncInsideTheEventsWindowStartsItsBannerWhichGivesItsRewardOnce()
 	{
-		PlayerPrefs.SetInt("Campaign.CPDuringTheEvent", 1);
 		SyncDay();
+		// the time server's date, inside the window of CampaignPeriod, on a new day
+		HotelTimeManager.instance.SaveCurrentDate(new DateTime(2027, 1, 1, 9, 0, 0));
+		HotelTimeManager.instance.UserLogin(true, false);
+		Assert.Equal(1, PlayerPrefs.GetInt("Campaign.CPDuringTheEvent"));
 		Load("Home");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/ShogatsuBonusBanner/button_present_count"));
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/whiteday_ikusei_txt"));
@@ -442,7 +447,7 @@ public class ShopBonusTests : World
 		Assert.Equal(2, PlayerPrefs.GetInt("Ntp.bIsGetWhiteDayAnd15kDLBonus"));
 		Assert.Equal(3, Tickets[1]);
 
-		PlayerPrefs.SetInt("Campaign.CPDuringTheEvent", 0);
+		HotelTimeManager.instance.SaveCurrentDate(new DateTime(2027, 1, 16, 9, 0, 0));
 		Load("Home");
 		Assert.Null(GameObject.Find("UI Root/MiddleObj/ShogatsuBonusBanner"));
 		Assert.Empty(Exceptions());
