@@ -70,6 +70,7 @@ public static partial class Prefabs
 			Resources.RegisterPrefab("StageSelect/CreateStage_" + c, () => CreateStage(c));
 		}
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
+		Resources.RegisterPrefab("Production/RainSE", () => new GameObject("RainSE", typeof(AudioSource)));
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
