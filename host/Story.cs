@@ -80,6 +80,42 @@ public static partial class Prefabs
 			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
 		Resources.RegisterPrefab("PopUpView/PopUp_Answers", PopUp_Answers);
+		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
+		string[,] bgs = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/BackgroundData", true, false);
+		for (int i = 1; i < bgs.GetLength(0); i++) MoveBtn(bgs[i, 0]);
+	}
+
+	/// <summary>The talk menu over a standing character: four entries (shown as the stage's menu fills them), each with its text and check mark.</summary>
+	static GameObject TalkMenu()
+	{
+		GameObject go = new GameObject("TalkMenu");
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject talk = Hidden(go, "Talk" + i);
+			talk.AddComponent<BoxCollider>();
+			Hidden(talk, "chk");
+			Add<UILabel>(talk, "uilTalk");
+		}
+		return go;
+	}
+
+	/// <summary>The move menu's button of a place (MoveBtn/button_floor_PLACE): a tap moves there; "gray" and "NowPlace" mark the place the player is in.</summary>
+	static void MoveBtn(string place)
+	{
+		Resources.RegisterPrefab("MoveBtn/button_floor_" + place, () =>
+		{
+			GameObject go = new GameObject("button_floor_" + place) { tag = "MoveBtn" };
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<UISprite>();
+			BtnMng btn = go.AddComponent<BtnMng>();
+			btn.BtnTarget = BtnData.EnumBtnTarget.Tag_SceneManager;
+			btn.strFuncName = "moveView";
+			btn.Argument_String = place;
+			go.AddComponent<TweenColor>().enabled = false;
+			Hidden(go, "gray");
+			Hidden(go, "NowPlace");
+			return go;
+		});
 	}
 
 	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission

@@ -88,7 +88,9 @@ public static partial class SceneTable
 		sm.C_CharacterManager = chara;
 		sm.goCharacterPosition = Hidden(ui.middle, "CharacterPosition");
 		GameObject fullBody = Button(sm.goCharacterPosition, "FullBody");
-		Character(fullBody.AddComponent<CharacterInstanceManager>());
+		CharacterInstanceManager body = fullBody.AddComponent<CharacterInstanceManager>();
+		Character(body);
+		body.CharaData = StandCharas(fullBody);
 		sm.goComment = Hidden(sm.goCharacterPosition, "Comment");
 
 		// The back log and the buttons above the footer.
@@ -185,6 +187,25 @@ public static partial class SceneTable
 		Set(chara, "twcEye", twc);
 		Set(chara, "EyeAm", eye.gameObject.AddComponent<EyeAnimation>());
 		chara.CharaData = new CharacterData[0];
+	}
+
+	/// <summary>The standing characters the stages call by number (01-40), each with its body, eye and faces;
+	/// a body is named as the classes that are shown things compare it (chara_29_kyoko), else chara_NN.</summary>
+	static CharacterData[] StandCharas(GameObject go)
+	{
+		var named = new System.Collections.Generic.Dictionary<int, string> { [3] = "shihainin", [6] = "oosoto", [29] = "kyoko", [31] = "tooru" };
+		var datas = new CharacterData[40];
+		for (int i = 0; i < datas.Length; i++)
+		{
+			string no = (i + 1).ToString("00");
+			CharacterData data = Add<CharacterData>(go, "CharaData/" + no);
+			data.stFileName_Folder = "chara" + no;
+			data.stFileName_Body = "chara_" + no + (named.TryGetValue(i + 1, out string name) ? "_" + name : "");
+			data.stFileName_Eye = "eye";
+			data.stFileName_BodyFace = new[] { "face01" };
+			datas[i] = data;
+		}
+		return datas;
 	}
 
 	/// <summary>The stills: the one shown over the talk, the scrolling one and its buttons.</summary>
