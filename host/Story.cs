@@ -70,6 +70,7 @@ public static partial class Prefabs
 			Resources.RegisterPrefab("StageSelect/CreateStage_" + c, () => CreateStage(c));
 		}
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
+		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
@@ -187,6 +188,22 @@ public static partial class Prefabs
 	}
 
 	/// <summary>The question's answers: four bars, each with its text and check mark, a tap answering it.</summary>
+	/// <summary>A standing character's talk menu: four entries (shown as the stage fills them), each with its
+	/// label and talked mark, and the character's sprite.</summary>
+	static GameObject TalkMenu()
+	{
+		GameObject go = new GameObject("TalkMenu", typeof(UIPanel));
+		Add<UISprite>(go, "TalkChara");
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject talk = Hidden(go, "Talk" + i);
+			talk.AddComponent<BoxCollider>();
+			Add<UILabel>(talk, "uilTalk");
+			Hidden(talk, "chk");
+		}
+		return go;
+	}
+
 	static GameObject QuestionMenu()
 	{
 		GameObject go = new GameObject("QuestionMenu", typeof(UIPanel));

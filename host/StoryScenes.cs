@@ -184,7 +184,17 @@ public static partial class SceneTable
 		twc.enabled = false;
 		Set(chara, "twcEye", twc);
 		Set(chara, "EyeAm", eye.gameObject.AddComponent<EyeAnimation>());
-		chara.CharaData = new CharacterData[0];
+		// The speakers of CharaData.csv (01-17), each with its folder, body, eyes and a few faces.
+		chara.CharaData = new CharacterData[17];
+		for (int i = 0; i < 17; i++)
+		{
+			CharacterData data = Add<CharacterData>(go, "CharaData/" + (i + 1));
+			data.stFileName_Folder = "chara" + (i + 1).ToString("00");
+			data.stFileName_Body = "body";
+			data.stFileName_Eye = "eye";
+			data.stFileName_BodyFace = new[] { "face01", "face02", "face03", "face04", "face05" };
+			chara.CharaData[i] = data;
+		}
 	}
 
 	/// <summary>The stills: the one shown over the talk, the scrolling one and its buttons.</summary>
