@@ -71,6 +71,12 @@ public static partial class Prefabs
 		}
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
 		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
+		string[,] bgs = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/BackgroundData", true, false);
+		for (int i = 1; i < bgs.GetLength(0); i++)
+		{
+			string bg = bgs[i, 0];
+			Resources.RegisterPrefab("MoveBtn/button_floor_" + bg, () => MoveBtn(bg));
+		}
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
@@ -201,6 +207,17 @@ public static partial class Prefabs
 			Add<UILabel>(talk, "uilTalk");
 			Hidden(talk, "chk");
 		}
+		return go;
+	}
+
+	/// <summary>The move menu's button to a place: a tap moves there; gray and NowPlace mark the place the player is at.</summary>
+	static GameObject MoveBtn(string bg)
+	{
+		GameObject go = new GameObject("button_floor_" + bg);
+		go.AddComponent<TweenColor>().enabled = false;
+		Button(go, "btn", method: "moveView", arg: bg);
+		Hidden(go, "gray");
+		Hidden(go, "NowPlace");
 		return go;
 	}
 
