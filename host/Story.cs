@@ -86,20 +86,6 @@ public static partial class Prefabs
 		for (int i = 1; i < bgs.GetLength(0); i++) MoveBtn(bgs[i, 0]);
 	}
 
-	/// <summary>The talk menu over a standing character: four entries (shown as the stage's menu fills them), each with its text and check mark.</summary>
-	static GameObject TalkMenu()
-	{
-		GameObject go = new GameObject("TalkMenu");
-		for (int i = 1; i <= 4; i++)
-		{
-			GameObject talk = Hidden(go, "Talk" + i);
-			talk.AddComponent<BoxCollider>();
-			Hidden(talk, "chk");
-			Add<UILabel>(talk, "uilTalk");
-		}
-		return go;
-	}
-
 	/// <summary>The move menu's button of a place (MoveBtn/button_floor_PLACE): a tap moves there; "gray" and "NowPlace" mark the place the player is in.</summary>
 	static void MoveBtn(string place)
 	{
@@ -221,6 +207,22 @@ public static partial class Prefabs
 			btn.DataType = BtnData.EnumBtnDataType.ObjectName;
 			return go;
 		});
+	}
+
+	/// <summary>A standing character's talk menu: four entries (shown as the stage fills them), each with its
+	/// label and talked mark, and the character's sprite.</summary>
+	static GameObject TalkMenu()
+	{
+		GameObject go = new GameObject("TalkMenu", typeof(UIPanel));
+		Add<UISprite>(go, "TalkChara");
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject talk = Hidden(go, "Talk" + i);
+			talk.AddComponent<BoxCollider>();
+			Add<UILabel>(talk, "uilTalk");
+			Hidden(talk, "chk");
+		}
+		return go;
 	}
 
 	/// <summary>The question's answers: four bars, each with its text and check mark, a tap answering it.</summary>

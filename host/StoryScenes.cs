@@ -88,9 +88,7 @@ public static partial class SceneTable
 		sm.C_CharacterManager = chara;
 		sm.goCharacterPosition = Hidden(ui.middle, "CharacterPosition");
 		GameObject fullBody = Button(sm.goCharacterPosition, "FullBody");
-		CharacterInstanceManager body = fullBody.AddComponent<CharacterInstanceManager>();
-		Character(body);
-		body.CharaData = StandCharas(fullBody);
+		Character(fullBody.AddComponent<CharacterInstanceManager>());
 		sm.goComment = Hidden(sm.goCharacterPosition, "Comment");
 
 		// The back log and the buttons above the footer.
@@ -186,7 +184,7 @@ public static partial class SceneTable
 		twc.enabled = false;
 		Set(chara, "twcEye", twc);
 		Set(chara, "EyeAm", eye.gameObject.AddComponent<EyeAnimation>());
-		chara.CharaData = new CharacterData[0];
+		chara.CharaData = StandCharas(go);
 	}
 
 	/// <summary>The standing characters the stages call by number (01-40), each with its body, eye and faces;
@@ -202,7 +200,7 @@ public static partial class SceneTable
 			data.stFileName_Folder = "chara" + no;
 			data.stFileName_Body = "chara_" + no + (named.TryGetValue(i + 1, out string name) ? "_" + name : "");
 			data.stFileName_Eye = "eye";
-			data.stFileName_BodyFace = new[] { "face01" };
+			data.stFileName_BodyFace = new[] { "face01", "face02", "face03", "face04", "face05" };
 			datas[i] = data;
 		}
 		return datas;
