@@ -123,8 +123,8 @@ public static partial class SceneTable
 		sm.goFileBtn = SpriteButton(sm.goFooter, "btn_File", "openFooterMenu", new[] { "File", "SoundOn" });
 		sm.goMoveBtn = SpriteButton(sm.goFooter, "btn_Move", "openFooterMenu", new[] { "Move", "SoundOn" });
 		sm.goSearchMenu = Hidden(ui.middle, "SearchMenu");
-		Child(sm.goSearchMenu, "allow/right");
-		Child(sm.goSearchMenu, "allow/left");
+		Button(sm.goSearchMenu, "allow/right");
+		Button(sm.goSearchMenu, "allow/left");
 		sm.goFileMenu = Hidden(ui.middle, "FileMenu");
 		sm.goFileMenu.AddComponent<TweenPosition>().enabled = false;
 		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn"), "on");
