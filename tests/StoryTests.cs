@@ -230,7 +230,7 @@ public class StoryTests : World
 	{
 		StageDataManager.instance.MainStory_StartSetting("2_11", 0);
 		SceneManager.LoadNow("Game");
-		Line("第2章 第11話。");
+		Line("勝負師の前に立った。");
 		Tap(Game.goTap);
 
 		// The file opens on the items the stage holds, with the question over it.
@@ -258,7 +258,7 @@ public class StoryTests : World
 	{
 		StageDataManager.instance.MainStory_StartSetting("2_12", 0);
 		SceneManager.LoadNow("Game");
-		Line("第2章 第12話。");
+		Line("勝負師がまた問いかけてきた。");
 		Assert.True(Game.goPowerGauge.activeSelf);
 		Tap(Game.goTap);
 		Player.Run(0.6f);
