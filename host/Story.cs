@@ -70,6 +70,9 @@ public static partial class Prefabs
 			Resources.RegisterPrefab("StageSelect/CreateStage_" + c, () => CreateStage(c));
 		}
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
+		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
+		Resources.RegisterPrefab("Common/finger", Finger);
+		Resources.RegisterPrefab("Effect/BlackFadeIn", () => new GameObject("BlackFadeIn", typeof(UISprite), typeof(TweenAlpha)));
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
@@ -199,6 +202,28 @@ public static partial class Prefabs
 			Add<UILabel>(ans, "QuestionText");
 			Hidden(ans, "chk");
 		}
+		return go;
+	}
+
+	/// <summary>A character's talk menu: up to four entries, hidden until the stage fills them, each with its check mark.</summary>
+	static GameObject TalkMenu()
+	{
+		GameObject go = new GameObject("TalkMenu", typeof(UIPanel));
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject talk = Button(go, "Talk" + i);
+			Add<UILabel>(talk, "uilTalk");
+			Hidden(talk, "chk");
+			talk.SetActive(false);
+		}
+		return go;
+	}
+
+	/// <summary>The tutorial's pointing finger: a tap on it goes on; it bobs with a TweenPosition.</summary>
+	static GameObject Finger()
+	{
+		GameObject go = new GameObject("finger", typeof(BoxCollider), typeof(TweenPosition));
+		Button(go, "NonActive");
 		return go;
 	}
 }

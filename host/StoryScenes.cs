@@ -184,7 +184,14 @@ public static partial class SceneTable
 		twc.enabled = false;
 		Set(chara, "twcEye", twc);
 		Set(chara, "EyeAm", eye.gameObject.AddComponent<EyeAnimation>());
-		chara.CharaData = new CharacterData[0];
+		chara.CharaData = new CharacterData[17];
+		for (int i = 0; i < chara.CharaData.Length; i++)
+		{
+			CharacterData data = chara.CharaData[i] = Add<CharacterData>(go, "CharaData/" + (i + 1).ToString("00"));
+			data.stFileName_Folder = data.gameObject.name;
+			data.stFileName_Body = "body";
+			data.stFileName_BodyFace = new[] { "face" };
+		}
 	}
 
 	/// <summary>The stills: the one shown over the talk, the scrolling one and its buttons.</summary>
