@@ -3,7 +3,8 @@
  * bundles' folder), registered as prefabs from one plain table, Backgrounds.csv beside the program,
  * since the prefab files were not written. A row a child object: the prefab, the object's path under
  * it, whether it starts active, the method its tap sends to the scene's manager with the object's
- * name (ctrlAction for a search tap, as the prefab's button did; empty for none), and the components
+ * name (ctrlAction for a search tap, as the prefab's button did; "method:N" sends the number N
+ * instead; empty for none), and the components
  * the code gets from it (separated by ';'). A prefab with no row is the blank placeholder.
  */
 using System;
@@ -43,9 +44,10 @@ public static partial class Prefabs
 		GameObject go = new GameObject(name);
 		foreach (string[] cells in objects)
 		{
-			string tap = cells.Length > 3 ? cells[3] : "";
-			GameObject obj = tap == "" ? Build.Child(go, cells[1]) : Build.Button(go, cells[1], method: tap);
-			if (tap != "") obj.GetComponent<BtnMng>().DataType = BtnData.EnumBtnDataType.ObjectName;
+			string[] tap = (cells.Length > 3 ? cells[3] : "").Split(':');
+			GameObject obj = tap[0] == "" ? Build.Child(go, cells[1])
+				: Build.Button(go, cells[1], method: tap[0], arg: tap.Length > 1 ? int.Parse(tap[1]) : null);
+			if (tap[0] != "" && tap.Length == 1) obj.GetComponent<BtnMng>().DataType = BtnData.EnumBtnDataType.ObjectName;
 			if (cells.Length > 4)
 				foreach (string type in cells[4].Split(';', StringSplitOptions.RemoveEmptyEntries))
 				{
