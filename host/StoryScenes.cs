@@ -142,7 +142,7 @@ public static partial class SceneTable
 		Add<UILabel>(sm.goItemBack, "chara/charaNameLabel");
 		Button(sm.goItemBack, "detail");
 		Button(sm.goItemBack, "kirikae");
-		Add<UITexture>(sm.goItemBack, "Texture");
+		Button(sm.goItemBack, "Texture", method: "setItemGousei").AddComponent<UITexture>();
 		sm.goZmItemColseBtn = Button(sm.goItemBack, "CloseBtn");
 
 		// Presenting evidence, the damage gauge.
