@@ -70,7 +70,8 @@ public static partial class Prefabs
 			Resources.RegisterPrefab("StageSelect/CreateStage_" + c, () => CreateStage(c));
 		}
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
-		Resources.RegisterPrefab("Production/RainSE", () => new GameObject("RainSE", typeof(AudioSource)));
+		Resources.RegisterPrefab("Common/finger", Finger);
+		Resources.RegisterPrefab("Effect/BlackFadeIn", () => new GameObject("BlackFadeIn", typeof(UISprite), typeof(TweenAlpha)));
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
@@ -238,6 +239,14 @@ public static partial class Prefabs
 			Add<UILabel>(ans, "QuestionText");
 			Hidden(ans, "chk");
 		}
+		return go;
+	}
+
+	/// <summary>The tutorial's pointing finger: a tap on it goes on; it bobs with a TweenPosition.</summary>
+	static GameObject Finger()
+	{
+		GameObject go = new GameObject("finger", typeof(BoxCollider), typeof(TweenPosition));
+		Button(go, "NonActive");
 		return go;
 	}
 }

@@ -27,7 +27,7 @@ public class StartTests : World
 		Player.Run(3f);
 		string screen = Commands.Run("show");
 		Assert.StartsWith("== show: scene Game\n", screen);
-		Assert.True(screen.Contains(": 第1章 第0話。\n"), screen);
+		Assert.True(screen.Contains(": 気がつくと見知らぬ地平にいた。\n"), screen);
 	}
 
 	[Fact]
