@@ -80,6 +80,7 @@ public static partial class Prefabs
 			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
 		Resources.RegisterPrefab("PopUpView/PopUp_Answers", PopUp_Answers);
+		Resources.RegisterPrefab("Effect/WhiteFadeIn", () => new GameObject("WhiteFadeIn", typeof(UISprite), typeof(TweenAlpha), typeof(BoxCollider)));
 	}
 
 	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission
