@@ -104,6 +104,7 @@ public static partial class Prefabs
 			Hidden(go, "NowPlace");
 			return go;
 		});
+		Resources.RegisterPrefab("Effect/WhiteFadeIn", () => new GameObject("WhiteFadeIn", typeof(UISprite), typeof(TweenAlpha), typeof(BoxCollider)));
 	}
 
 	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission
