@@ -228,7 +228,7 @@ public static partial class SceneTable
 		Header(Manager<SM_LoadForGame>(ui), ui);
 	}
 
-	/// <summary>Mission: the cat, the two banners that slide in and out, the text and the door.</summary>
+	/// <summary>Mission: the cat, the two banners that slide in and out, the text and the door with its clip.</summary>
 	public static void Mission()
 	{
 		UI ui = SceneUI();
@@ -241,7 +241,15 @@ public static partial class SceneTable
 		sm.goText = Hidden(ui.middle, "Text");
 		sm.twaText = Fade(sm.goText);
 		EventDelegate.Add(sm.twaText.onFinished, sm.ctrlTextObj);
+		// The door's clip plays when it shows; its end event goes on to the scene manager's FinishAnimation.
 		sm.goDoor = Hidden(ui.middle, "Door");
+		Animation door = sm.goDoor.AddComponent<Animation>();
+		door.clip = new AnimationClip { name = "Door", length = 1f };
+		door.clip.AddEvent(new AnimationEvent { functionName = "Animation_Finished", time = 1f });
+		door.AddClip(door.clip, door.clip.name);
+		Am_HartAnimation relay = sm.goDoor.AddComponent<Am_HartAnimation>();
+		relay.goTaget = sm.gameObject;
+		relay.strFuncName = "FinishAnimation";
 		sm.goWhite_Mission = Hidden(ui.middle, "White_Mission");
 		sm.goWhite_Start = Hidden(ui.middle, "White_Start");
 		sm.goParticleImgChara = Hidden(ui.middle, "ParticleImgChara");

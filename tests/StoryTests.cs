@@ -508,10 +508,7 @@ public class StoryTests : World
 		// The mission scene: the banners slide, the door opens, and its animation's end goes on.
 		RunUntilScene("Mission");
 		Player.Step();
-		SM_Mission sm = Find("SceneManager").GetComponent<SM_Mission>();
 		Assert.Equal(1, Played("mission_start"));
-		Assert.True(Player.RunUntil(() => sm.goDoor.activeSelf, 10f));
-		sm.FinishAnimation();
 		RunUntilScene("LoadForGame");
 
 		mission = Popup<PopUp_Mission>();

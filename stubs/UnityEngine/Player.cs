@@ -120,11 +120,11 @@ namespace UnityEngine
 		/// <summary>Calls a message method (Awake, Update, ...) if the component has one; an exception is logged and the loop goes on.</summary>
 		internal static void Call(Component c, string name)
 		{
-			if (!(c is MonoBehaviour mb)) return;
+			if (!(c is MonoBehaviour) && !(c is Animation)) return;
 			MethodInfo m = FindMethod(c.GetType(), name);
 			if (m == null || m.GetParameters().Length != 0) return;
 			object r = Invoke(m, c, null);
-			if (r is IEnumerator e) StartCoroutine(mb, e, name);
+			if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, name);
 		}
 
 		static object Invoke(MethodInfo m, object target, object[] args)

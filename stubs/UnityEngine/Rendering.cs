@@ -199,12 +199,20 @@ namespace UnityEngine
 	/// <summary>Plays clips by name on the frame loop: each frame a playing state's time moves by
 	/// deltaTime x speed (backwards when the speed is negative), calling the clip's events it passes,
 	/// and the state stops at the clip's end (0 when backwards). A clip name the scene never gave is
-	/// missing art: a blank clip of length 0 with no events.</summary>
+	/// missing art: a blank clip of length 0 with no events. The default clip plays each time the
+	/// component is enabled where playAutomatically is on.</summary>
 	public sealed class Animation : Behaviour, IFrameDriven
 	{
 		[SerializeField] List<string> clipNames = new List<string>();
 		[SerializeField] List<AnimationClip> clipList = new List<AnimationClip>();
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+
+		void OnEnable()
+		{
+			if (playAutomatically && clip != null) { this[clip.name].time = 0f; Play(clip.name); }
+		}
 
 		/// <summary>Adds a clip under a name, as the scene's Animation component would hold it.</summary>
 		public void AddClip(AnimationClip clip, string newName)
