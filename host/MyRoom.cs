@@ -86,6 +86,7 @@ public static class MyRoomScene
 		sm.iItemPrice = BellPrice;
 		sm.iMaxHaveItem = MaxBells;
 		sm.iHelpCharaAddExp = HelperExp;
+		sm.iShareGetCoinNo = 100;
 
 		GameObject room = ui.bottom;
 		sm.goWallTop = Child(room, "WallTop");
@@ -96,6 +97,8 @@ public static class MyRoomScene
 		sm.goFooter_CoinsetBtn = Button(room, "Footer/btn_Coinset", null, "popupSpecialStoryShop", 1);
 		sm.goFooter_PointsetBtn = Button(room, "Footer/btn_Pointset", null, "popupSpecialStoryShop", 2);
 		Button(ui.top, "btn_Home", null, "CreatePopUp_ComHome");
+		Button(ui.top, "btn_PrivacyPolicy", null, "Btn_PrivacyPolicy_Clicked");
+		Button(ui.top, "btn_inquiry", null, "btn_inquiry_click");
 
 		sm.goMenubtn_Close = Button(room, "Menu/btn_Menu", null, "setMenu", new[] { "1" });
 		GameObject diary = Button(room, "Menu/btn_Diary", null, "ctrlPopUpGallery", true);
@@ -115,7 +118,7 @@ public static class MyRoomScene
 		sm.twcExpGauge.enabled = false;
 		sm.uilExp = Add<UILabel>(ui.top, "Status/Label_Exp");
 		sm.uilLV = Add<UILabel>(ui.top, "Status/Label_Lv");
-		sm.goMissionObj = Child(ui.top, "Status/Mission");
+		sm.goMissionObj = Button(ui.top, "Status/Mission", null, "btn_click_CreateMissionDataPopup");
 		sm.uilNextMissionPt = Add<UILabel>(sm.goMissionObj, "Label_Point");
 		sm.goAddExp = Hidden(ui.top, "Status/AddExp");
 		sm.twpAddExp = sm.goAddExp.AddComponent<TweenPosition>();
@@ -258,6 +261,7 @@ public static class MyRoomScene
 		notice.uilIndex = Add<UILabel>(go, "Label_Index");
 		notice.uilMainText = Add<UILabel>(go, "Label_Main");
 		Button(go, "Btn_Close", null, "ctrlPopUpMissionLvArrival", false);
+		Button(go, "Btn_Next", null, "btn_click_NextMissionStart");
 		return go;
 	}
 

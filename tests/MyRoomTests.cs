@@ -473,7 +473,7 @@ public class MyRoomTests : World
 	// ---- the level-up share and the mission notice ---------------------------------------------------
 
 	[Fact]
-	public void SharingALevelUpPays50Coins()
+	public void SharingALevelUpPays100CoinsAsItsNoticeSays()
 	{
 		Save(3, 30);
 		SM_MyRoom room = Open();
@@ -483,10 +483,11 @@ public class MyRoomTests : World
 		Player.Step();
 		Tap(Popups + "LvUpSNS(Clone)/Btn_Share");
 		Assert.Equal("myroom_share-02.jpg", ShareSheet.Shared.Single().image);
-		Assert.Equal(coins + 50, Coins);
+		Assert.Equal(coins + 100, Coins);
 		Assert.Equal(2, PlayerPrefs.GetInt("MyRoom_LvUpAfterSNS_3"));
 		Assert.False(Exists(Popups + "LvUpSNS(Clone)"));
 		Assert.Equal("お知らせ", Text(Popups + "SharePresentGet(Clone)/Label_Index"));
+		Assert.Equal("コインを100枚もらいました。", Text(Popups + "SharePresentGet(Clone)/Label_Main"));
 		Tap(Popups + "SharePresentGet(Clone)/Btn_Close");
 		Assert.False(Exists(Popups + "SharePresentGet(Clone)"));
 		NoExceptions();
@@ -509,6 +510,9 @@ public class MyRoomTests : World
 		Tap(Popups + "MissionLvArrival(Clone)/Btn_Close");
 		Assert.False(Exists(Popups + "MissionLvArrival(Clone)"));
 		Assert.False(room.bPopUpFlg);
+		Prefabs.RegisterStory();
+		Tap("UI Root/TopObj/Status/Mission");
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopUp_Mission>());
 		NoExceptions();
 	}
 }
