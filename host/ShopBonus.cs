@@ -350,11 +350,12 @@ public static partial class Prefabs
 	}
 
 	/// <summary>The small early-clear popup: the bonus page (still and one or two profile pictures),
-	/// the skip-the-chapter page and the received page, the effect, and the next and close buttons.</summary>
+	/// the skip-the-chapter page (with the next button, as only its caller listens to it) and the received
+	/// page, the effect, and the close button.</summary>
 	static GameObject PopUp_EarlyClearMini()
 	{
 		GameObject go = Popup<PopUp_EarlyClearMini>(new[] { "PopUp_EarlyClearMini" }, "Label/confirm_Title", "Info01/Label_Bonus1", "Info01/Label_Bonus2",
-			"Info02/Label_Info", "Info04/Label_Info", "Btn_Next:Btn_NextStage", "Btn_Close:Btn_Close_Click");
+			"Info02/Label_Info", "Info04/Label_Info", "Info02/Btn_Next:Btn_NextStage", "Btn_Close:Btn_Close_Click");
 		PopUp_EarlyClearMini mini = go.GetComponent<PopUp_EarlyClearMini>();
 		GameObject popupBase = Child(go, "PopUpBase");
 		Child(popupBase, "Effect");

@@ -76,6 +76,8 @@ public static partial class Prefabs
 		for (int j = 1; j < charas.GetLength(1); j++) Icon(charas[0, j], "CharaIcon");
 		Resources.RegisterPrefab("PopUpView/PopUp_Mission", PopUp_Mission);
 		Resources.RegisterPrefab("PopUpView/PopUp_ReviewView", PopUp_ReviewView);
+		Resources.RegisterPrefab("PopUpView/PopUp_TrueEndClearInfo", () => Named<PopUp_TrueEndClearInfo>("Label/confirm_Title",
+			"Label_Info/confirm_Info1", "Label_Info/confirm_Info2", "Label_Info/confirm_Info3", "Label_Info/confirm_Info4").gameObject);
 		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () => Named<Popup_HomeReturn>(
 			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);

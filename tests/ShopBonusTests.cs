@@ -627,7 +627,7 @@ public class ShopBonusTests : World
 		Tap(HomeUI + "ButtonS_1/button_start");
 		Assert.True(WaitWithServer(() => GameObject.Find(Mini) != null));
 		Assert.Equal("第2章の早解きは終わりました。\n第3章へ進みますか？", Text(Mini + "Info02/Label_Info"));
-		Tap(Mini + "Btn_Next");
+		Tap(Mini + "Info02/Btn_Next");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/PopUp_Ticket(Clone)"));
 		StartStage("3_0");
 		Assert.Equal("22100000", PlayerPrefs.GetString("EarlyClearing.ChapterComp"));

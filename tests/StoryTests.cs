@@ -424,7 +424,7 @@ public class StoryTests : World
 		PopUp_EarlyClearMini skip = Object.FindObjectOfType<PopUp_EarlyClearMini>();
 		Assert.Equal("第2章の早解きは終わりました。\n第3章へ進みますか？", PopupLabel(skip, "Info02/Label_Info").Replace(System.Environment.NewLine, "\n"));
 		Player.Run(0.3f);
-		Tap(skip.transform.Find("PopUpBase/Btn_Next").gameObject);
+		Tap(skip.transform.Find("PopUpBase/Info02/Btn_Next").gameObject);
 		PopUp_Ticket popup = TicketPopup();
 		Assert.Equal("読みかけの話はなくなりました。", PopupLabel(popup, "Info/Label_Info"));
 		Tap(popup.transform.Find("PopUpBase/Button/Btn_Yes").gameObject);
@@ -467,6 +467,7 @@ public class StoryTests : World
 		Assert.Equal("早解き達成", PopupLabel(early, "Label/confirm_Title"));
 		Assert.Equal("第1章のスチル", PopupLabel(early, "Info01/Label_Bonus1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("EarlyClearing.CompChapterGameEnd"));
+		Assert.DoesNotContain(early.GetComponentsInChildren<BoxCollider>(), c => c.name == "Btn_Next");
 		Close(early);
 
 		PopUp_StageCompSNSshare share = Popup<PopUp_StageCompSNSshare>();
@@ -479,6 +480,23 @@ public class StoryTests : World
 		Assert.Null(Object.FindObjectOfType<PopUp_Ticket>());
 		Tap(home.transform.Find("PopUpBase/Btn_Yes").gameObject);
 		RunUntilScene("Home");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
+	public void AfterTheLastStageTheHubShowsTheTrueEndClearInfo()
+	{
+		ReadUpTo("8_24");
+		PlayerPrefs.SetString("Common.StageCompSNSshare", "33333333");
+		PlayerPrefs.SetInt("Common.Review", 4);
+		StageDataManager.instance.MainStory_StartSetting("8_24", 0);
+		StageDataManager.instance.MainStory_ClearSetting("8_24");
+		SceneManager.LoadNow("LoadForGame");
+
+		PopUp_TrueEndClearInfo info = Popup<PopUp_TrueEndClearInfo>();
+		Assert.Equal("本編を読み終えました。", PopupLabel(info, "Label_Info/confirm_Info1"));
+		Close(info);
+		Assert.NotNull(Object.FindObjectOfType<Help_SpecialStoryCtrl>());
 		Assert.Empty(Exceptions());
 	}
 
