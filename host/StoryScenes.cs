@@ -99,7 +99,7 @@ public static partial class SceneTable
 		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
-		sm.goMenuReset = Button(ui.middle, "MenuReset");
+		sm.goMenuReset = SpriteButton(ui.middle, "MenuReset");
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 
@@ -125,6 +125,11 @@ public static partial class SceneTable
 		sm.goSearchMenu = Hidden(ui.middle, "SearchMenu");
 		Child(sm.goSearchMenu, "allow/right");
 		Child(sm.goSearchMenu, "allow/left");
+		// The search menu's early-clear panel, as on Home: the chapter and time limit, and the status button.
+		EarlyClearBonus early = Add<EarlyClearBonus>(sm.goSearchMenu, "EarlyClearBonus");
+		early.uil_NowStage = Add<UILabel>(early.gameObject, "Label_NowStage");
+		early.uil_TimeLimit = Add<UILabel>(early.gameObject, "Label_TimeLimit");
+		Button(early.gameObject, "Btn_Status", early.gameObject, "click_CreatePopUp_EarlyClear", 0);
 		sm.goFileMenu = Hidden(ui.middle, "FileMenu");
 		sm.goFileMenu.AddComponent<TweenPosition>().enabled = false;
 		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn"), "on");

@@ -159,7 +159,7 @@ public static partial class Prefabs
 	}
 
 	/// <summary>The ticket popup: title, info and attention, the five free tickets and the stock,
-	/// the yes/close buttons and the shop button.</summary>
+	/// the yes/close buttons, and the shop and close buttons shown when the tickets are not enough.</summary>
 	static GameObject PopUp_Ticket()
 	{
 		GameObject go = Popup<PopUp_Ticket>(new[] { "PopUp_Ticket" }, new[] { "Title/Label_Title", "Info/Label_Info", "Info/Label_Attention",
@@ -174,6 +174,7 @@ public static partial class Prefabs
 		}
 		Set(go.GetComponent<PopUp_Ticket>(), "tfFreeTicket", free);
 		Button(go, "PopUpBase/Button_Shop/Btn_Shop", go, "Btn_Shop_Click");
+		Button(go, "PopUpBase/Button_Shop/Btn_Close", go, "Btn_Close_Click");
 		return go;
 	}
 
