@@ -49,12 +49,14 @@ public static partial class Prefabs
 		return view;
 	}
 
-	/// <summary>The asset-bundle popup: the confirmation (download / close), the progress, and the result (play).</summary>
+	/// <summary>The asset-bundle popup: the question (its words, download / close), the progress, and the result (play).</summary>
 	public static GameObject PopUp_AssetBundle()
 	{
 		GameObject go = new GameObject("PopUp_AssetBundle", typeof(UIPanel));
 		PopUp_AssetBundle popup = go.AddComponent<PopUp_AssetBundle>();
 		popup.mBaseView = View(go, "BaseView");
+		Build.Add<UILabel>(popup.mBaseView, "Label_Title").text = "ダウンロード";
+		Build.Add<UILabel>(popup.mBaseView, "Label_Info").text = "データをダウンロードしますか？";
 		popup.mButtonDownload = Build.Button(popup.mBaseView, "Btn_Download");
 		popup.mButtonClose = Build.Button(popup.mBaseView, "Btn_Close");
 		popup.mDownloadingView = View(go, "DownloadingView");

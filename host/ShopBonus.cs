@@ -106,9 +106,16 @@ public static partial class Prefabs
 		shop.oCloseButton = Button(shop.mPopUpBase, "Btn_Close", go, "Btn_Close_Click");
 		shop.mLoadingView = Hidden(go, "LoadingView");
 		ShopViewController view = Add<ShopViewController>(shop.mPopUpBase, "ShopView");
-		view.oToggleTicket = Add<UIToggle>(view.gameObject, "Tab_Ticket");
-		view.oToggleCoin = Add<UIToggle>(view.gameObject, "Tab_Coin");
-		view.oToggleOther = Add<UIToggle>(view.gameObject, "Tab_Other");
+		// The tabs: toggles of one group, each with the collider a tap needs.
+		UIToggle Tab(string name)
+		{
+			UIToggle tab = Add<UIToggle>(Button(view.gameObject, name), "");
+			tab.group = 1;
+			return tab;
+		}
+		view.oToggleTicket = Tab("Tab_Ticket");
+		view.oToggleCoin = Tab("Tab_Coin");
+		view.oToggleOther = Tab("Tab_Other");
 		UIGrid List(string path)
 		{
 			UIGrid grid = Add<UIGrid>(view.gameObject, path);
@@ -145,7 +152,7 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>The terms the shop asks to accept once: the check box (its onChange as the inspector
+	/// <summary>The terms the shop asks to accept once: their words, the check box (its onChange as the inspector
 	/// set it), the yes button whose colour it fades, and the close button.</summary>
 	static GameObject PopUp_ShopConfirm()
 	{
@@ -156,7 +163,10 @@ public static partial class Prefabs
 		tween.to = Vector3.one;
 		tween.duration = 0.3f;
 		tween.enabled = false;
+		Add<UILabel>(popupBase, "Label_Title").text = "ご購入の前に";
+		Add<UILabel>(popupBase, "Label_Info").text = "購入した商品は返品・返金できません。\n内容に同意のうえ、チェックを入れてお進みください。";
 		GameObject check = Button(popupBase, "CheckBox");
+		Add<UILabel>(check, "Label").text = "同意する";
 		check.AddComponent<UIToggle>();
 		check.AddComponent<InspectorOnChange>().Call(confirm, "CheckBoxChangeValue");
 		confirm.mSpriteYESColor = Button(popupBase, "Btn_Yes", go, "Btn_Yes_Click").AddComponent<AnimatedColor>();

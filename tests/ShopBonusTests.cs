@@ -167,6 +167,8 @@ public class ShopBonusTests : World
 		Assert.Equal(2, Played("button"));		// the header's shop button and the terms' yes
 		Assert.True(Find<UIToggle>(ShopView + "Tab_Ticket").startsActive);
 		Assert.Equal(new[] { "チケット 期間限定", "チケット はじめて", "チケット 1枚", "チケット 5枚", "チケット 10枚", "チケット 20枚", "チケット 30枚", "チケット 50枚", "チケット 80枚" }, Titles("Ticket"));
+		Tap(ShopView + "Tab_Coin");
+		Assert.True(Find<UIToggle>(ShopView + "Tab_Coin").value);
 		Assert.Equal(9, Titles("Coin").Length);
 		Assert.Equal(new[] { "特典セット", "特別編", "育成パワー", "答えを見る" }, Titles("Other"));
 		Assert.Equal("¥102", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);

@@ -87,11 +87,13 @@ public class UIButtonColor : MonoBehaviour
 	}
 }
 
-/// <summary>A check box: a tap flips its value; a change runs onChange with UIToggle.current set.</summary>
+/// <summary>A check box: a tap flips its value; a change runs onChange with UIToggle.current set. Toggles of
+/// one group (not 0) are tabs: a tap turns one on and the others of the group off, and an on one stays on.</summary>
 public class UIToggle : MonoBehaviour
 {
 	public static UIToggle current;
 
+	public int group;
 	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -117,12 +119,15 @@ public class UIToggle : MonoBehaviour
 
 	void OnClick()
 	{
-		if (enabled) value = !value;
+		if (enabled && !(group != 0 && value)) value = !value;
 	}
 
 	void Set(bool state)
 	{
 		if (mIsActive == state) return;
+		if (state && group != 0)
+			foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+				if (other != this && other.group == group && other.mStarted) other.Set(false);
 		mIsActive = state;
 		UIToggle before = current;
 		current = this;
