@@ -106,9 +106,16 @@ public static partial class Prefabs
 		shop.oCloseButton = Button(shop.mPopUpBase, "Btn_Close", go, "Btn_Close_Click");
 		shop.mLoadingView = Hidden(go, "LoadingView");
 		ShopViewController view = Add<ShopViewController>(shop.mPopUpBase, "ShopView");
-		view.oToggleTicket = Add<UIToggle>(view.gameObject, "Tab_Ticket");
-		view.oToggleCoin = Add<UIToggle>(view.gameObject, "Tab_Coin");
-		view.oToggleOther = Add<UIToggle>(view.gameObject, "Tab_Other");
+		// The tabs: toggles of one group, each with the collider a tap needs.
+		UIToggle Tab(string name)
+		{
+			UIToggle tab = Add<UIToggle>(Button(view.gameObject, name), "");
+			tab.group = 1;
+			return tab;
+		}
+		view.oToggleTicket = Tab("Tab_Ticket");
+		view.oToggleCoin = Tab("Tab_Coin");
+		view.oToggleOther = Tab("Tab_Other");
 		UIGrid List(string path)
 		{
 			UIGrid grid = Add<UIGrid>(view.gameObject, path);
@@ -145,7 +152,7 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>The terms the shop asks to accept once: the check box (its onChange as the inspector
+	/// <summary>The terms the shop asks to accept once: their words, the check box (its onChange as the inspector
 	/// set it), the yes button whose colour it fades, and the close button.</summary>
 	static GameObject PopUp_ShopConfirm()
 	{
@@ -156,7 +163,10 @@ public static partial class Prefabs
 		tween.to = Vector3.one;
 		tween.duration = 0.3f;
 		tween.enabled = false;
+		Add<UILabel>(popupBase, "Label_Title").text = "ご購入の前に";
+		Add<UILabel>(popupBase, "Label_Info").text = "購入した商品は返品・返金できません。\n内容に同意のうえ、チェックを入れてお進みください。";
 		GameObject check = Button(popupBase, "CheckBox");
+		Add<UILabel>(check, "Label").text = "同意する";
 		check.AddComponent<UIToggle>();
 		check.AddComponent<InspectorOnChange>().Call(confirm, "CheckBoxChangeValue");
 		confirm.mSpriteYESColor = Button(popupBase, "Btn_Yes", go, "Btn_Yes_Click").AddComponent<AnimatedColor>();
@@ -352,11 +362,12 @@ public static partial class Prefabs
 	}
 
 	/// <summary>The small early-clear popup: the bonus page (still and one or two profile pictures),
-	/// the skip-the-chapter page and the received page, the effect, and the next and close buttons.</summary>
+	/// the skip-the-chapter page (with the next button, as only its caller listens to it) and the received
+	/// page, the effect, and the close button.</summary>
 	static GameObject PopUp_EarlyClearMini()
 	{
 		GameObject go = Popup<PopUp_EarlyClearMini>(new[] { "PopUp_EarlyClearMini" }, "Label/confirm_Title", "Info01/Label_Bonus1", "Info01/Label_Bonus2",
-			"Info02/Label_Info", "Info04/Label_Info", "Btn_Next:Btn_NextStage", "Btn_Close:Btn_Close_Click");
+			"Info02/Label_Info", "Info04/Label_Info", "Info02/Btn_Next:Btn_NextStage", "Btn_Close:Btn_Close_Click");
 		PopUp_EarlyClearMini mini = go.GetComponent<PopUp_EarlyClearMini>();
 		GameObject popupBase = Child(go, "PopUpBase");
 		Child(popupBase, "Effect");

@@ -99,7 +99,7 @@ public static partial class SceneTable
 		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
-		sm.goMenuReset = Button(ui.middle, "MenuReset");
+		sm.goMenuReset = SpriteButton(ui.middle, "MenuReset");
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 
@@ -125,6 +125,11 @@ public static partial class SceneTable
 		sm.goSearchMenu = Hidden(ui.middle, "SearchMenu");
 		Button(sm.goSearchMenu, "allow/right");
 		Button(sm.goSearchMenu, "allow/left");
+		// The search menu's early-clear panel, as on Home: the chapter and time limit, and the status button.
+		EarlyClearBonus early = Add<EarlyClearBonus>(sm.goSearchMenu, "EarlyClearBonus");
+		early.uil_NowStage = Add<UILabel>(early.gameObject, "Label_NowStage");
+		early.uil_TimeLimit = Add<UILabel>(early.gameObject, "Label_TimeLimit");
+		Button(early.gameObject, "Btn_Status", early.gameObject, "click_CreatePopUp_EarlyClear", 0);
 		sm.goFileMenu = Hidden(ui.middle, "FileMenu");
 		sm.goFileMenu.AddComponent<TweenPosition>().enabled = false;
 		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn"), "on");
@@ -247,7 +252,7 @@ public static partial class SceneTable
 		Header(Manager<SM_LoadForGame>(ui), ui);
 	}
 
-	/// <summary>Mission: the cat, the two banners that slide in and out, the text and the door.</summary>
+	/// <summary>Mission: the cat, the two banners that slide in and out, the text and the door with its clip.</summary>
 	public static void Mission()
 	{
 		UI ui = SceneUI();
@@ -260,7 +265,15 @@ public static partial class SceneTable
 		sm.goText = Hidden(ui.middle, "Text");
 		sm.twaText = Fade(sm.goText);
 		EventDelegate.Add(sm.twaText.onFinished, sm.ctrlTextObj);
+		// The door's clip plays when it shows; its end event goes on to the scene manager's FinishAnimation.
 		sm.goDoor = Hidden(ui.middle, "Door");
+		Animation door = sm.goDoor.AddComponent<Animation>();
+		door.clip = new AnimationClip { name = "Door", length = 1f };
+		door.clip.AddEvent(new AnimationEvent { functionName = "Animation_Finished", time = 1f });
+		door.AddClip(door.clip, door.clip.name);
+		Am_HartAnimation relay = sm.goDoor.AddComponent<Am_HartAnimation>();
+		relay.goTaget = sm.gameObject;
+		relay.strFuncName = "FinishAnimation";
 		sm.goWhite_Mission = Hidden(ui.middle, "White_Mission");
 		sm.goWhite_Start = Hidden(ui.middle, "White_Start");
 		sm.goParticleImgChara = Hidden(ui.middle, "ParticleImgChara");

@@ -169,6 +169,8 @@ public class ShopBonusTests : World
 		Assert.Equal(2, Played("button"));		// the header's shop button and the terms' yes
 		Assert.True(Find<UIToggle>(ShopView + "Tab_Ticket").startsActive);
 		Assert.Equal(new[] { "チケット 期間限定", "チケット はじめて", "チケット 1枚", "チケット 5枚", "チケット 10枚", "チケット 20枚", "チケット 30枚", "チケット 50枚", "チケット 80枚" }, Titles("Ticket"));
+		Tap(ShopView + "Tab_Coin");
+		Assert.True(Find<UIToggle>(ShopView + "Tab_Coin").value);
 		Assert.Equal(9, Titles("Coin").Length);
 		Assert.Equal(new[] { "特典セット", "特別編", "育成パワー", "答えを見る" }, Titles("Other"));
 		Assert.Equal("¥102", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
@@ -639,7 +641,7 @@ public class ShopBonusTests : World
 		Tap(HomeUI + "ButtonS_1/button_start");
 		Assert.True(WaitWithServer(() => GameObject.Find(Mini) != null));
 		Assert.Equal("第2章の早解きは終わりました。\n第3章へ進みますか？", Text(Mini + "Info02/Label_Info"));
-		Tap(Mini + "Btn_Next");
+		Tap(Mini + "Info02/Btn_Next");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/PopUp_Ticket(Clone)"));
 		StartStage("3_0");
 		Assert.Equal("22100000", PlayerPrefs.GetString("EarlyClearing.ChapterComp"));
