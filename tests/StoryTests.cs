@@ -222,6 +222,31 @@ public class StoryTests : World
 		Assert.Empty(Exceptions());
 	}
 
+	[Fact]
+	public void ASearchTapOnTheBackgroundsObjectPlaysItsRowAndTheBackgroundsTheClassesFindAreBuilt()
+	{
+		StageDataManager.instance.MainStory_StartSetting("1_1", 0);
+		SceneManager.LoadNow("Game");
+		Line("見知らぬ地平に立っていた。");
+		Tap(Game.goTap);
+		Line("まず辺りを調べよう。矢印で向きを変えられる。");
+		Tap(Game.goTap);
+		// The talk's end opens the search, where the horizon's sky takes a tap.
+		Assert.True(Player.RunUntil(() => Game.goSearchMenu.activeSelf, 5f), Recent());
+		Player.Run(0.3f);
+		Tap(Game.goBottomObj.transform.Find("bg_horizon(Clone)/tap_bg_horizon_sky").gameObject);
+		Line("空を見上げた。");
+
+		// The stages whose classes look their background's objects up at the start.
+		foreach (string csv in new[] { "7_4", "8_9", "8_10" })
+		{
+			StageDataManager.instance.MainStory_StartSetting(csv, 0);
+			SceneManager.LoadNow("Game");
+			Player.Run(2f);
+		}
+		Assert.Empty(Exceptions());
+	}
+
 	/// <summary>The file's icon of the item, as the file menu lists it.</summary>
 	static GameObject Icon(string item) => Game.goFileMenu.transform.Find(item + "(Clone)").gameObject;
 
