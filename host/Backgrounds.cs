@@ -4,7 +4,7 @@
  * since the prefab files were not written. A row a child object: the prefab, the object's path under
  * it, whether it starts active, the method its tap sends to the scene's manager with the object's
  * name (ctrlAction for a search tap, as the prefab's button did; "method:N" sends the number N
- * instead; empty for none), and the components
+ * instead, "method:a|b" the strings a and b; empty for none), and the components
  * the code gets from it (separated by ';'). A prefab with no row is the blank placeholder.
  */
 using System;
@@ -46,8 +46,9 @@ public static partial class Prefabs
 		{
 			string[] tap = (cells.Length > 3 ? cells[3] : "").Split(':');
 			GameObject obj = tap[0] == "" ? Build.Child(go, cells[1])
-				: Build.Button(go, cells[1], method: tap[0], arg: tap.Length > 1 ? int.Parse(tap[1]) : null);
+				: Build.Button(go, cells[1], method: tap[0], arg: tap.Length > 1 && int.TryParse(tap[1], out int n) ? n : null);
 			if (tap[0] != "" && tap.Length == 1) obj.GetComponent<BtnMng>().DataType = BtnData.EnumBtnDataType.ObjectName;
+			else if (tap.Length > 1 && !int.TryParse(tap[1], out _)) obj.GetComponent<BtnMng>().Argument_strArr = tap[1].Split('|');
 			if (cells.Length > 4)
 				foreach (string type in cells[4].Split(';', StringSplitOptions.RemoveEmptyEntries))
 				{
