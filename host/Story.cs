@@ -87,6 +87,97 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
 		string[,] bgs = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/BackgroundData", true, false);
 		for (int i = 1; i < bgs.GetLength(0); i++) MoveBtn(bgs[i, 0]);
+		Resources.RegisterPrefab("Production/bg_pmgroundcrack", Bg_pmgroundcrack);
+		Resources.RegisterPrefab("Production/bg_pmtrain", Bg_pmtrain);
+		Resources.RegisterPrefab("Production/bg_pmcliff", Bg_pmcliff);
+		Resources.RegisterPrefab("Production/TimeLimitUI", () => Add<UILabel>(new GameObject("TimeLimitUI"), "Label_Count").transform.parent.gameObject);
+		Resources.RegisterPrefab("Production/typewriter", Typewriter);
+		Resources.RegisterPrefab("Production/kanekono_text", Kanekono_text);
+	}
+
+	/// <summary>The red flash of a production: hidden, its fade off until the code starts it.</summary>
+	static GameObject RedEffect(GameObject go, string path)
+	{
+		GameObject red = Hidden(go, path);
+		red.AddComponent<UISprite>();
+		Fade(red);
+		return red;
+	}
+
+	/// <summary>Stage 7-25's cracking ground: the last hand (hidden until it strikes), the shaken layers, the red
+	/// flash, the blood and the black overlay.</summary>
+	static GameObject Bg_pmgroundcrack()
+	{
+		GameObject go = new GameObject("bg_pmgroundcrack");
+		bg_pmgroundcrack pm = go.AddComponent<bg_pmgroundcrack>();
+		pm.goLastHand = Hidden(go, "goLastHand");
+		pm.uisLastHand = pm.goLastHand.AddComponent<UISprite>();
+		pm.twaBlackOverRay = Fade(Child(go, "twaBlackOverRay"));
+		pm.goRedEffect = RedEffect(go, "goRedEffect");
+		pm.goBlood = Hidden(go, "goBlood");
+		Fill(pm, go);
+		return go;
+	}
+
+	/// <summary>Stage 8-12's train: it comes in over 1 s and, its fade done, strikes (the red flash, the blood, the
+	/// black fade) and calls the bad end.</summary>
+	static GameObject Bg_pmtrain()
+	{
+		GameObject go = new GameObject("bg_pmtrain");
+		bg_pmtrain pm = go.AddComponent<bg_pmtrain>();
+		GameObject train = Child(go, "train");
+		pm.twaTrain = train.AddComponent<TweenAlpha>();
+		pm.twaTrain.duration = 1f;
+		pm.twaTrain.onFinished.Add(new EventDelegate(pm, "resetOnTweenAFinish"));
+		pm.twpTrain = train.AddComponent<TweenPosition>();
+		pm.twpTrain.duration = 1f;
+		pm.goRedEffect = RedEffect(go, "goRedEffect");
+		pm.goBlood = Hidden(go, "goBlood");
+		pm.twaBlackFade = Fade(Child(go, "twaBlackFade"));
+		Fill(pm, go);
+		return go;
+	}
+
+	/// <summary>Stage 8-19's cliff: the player's hand (its two poses), three enemy hands shown one a second, the
+	/// red and white flashes, the blood, the text and the tap block hidden until the answer.</summary>
+	static GameObject Bg_pmcliff()
+	{
+		GameObject go = new GameObject("bg_pmcliff");
+		bg_pmcliff pm = go.AddComponent<bg_pmcliff>();
+		pm.goMyHand = Child(go, "goMyHand");
+		pm.uisMyHand = pm.goMyHand.AddComponent<UISprite>();
+		pm.twpMyHand = pm.goMyHand.AddComponent<TweenPosition>();
+		Child(pm.goMyHand, "1");
+		Hidden(pm.goMyHand, "2");
+		pm.twaBlackOverRay = Fade(Child(go, "twaBlackOverRay"));
+		pm.goEnemyHandParrent = Child(go, "goEnemyHandParrent");
+		pm.goEnemyHands = new[] { Hidden(pm.goEnemyHandParrent, "1"), Hidden(pm.goEnemyHandParrent, "2"), Hidden(pm.goEnemyHandParrent, "3") };
+		pm.goRedEffect = RedEffect(go, "goRedEffect");
+		pm.goWhiteEffect = Hidden(go, "goWhiteEffect");
+		pm.goBlood = Hidden(go, "goBlood");
+		pm.goText = Hidden(go, "goText");
+		pm.goTapBlock = Hidden(go, "goTapBlock");
+		Fill(pm, go);
+		return go;
+	}
+
+	/// <summary>Stage 8-7's typewriter: the ID and password typed, and the button that sends them to be checked.</summary>
+	static GameObject Typewriter()
+	{
+		GameObject go = new GameObject("typewriter");
+		Add<UILabel>(go, "ID/Input/Label");
+		Add<UILabel>(go, "pass/Input/Label");
+		Button(go, "Btn_OK", method: "chkTypeAns");
+		return go;
+	}
+
+	/// <summary>Stage 5-23's song text: its script and the clip it plays, here 5 seconds.</summary>
+	static GameObject Kanekono_text()
+	{
+		GameObject go = new GameObject("kanekono_text");
+		go.AddComponent<Animation>().AddClip(new AnimationClip { name = "kanekono_text", length = 5f }, "kanekono_text");
+		go.AddComponent<kanekono_music>();
+		return go;
 	}
 
 	/// <summary>The move menu's button of a place (MoveBtn/button_floor_PLACE): a tap moves there; "gray" and "NowPlace" mark the place the player is in.</summary>

@@ -55,6 +55,7 @@ public static partial class SceneTable
 
 		sm.goBottomObj_UI = Child(ui.bottom, "BottomObj_UI");
 		sm.goBottomObj_Fade = Child(ui.bottom, "BottomObj_Fade");
+		Child(Root("UIPanel_Fade"), "BottomObj");	// where stage 5-23 puts its song text
 		sm.goMiddleObj_UI = Child(ui.middle, "MiddleObj_UI");
 		sm.goTopObj_UI = Child(ui.top, "TopObj_UI");
 		sm.goBlackScreen = Hidden(ui.middle, "BlackScreen");
