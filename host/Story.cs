@@ -2,7 +2,7 @@
  * Stage select as its scene file held it (the chapter banners and tabs, the stage list in its scroll
  * view, the read-back and home buttons), and the prefabs the story loads: each chapter's stage
  * buttons (StageSelect/CreateStage_N), the question menu, the item and character icons, and the
- * mission, review, home-return, read-back and answers popups, at their Resources paths.
+ * mission, review, home-return, read-back and answers popups, and the stages' productions (Production/...), at their Resources paths.
  */
 using System;
 using System.Reflection;
