@@ -229,7 +229,14 @@ public static partial class SceneTable
 		Set(still, "AmAlphaBass", bass.gameObject.AddComponent<AnimatedAlpha>());
 		Set(still, "AmAlphaPlay", Child(main, "Play").AddComponent<AnimatedAlpha>());
 		Set(still, "AmAlphaReverse", main.AddComponent<AnimatedAlpha>());
-		go.AddComponent<Animation>();
+		// Its opening and scrolling clips end by calling StillManager_Finished, which lifts the RayBlock the still put up.
+		Animation am = go.AddComponent<Animation>();
+		foreach (string name in new[] { "StillOpen", "MoveStill", "MoveStillRight" })
+		{
+			var clip = new AnimationClip { length = 1f };
+			clip.AddEvent(new AnimationEvent { functionName = "StillManager_Finished", time = 1f });
+			am.AddClip(clip, name);
+		}
 		Set(still, "amStill", go.AddComponent<Am_Still>());
 		still.goScrollStill = Child(go, "ScrollStill");
 		GameObject view = Hidden(still.goScrollStill, "Scroll View");

@@ -201,6 +201,9 @@ public class StoryTests : World
 		Line("机の上に何かある。");
 		Assert.Equal(1, Played("don"));
 		Assert.True(Game.GC_StillManager.goScrollStill.transform.Find("Scroll View").gameObject.activeSelf);
+		// The still's opening clip ends by lifting the RayBlock it put up.
+		Player.Run(1.2f);
+		Assert.Null(Find("UI Root/RayBlockPanel(Clone)"));
 		Tap(Game.goTap);
 
 		// The item is shown large with its name and text from ItemExplain; the talk waits behind it.
