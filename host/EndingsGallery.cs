@@ -36,8 +36,9 @@ public static class EndingsGalleryScene
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryProfile", GalleryProfile);
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryStill", GalleryStill);
 		Resources.RegisterPrefab(Bundled + "Gallery/GalleryBGM", GalleryBGM);
+		// The animated stills (the gallery's full view, stages 1-1 and 7-30): still 02's code reads nothing of its object.
 		Resources.RegisterPrefab("Production/still02_anime", () => new GameObject("still02_anime"));
-		Resources.RegisterPrefab("Production/still14_anime", Still14_anime);
+		Resources.RegisterPrefab("Production/still14_anime", () => Production<still14_anime>("still14_anime", 5f));
 		Resources.RegisterPrefab("PopUpView/PopUp_BGMRock", () =>
 			Popup<PopUp_BGMRock>(new[] { "PopUp_BGMRock" }, "Label/confirm_Title", "Label/confirm_Info"));
 		Resources.RegisterPrefab("PopUpView/PopUp_BGMOpen", () =>
@@ -301,16 +302,6 @@ public static class EndingsGalleryScene
 		Set(zoom, "goBtnZoomIn", zoomIn);
 		Set(zoom, "goBtnZoomOut", zoomOut);
 		Set(zoom, "goStillZoomHideObj", new[] { Child(view, "UI/BtnClose"), Child(view, "UI/Label_TapChange") });
-		return go;
-	}
-
-	/// <summary>The animated still 14 (the gallery's full view and stage 7-30 open it): its script and the
-	/// clip it plays, here 5 seconds. Still 02's (the gallery's and stage 1-1's) is a bare object: its code reads nothing of it.</summary>
-	static GameObject Still14_anime()
-	{
-		GameObject go = new GameObject("still14_anime");
-		go.AddComponent<Animation>().AddClip(new AnimationClip { name = "still14_anime", length = 5f }, "still14_anime");
-		go.AddComponent<still14_anime>();
 		return go;
 	}
 

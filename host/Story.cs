@@ -92,7 +92,7 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Production/bg_pmcliff", Bg_pmcliff);
 		Resources.RegisterPrefab("Production/TimeLimitUI", () => Add<UILabel>(new GameObject("TimeLimitUI"), "Label_Count").transform.parent.gameObject);
 		Resources.RegisterPrefab("Production/typewriter", Typewriter);
-		Resources.RegisterPrefab("Production/kanekono_text", Kanekono_text);
+		Resources.RegisterPrefab("Production/kanekono_text", () => Production<kanekono_music>("kanekono_text", 5f));	// stage 5-23's song text
 	}
 
 	/// <summary>The red flash of a production: hidden, its fade off until the code starts it.</summary>
@@ -168,15 +168,6 @@ public static partial class Prefabs
 		Add<UILabel>(go, "ID/Input/Label");
 		Add<UILabel>(go, "pass/Input/Label");
 		Button(go, "Btn_OK", method: "chkTypeAns");
-		return go;
-	}
-
-	/// <summary>Stage 5-23's song text: its script and the clip it plays, here 5 seconds.</summary>
-	static GameObject Kanekono_text()
-	{
-		GameObject go = new GameObject("kanekono_text");
-		go.AddComponent<Animation>().AddClip(new AnimationClip { name = "kanekono_text", length = 5f }, "kanekono_text");
-		go.AddComponent<kanekono_music>();
 		return go;
 	}
 
