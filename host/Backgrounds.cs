@@ -6,6 +6,7 @@
  * name (ctrlAction for a search tap, as the prefab's button did; "method:N" sends the number N
  * instead, "method:a|b" the strings a and b; empty for none), and the components
  * the code gets from it (separated by ';'). A prefab with no row is the blank placeholder.
+ * A zoom view's taps are drawn above the OverRay the code puts under it (Build.AboveOverRay).
  */
 using System;
 using System.Collections.Generic;
@@ -34,12 +35,14 @@ public static partial class Prefabs
 		{
 			List<string[]> objects = prefab.Value;
 			string path = prefab.Key;
-			Resources.RegisterPrefab(BundleFolder + path, () => Background(Path.GetFileName(path), objects));
+			int depth = path.StartsWith("ZoomBg/") ? Build.AboveOverRay : 0;
+			Resources.RegisterPrefab(BundleFolder + path, () => Background(Path.GetFileName(path), objects, depth));
 		}
 	}
 
-	/// <summary>A background or zoom view: its child objects, on or off, with their taps and components.</summary>
-	static GameObject Background(string name, List<string[]> objects)
+	/// <summary>A background or zoom view: its child objects, on or off, with their taps (at the depth given, where
+	/// not 0) and components.</summary>
+	static GameObject Background(string name, List<string[]> objects, int depth)
 	{
 		GameObject go = new GameObject(name);
 		foreach (string[] cells in objects)
@@ -55,6 +58,7 @@ public static partial class Prefabs
 					Type t = TypeNamed(type);
 					if (obj.GetComponent(t) == null) obj.AddComponent(t);
 				}
+			if (depth != 0 && obj.GetComponent<Collider>() != null) (obj.GetComponent<UIWidget>() ?? obj.AddComponent<UIWidget>()).depth = depth;
 			if (cells.Length > 2 && cells[2] == "0") obj.SetActive(false);
 		}
 		return go;

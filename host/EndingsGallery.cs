@@ -86,7 +86,8 @@ public static class EndingsGalleryScene
 	/// <summary>The inquiry window the other ending opens (its prefab path in the code is "hoge").</summary>
 	static GameObject PrivacyPolicy()
 	{
-		GameObject go = new GameObject("hoge");
+		GameObject go = Panel(new GameObject("hoge"), PopupDepth);
+		Blocker(go, "BackOverRay");
 		PrivacyPolicyManager pp = go.AddComponent<PrivacyPolicyManager>();
 		Set(pp, "tfWindow", Child(go, "Window").transform);
 		Button(go, "Window/Btn_Link", go, "Btn_Link_Clicked");
@@ -279,7 +280,8 @@ public static class EndingsGalleryScene
 		}
 		Set(tab, "goStill_Thumbnail", thumbs);
 
-		GameObject view = Hidden(go, "StillManager_Gallery");
+		GameObject view = Hidden(Panel(Child(go, "StillManager_Gallery"), PopupDepth), "");
+		Blocker(view, "BackOverRay");
 		StillManager_Gallery still = view.AddComponent<StillManager_Gallery>();
 		Set(still, "uitImg1Bass", Add<UITexture>(view, "StillPanel/Img1"));
 		Set(still, "uitImg2", Add<UITexture>(view, "StillPanel/Img2"));

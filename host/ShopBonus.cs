@@ -27,7 +27,7 @@ public static partial class SceneTable
 		Button(sm.goShogatsuBonusBanner.transform.parent.gameObject, sm.goShogatsuBonusBanner.name, sm.gameObject, "SetupShogatsuBonus");
 		sm.goBottomObj.transform.Find("Footer/buttonLeft/button_bonus").gameObject.AddComponent<BoxCollider>();
 
-		GachaViewController gacha = Add<GachaViewController>(middle, "GachaView");
+		GachaViewController gacha = Add<GachaViewController>(Panel(Blocker(middle, "GachaView"), PopupDepth), "");
 		gacha.oKatenTexture = Add<UITexture>(gacha.gameObject, "Katen").gameObject;
 		gacha.GachaMainViewPrefabsRef = Resources.Load<GameObject>("Host/GachaMainView");
 		gacha.GachaResultViewPrefabsRef = Resources.Load<GameObject>("Host/GachaResultView");
@@ -96,7 +96,8 @@ public static partial class Prefabs
 	/// view with the ticket, coin and other tabs, each list in a scroll view, and the cell prefabs.</summary>
 	static GameObject PopUp_PaidShop()
 	{
-		GameObject go = new GameObject("PopUp_PaidShop", typeof(UIPanel));
+		GameObject go = Panel(new GameObject("PopUp_PaidShop"), PopupDepth);
+		Blocker(go, "BackOverRay");
 		PopUp_PaidShop shop = go.AddComponent<PopUp_PaidShop>();
 		shop.mPopUpBase = Child(go, "PopUpBase");
 		TweenScale tween = shop.mPopUpBase.AddComponent<TweenScale>();
@@ -156,7 +157,8 @@ public static partial class Prefabs
 	/// set it), the yes button whose colour it fades, and the close button.</summary>
 	static GameObject PopUp_ShopConfirm()
 	{
-		GameObject go = new GameObject("PopUp_ShopConfirm");
+		GameObject go = Panel(new GameObject("PopUp_ShopConfirm"), PopupDepth);
+		Blocker(go, "BackOverRay");
 		PopUp_ShopConfirm confirm = go.AddComponent<PopUp_ShopConfirm>();
 		GameObject popupBase = Child(go, "PopUpBase");
 		TweenScale tween = popupBase.AddComponent<TweenScale>();
@@ -204,7 +206,7 @@ public static partial class Prefabs
 	/// prize's icon, amount and text, and the close and watch-a-video buttons.</summary>
 	static GameObject GachaResultView()
 	{
-		GameObject go = new GameObject("GachaResultView", typeof(UIPanel));
+		GameObject go = new GameObject("GachaResultView");
 		GachaResultViewController result = go.AddComponent<GachaResultViewController>();
 		result.oBigBall = Add<UISprite>(go, "BigBall").gameObject;
 		TweenPosition drop = result.oBigBall.AddComponent<TweenPosition>();

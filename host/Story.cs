@@ -80,8 +80,12 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("PopUpView/PopUp_ReviewView", PopUp_ReviewView);
 		Resources.RegisterPrefab("PopUpView/PopUp_TrueEndClearInfo", () => Named<PopUp_TrueEndClearInfo>("Label/confirm_Title",
 			"Label_Info/confirm_Info1", "Label_Info/confirm_Info2", "Label_Info/confirm_Info3", "Label_Info/confirm_Info4").gameObject);
-		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () => Named<Popup_HomeReturn>(
-			"Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject);
+		Resources.RegisterPrefab("PopUpView/Popup_HomeReturn", () =>
+		{
+			GameObject go = Named<Popup_HomeReturn>("Label/confirm_Title", "Label/confirm_Info", "Label/confirm_Info2", "Btn_Yes:Btn_Yes_Click").gameObject;
+			UnityEngine.Object.DestroyImmediate(go.transform.Find("PopUpBase/Btn_Close").gameObject);	// its one way out is Yes
+			return go;
+		});
 		Resources.RegisterPrefab("PopUpView/PopUp_ReadBack", PopUp_ReadBack);
 		Resources.RegisterPrefab("PopUpView/PopUp_Answers", PopUp_Answers);
 		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
@@ -285,7 +289,7 @@ public static partial class Prefabs
 		{
 			GameObject go = new GameObject(name) { tag = tag };
 			go.AddComponent<BoxCollider>();
-			go.AddComponent<UISprite>();
+			go.AddComponent<UISprite>().depth = AboveOverRay;	// in the file, over its OverRay
 			Hidden(go, "select");
 			BtnMng btn = go.AddComponent<BtnMng>();
 			btn.BtnTarget = BtnData.EnumBtnTarget.Tag_SceneManager;
@@ -314,7 +318,7 @@ public static partial class Prefabs
 	/// <summary>The question's answers: four bars, each with its text and check mark, a tap answering it.</summary>
 	static GameObject QuestionMenu()
 	{
-		GameObject go = new GameObject("QuestionMenu", typeof(UIPanel));
+		GameObject go = Panel(new GameObject("QuestionMenu"), 1);	// above the OverRay (90) the question puts up
 		go.AddComponent<TweenAlpha>().enabled = false;
 		for (int i = 1; i <= 4; i++)
 		{

@@ -12,11 +12,11 @@ public static partial class SceneTable
 {
 	/// <summary>A sprite with the collider a tap needs (the footer's and the menus' buttons the code greys
 	/// out), its tap sending the method with its arguments to the scene's manager.</summary>
-	static GameObject SpriteButton(GameObject parent, string path, string method = null, string[] args = null)
+	static GameObject SpriteButton(GameObject parent, string path, string method = null, string[] args = null, int depth = 0)
 	{
 		GameObject go = Button(parent, path, method: method);
 		if (args != null) go.GetComponent<BtnMng>().Argument_strArr = args;
-		go.AddComponent<UISprite>();
+		go.AddComponent<UISprite>().depth = depth;
 		return go;
 	}
 
@@ -61,13 +61,13 @@ public static partial class SceneTable
 		sm.goBlackScreen = Hidden(ui.middle, "BlackScreen");
 		sm.objBackgroundParent = Child(ui.bottom, "Background");
 		sm.objLoveUP = Child(ui.bottom, "LoveUP");
-		sm.goOverRay = Button(ui.middle, "OverRay");
+		sm.goOverRay = Blocker(ui.middle, "OverRay");	// under a zoom view (60), a question or the item view (90)
 		sm.goOverRay.AddComponent<UISprite>().depth = 60;
 		sm.goOverRay.SetActive(false);
 		sm.UilPlaceNameRabel = Add<UILabel>(ui.top, "PlaceName");
 
 		// The talk window: the label the typer fills, the name plate, the blinking cue and the tap.
-		sm.goTalkCommon = Hidden(Panel(Child(sm.goBottomObj_UI, "TalkCommon"), 1), "");	// drawn above RayBlock, which a still keeps on as the talk goes on
+		sm.goTalkCommon = Hidden(Panel(Child(sm.goBottomObj_UI, "TalkCommon"), 1), "");	// drawn above OverRay, below RayBlock
 		sm.uilFullLabel = Add<UILabel>(sm.goTalkCommon, "Label");
 		sm.goNamePlate = Child(sm.goTalkCommon, "NamePlate");
 		sm.UilNameRabel = Add<UILabel>(sm.goNamePlate, "Label");
@@ -90,6 +90,7 @@ public static partial class SceneTable
 		sm.goCharacterPosition = Hidden(ui.middle, "CharacterPosition");
 		GameObject fullBody = Button(sm.goCharacterPosition, "FullBody");
 		Character(fullBody.AddComponent<CharacterInstanceManager>());
+		fullBody.GetComponent<UIWidget>().depth = AboveOverRay;
 		sm.goComment = Hidden(sm.goCharacterPosition, "Comment");
 
 		// The back log and the buttons above the footer.
@@ -100,7 +101,7 @@ public static partial class SceneTable
 		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
-		sm.goMenuReset = SpriteButton(ui.middle, "MenuReset");
+		sm.goMenuReset = SpriteButton(ui.middle, "MenuReset", depth: AboveOverRay);
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 
@@ -133,15 +134,15 @@ public static partial class SceneTable
 		Button(early.gameObject, "Btn_Status", early.gameObject, "click_CreatePopUp_EarlyClear", 0);
 		sm.goFileMenu = Hidden(ui.middle, "FileMenu");
 		sm.goFileMenu.AddComponent<TweenPosition>().enabled = false;
-		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn"), "on");
-		Child(SpriteButton(sm.goFileMenu, "fileBar/chara", "setFileCharaBtn"), "on");
+		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn", depth: AboveOverRay), "on");
+		Child(SpriteButton(sm.goFileMenu, "fileBar/chara", "setFileCharaBtn", depth: AboveOverRay), "on");
 		sm.goMoveMenu = Hidden(ui.middle, "MoveMenu");
 		Child(sm.goMoveMenu, "MoveMenu").AddComponent<TweenPosition>().enabled = false;
 		Add<UIScrollView>(sm.goMoveMenu, "MoveMenu/SelectBtns/Scroll View");
 		sm.goMoveScrollBtn = Child(sm.goMoveMenu, "MoveMenu/SelectBtns/Scroll View/Grid");
 
 		// The enlarged item or character, and its close button.
-		sm.goItemBack = Hidden(Panel(Child(ui.middle, "ItemBack"), 1), "");	// above RayBlock, as the talk
+		sm.goItemBack = Hidden(Panel(Child(ui.middle, "ItemBack"), 1), "");	// above OverRay, below RayBlock, as the talk
 		Add<UILabel>(sm.goItemBack, "item/itemExplainLabel");
 		Add<UILabel>(sm.goItemBack, "item/itemNameLabel");
 		Add<UILabel>(sm.goItemBack, "chara/charaExplainLabel");

@@ -93,7 +93,7 @@ public static partial class SceneTable
 		Button(home, "ButtonS_2/button_applist", null, "click_AppList");
 		Button(home, "ButtonS_2/button_setting", null, "click_Btn_PopUpSetting");
 
-		sm.goHomeRayBlock = Child(ui.middle, "HomeRayBlock");
+		sm.goHomeRayBlock = Panel(Blocker(ui.middle, "HomeRayBlock"), 1);	// above Home and its header's back place, below the popups
 		sm.goShogatsuBonusBanner = Child(ui.middle, "ShogatsuBonusBanner");
 		Child(sm.goShogatsuBonusBanner, "button_present_count");
 		sm.gowhiteday_ikusei_txt = Child(ui.middle, "whiteday_ikusei_txt");

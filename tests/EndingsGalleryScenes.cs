@@ -47,7 +47,7 @@ public static class EndingsGalleryScenes
 	{
 		GameObject go = GameObject.Find(path);
 		if (go == null) throw new InvalidOperationException("no active object " + path);
-		if (!UICamera.Tap(go)) throw new InvalidOperationException(path + " takes no tap now");
+		if (!UICamera.Tap(go)) throw new InvalidOperationException(path + " takes no tap now" + Commands.Run("show"));
 		Player.Step();
 	}
 

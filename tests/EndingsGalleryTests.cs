@@ -387,16 +387,17 @@ public class EndingsGalleryTests : World
 	static void GoHome()
 	{
 		int loaded = SceneManager.History.Count;
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		SceneLoadManager.Instance.LoadScene_Home(0.5f);
 		Assert.True(Player.RunUntil(() => SceneManager.History.Count == loaded + 2, 3f));
-		Player.Step();
+		WaitForHome();
 	}
 
 	[Fact]
 	public void TheSpecialStoriesStayClosedUntilTheTrueEndingAndTheirPurchaseAndTheTrialEndsAtTheShop()
 	{
 		SceneManager.LoadNow("Home");
-		Player.Step();
+		WaitForHome();
 		Assert.True(Obj(StoryButton + "/img_rock_icon").activeSelf);
 		Tap(StoryButton);
 		Assert.Equal(("特別編について", false, true), (Text(Help + "Label_Title"), Find<BoxCollider>(Help + "Btn_sample").enabled, Obj(Help + "About").activeSelf));

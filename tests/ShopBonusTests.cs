@@ -38,6 +38,7 @@ public class ShopBonusTests : World
 	{
 		SceneManager.LoadNow(scene);
 		Player.Step();
+		if (scene == "Home") WaitForHome();
 	}
 
 	/// <summary>Asks the time server for the day, as the title does, and waits for the answer.</summary>
@@ -148,6 +149,7 @@ public class ShopBonusTests : World
 		foreach (string id in File.ReadAllLines(Path.Combine(Resources.Folder, "Csv/JP/PaidShop.csv")).Skip(1).Select(r => r.Split(',')[1]))
 			AppStore.Prices[id] = ("¥" + (100 + AppStore.Prices.Count), 100 + AppStore.Prices.Count, "JPY");
 		SyncDay();
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.Null(GameObject.Find(Shop + "PopUpBase"));
@@ -216,6 +218,7 @@ public class ShopBonusTests : World
 		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", DateTime.Now.AddDays(-6).ToString());
 		PlayerPrefs.SetInt("Shop.iConfirmTerms", 1);
 		PlayerPrefs.SetInt("Purchased.BeginnerCoinA", 1);
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		Tap("UI Root/TopObj/Common_header/button_header_shop");
 		Assert.True(WaitWithServer(() => GameObject.Find(ShopView) != null && GameObject.Find(Shop + "LoadingView") == null));
@@ -429,6 +432,7 @@ public class ShopBonusTests : World
 		HotelTimeManager.instance.SaveCurrentDate(new DateTime(2027, 1, 1, 9, 0, 0));
 		HotelTimeManager.instance.UserLogin(true, false);
 		Assert.Equal(1, PlayerPrefs.GetInt("Campaign.CPDuringTheEvent"));
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/ShogatsuBonusBanner/button_present_count"));
 		Assert.NotNull(GameObject.Find("UI Root/MiddleObj/whiteday_ikusei_txt"));
@@ -566,6 +570,7 @@ public class ShopBonusTests : World
 		DateTime limit = DateTime.Parse(PlayerPrefs.GetString("EarlyClearing.TimeLimit"));
 		Assert.True(Math.Abs((limit - DateTime.Now.AddDays(7)).TotalMinutes) < 1);
 
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		const string Panel = "UI Root/MiddleObj/EarlyClearBonus/";
 		Assert.Equal("挑戦中の章：第1章", Text(Panel + "Label_NowStage"));
@@ -637,6 +642,7 @@ public class ShopBonusTests : World
 		// going on to 3_0 in time: chapter 2's challenge ends as a normal clear
 		PlayerPrefs.SetString("Playing.CsvName", "");
 		PlayerPrefs.SetString("Playing.NextCsvName", "3_0");
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
 		Load("Home");
 		Tap(HomeUI + "ButtonS_1/button_start");
 		Assert.True(WaitWithServer(() => GameObject.Find(Mini) != null));

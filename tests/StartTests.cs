@@ -35,7 +35,7 @@ public class StartTests : World
 	{
 		TitleHomeScenes.Register();
 		SceneManager.LoadNow("Home");
-		Player.Run(1f);
+		WaitForHome();
 		Run("tap UI Root/MiddleObj/HomeAnimatio_UI/ButtonS_2/button_setting");
 		Run("tap UI Root/PopUp_Setting/BaseView/Btn_HTP");
 		Player.Run(1.5f);
@@ -66,7 +66,7 @@ public class StartTests : World
 	{
 		TitleHomeScenes.Register();
 		SceneManager.LoadNow("Home");
-		Player.Run(1f);
+		WaitForHome();
 		Run("tap UI Root/MiddleObj/HomeAnimatio_UI/ButtonS_2/button_setting");
 		Run("slide UI Root/PopUp_Setting/BaseView/MainView/Table/Cell_BGM/Slider 0.3");
 		Assert.Equal(0.3f, AudioManager.instance.Max_BGM_Volme);

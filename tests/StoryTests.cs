@@ -45,7 +45,7 @@ public class StoryTests : World
 	static GameObject Find(string path) => GameObject.Find(path);
 	static string Label(string path) => Find(path).GetComponent<UILabel>().text;
 	static void Tap(string path) => Assert.True(UICamera.Tap(Find(path)), "no tap on " + path);
-	static void Tap(GameObject go) => Assert.True(UICamera.Tap(go), "no tap on " + go.name);
+	static void Tap(GameObject go) => Assert.True(UICamera.Tap(go), "no tap on " + go.name + Commands.Run("show"));
 
 	// ---- game over -------------------------------------------------------------------------
 

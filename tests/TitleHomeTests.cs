@@ -22,10 +22,13 @@ public class TitleHomeTests : World
 
 	static string Label(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
 
+	/// <summary>Loads the scene; Home with the day's calendar seen (the login bonus is ShopBonusTests' job), ready for a tap.</summary>
 	static void Load(string scene)
 	{
+		if (scene == "Home") PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);
 		SceneManager.LoadNow(scene);
 		Player.Step();
+		if (scene == "Home") WaitForHome();
 	}
 
 	// ---- start-up ---------------------------------------------------------------------------

@@ -42,6 +42,11 @@ public abstract class World : IDisposable
 		return true;
 	}
 
+	/// <summary>Runs frames until Home has lowered its HomeRayBlock (its opening played and the day checked), as a
+	/// player waits before tapping there.</summary>
+	protected static void WaitForHome() =>
+		Xunit.Assert.True(WaitWithServer(() => GameObject.Find("UI Root/MiddleObj/HomeRayBlock") == null), "Home took no tap");
+
 	Servers.NtpServer timeServer;
 
 	/// <summary>Starts the local time server for this test and points NtpTimeManager at it; it stops when the test ends.</summary>
