@@ -106,16 +106,19 @@ public static partial class Prefabs
 		shop.oCloseButton = Button(shop.mPopUpBase, "Btn_Close", go, "Btn_Close_Click");
 		shop.mLoadingView = Hidden(go, "LoadingView");
 		ShopViewController view = Add<ShopViewController>(shop.mPopUpBase, "ShopView");
-		// The tabs: toggles of one group, each with the collider a tap needs.
-		UIToggle Tab(string name)
+		// The tabs: toggles of one group, each with the collider a tap needs, showing its own list (its toggled
+		// object); the ticket tab starts chosen, as the shop's code sets its choice only after the toggles start.
+		UIToggle Tab(string name, string list)
 		{
 			UIToggle tab = Add<UIToggle>(Button(view.gameObject, name), "");
 			tab.group = 1;
+			tab.gameObject.AddComponent<UIToggledObjects>().activate.Add(Child(view.gameObject, list));
 			return tab;
 		}
-		view.oToggleTicket = Tab("Tab_Ticket");
-		view.oToggleCoin = Tab("Tab_Coin");
-		view.oToggleOther = Tab("Tab_Other");
+		view.oToggleTicket = Tab("Tab_Ticket", "Ticket");
+		view.oToggleTicket.startsActive = true;
+		view.oToggleCoin = Tab("Tab_Coin", "Coin");
+		view.oToggleOther = Tab("Tab_Other", "Other");
 		UIGrid List(string path)
 		{
 			UIGrid grid = Add<UIGrid>(view.gameObject, path);
@@ -131,7 +134,7 @@ public static partial class Prefabs
 	}
 
 	/// <summary>A row of the shop: title, detail, price and sale-limit labels, the icon and type badge,
-	/// the special-story help button, the buy button, the sold-out mark and the two backgrounds.</summary>
+	/// the special-story help button (hidden until the row shows it), the buy button, the sold-out mark and the two backgrounds.</summary>
 	static GameObject ShopCell()
 	{
 		GameObject go = new GameObject("ShopCell");
@@ -142,7 +145,7 @@ public static partial class Prefabs
 		cell.oLabel_Timer = Add<UILabel>(go, "Label_Timer");
 		cell.oSpriteIcon = Add<UISprite>(go, "Icon");
 		cell.oSpriteType = Add<UISprite>(go, "Type");
-		cell.oButtonHelper = Add<UISprite>(go, "Helper/Button_Helper");
+		cell.oButtonHelper = Add<UISprite>(Hidden(go, "Helper"), "Button_Helper");
 		cell.oButtonHelper.gameObject.AddComponent<BoxCollider>();
 		cell.oButtonSoldOut = Add<UISprite>(go, "SoldOut");
 		cell.oButtonSoldOut.gameObject.SetActive(false);

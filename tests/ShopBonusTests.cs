@@ -30,7 +30,6 @@ public class ShopBonusTests : World
 	{
 		AppStore.Paid = false;
 		AppStore.Requests.Clear();
-		AppStore.Prices.Clear();
 		base.Dispose();
 	}
 
@@ -63,7 +62,6 @@ public class ShopBonusTests : World
 		var bought = new System.Collections.Generic.List<string>();
 		PurchaseManager.Instance.FailureCallbacks = failures.Add;
 		PurchaseManager.Instance.AddEventCallback((id, price, currency, transaction) => bought.Add(id + " " + price + " " + currency));
-		AppStore.Prices["tasohote_storyticket_5_tc"] = ("¥600", 600, "JPY");
 
 		PurchaseManager.Instance.BuyProductID("tasohote_storyticket_5_tc");
 		Assert.Equal(new[] { IAPErrorCallBack.PURCHASE_FAILED }, failures);
@@ -132,12 +130,14 @@ public class ShopBonusTests : World
 	const string ShopView = Shop + "PopUpBase/ShopView/";
 	const string Confirm = Shop + "PopUp_ShopConfirm/PopUpBase/";
 
-	static GameObject[] Cells(string tab) => GameObject.Find(ShopView + tab + "/Scroll/Grid").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
+	static GameObject[] Cells(string tab) => GameObject.Find(ShopView).transform.Find(tab + "/Scroll/Grid").Cast<Transform>().Select(t => t.gameObject).ToArray();
+	static string[] Shown() => new[] { "Ticket", "Coin", "Other" }.Where(list => GameObject.Find(ShopView + list) != null).ToArray();
 	static string[] Titles(string tab) => Cells(tab).Select(c => c.transform.Find("Label_Title").GetComponent<UILabel>().text).ToArray();
 	static GameObject Cell(string tab, string title) => Cells(tab).Single(c => c.transform.Find("Label_Title").GetComponent<UILabel>().text == title);
 
 	static void Buy(string tab, string title)
 	{
+		Tap(ShopView + "Tab_" + tab);
 		Assert.True(UICamera.Tap(Cell(tab, title).transform.Find("ButtonBuy").gameObject), title + " cannot be bought");
 		Player.Step();
 	}
@@ -145,8 +145,6 @@ public class ShopBonusTests : World
 	/// <summary>Opens the shop from the header and accepts the terms, once the time is known.</summary>
 	void OpenShop()
 	{
-		foreach (string id in File.ReadAllLines(Path.Combine(Resources.Folder, "Csv/JP/PaidShop.csv")).Skip(1).Select(r => r.Split(',')[1]))
-			AppStore.Prices[id] = ("¥" + (100 + AppStore.Prices.Count), 100 + AppStore.Prices.Count, "JPY");
 		SyncDay();
 		Load("Home");
 		Tap("UI Root/TopObj/Common_header/button_header_shop");
@@ -167,13 +165,22 @@ public class ShopBonusTests : World
 		OpenShop();
 		Assert.True(PlayerPrefs.GetInt("Shop.iConfirmTerms") == 1);
 		Assert.Equal(2, Played("button"));		// the header's shop button and the terms' yes
-		Assert.True(Find<UIToggle>(ShopView + "Tab_Ticket").startsActive);
+		// the ticket list alone, then each tab its own; every row with the store's price, the help only on the special rows
+		Assert.Equal(new[] { "Ticket" }, Shown());
 		Assert.Equal(new[] { "チケット 期間限定", "チケット はじめて", "チケット 1枚", "チケット 5枚", "チケット 10枚", "チケット 20枚", "チケット 30枚", "チケット 50枚", "チケット 80枚" }, Titles("Ticket"));
 		Tap(ShopView + "Tab_Coin");
-		Assert.True(Find<UIToggle>(ShopView + "Tab_Coin").value);
+		Assert.Equal(new[] { "Coin" }, Shown());
 		Assert.Equal(9, Titles("Coin").Length);
+		Tap(ShopView + "Tab_Other");
+		Assert.Equal(new[] { "Other" }, Shown());
 		Assert.Equal(new[] { "特典セット", "特別編", "育成パワー", "答えを見る" }, Titles("Other"));
-		Assert.Equal("¥102", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
+		Tap(ShopView + "Tab_Ticket");
+		Assert.Equal(new[] { "Ticket" }, Shown());
+		Assert.Equal("¥120", Cell("Ticket", "チケット 1枚").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
+		Assert.Equal("¥1,100", Cell("Coin", "コイン 特大").transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text);
+		GameObject[] rows = Cells("Ticket").Concat(Cells("Coin")).Concat(Cells("Other")).ToArray();
+		Assert.Equal(22, rows.Count(c => c.transform.Find("ButtonBuy/Label_Price").GetComponent<UILabel>().text.StartsWith("¥")));
+		Assert.Equal(new[] { "特典セット", "特別編" }, rows.Where(c => c.transform.Find("Helper").gameObject.activeSelf).Select(c => c.transform.Find("Label_Title").GetComponent<UILabel>().text));
 		// the time sale ends five days after the first start, at the 24-hour clock's hour
 		GameObject sale = Cell("Coin", "コイン 期間限定");
 		Assert.Equal(installed.AddDays(5).ToString("yyyy/MM/dd") + " 14:00", sale.transform.Find("Label_Timer").GetComponent<UILabel>().text);

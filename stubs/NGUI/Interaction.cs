@@ -1,5 +1,5 @@
 // Stand-in for NGUI's input side: UICamera (with Tap, the way the host and tests tap an object),
-// UIEventListener, UIButtonColor, UIToggle, UIProgressBar/UISlider and UIPlaySound.
+// UIEventListener, UIButtonColor, UIToggle with UIToggledObjects, UIProgressBar/UISlider and UIPlaySound.
 //
 // Tapping: UICamera.Tap(go) does what a click on go does. As in NGUI, a tap reaches only an
 // object that is active in the hierarchy and has an enabled collider (a BoxCollider: build one on
@@ -177,6 +177,25 @@ public class UIToggle : MonoBehaviour
 		current = this;
 		EventDelegate.Execute(onChange);
 		current = before;
+	}
+}
+
+/// <summary>What a toggle shows and hides (a tab's own page): on each change of the toggle on its object, the
+/// objects in activate take the toggle's value.</summary>
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+
+	void Awake()
+	{
+		EventDelegate.Add(GetComponent<UIToggle>().onChange, Toggle);
+	}
+
+	void Toggle()
+	{
+		if (!enabled) return;
+		bool state = UIToggle.current.value;
+		foreach (GameObject go in activate) NGUITools.SetActive(go, state);
 	}
 }
 
