@@ -40,7 +40,7 @@ public static partial class SceneTable
 		title.GC_TitleAnimatio_2 = Add<TitleAnimatio_2>(title.gameObject, "TitleAnimatio_2");
 		Set(title, "uitBackground", Add<UITexture>(title.gameObject, "Background"));
 		Set(title, "gotitle2flame", Child(title.gameObject, "title2flame"));
-		Set(title, "tfAppVerstion", Add<UILabel>(ui.top, "Label_Version").transform);
+		Set(title, "tfAppVerstion", Add<UILabel>(ui.top, "Label_Version").gameObject.AddComponent<AppVersionView>().transform);
 		Set(title, "tfCopyright", Child(ui.bottom, "Copyright").transform);
 	}
 
@@ -150,10 +150,16 @@ public static partial class Prefabs
 	/// <summary>The yes, no and close buttons of the title's and home's popups, under PopUpBase/Button.</summary>
 	static readonly string[] YesNoClose = { "Button/Btn_Close:Btn_Close_Click", "Button/Btn_Yes:Btn_Yes_Click", "Button/Btn_No:Btn_No_Click" };
 
-	/// <summary>The inquiry: its four texts and the close button its opener listens to.</summary>
+	/// <summary>The inquiry: its four texts, the mail button (its label one of them), which calls SocialManager's
+	/// Call_Mall found by name, and the close button its opener listens to.</summary>
 	static GameObject Popup_Inquiry()
 	{
 		GameObject go = Popup<Popup_Inquiry>(new[] { "Popup_Inquiry" }, "Button/Btn_Close:");
+		BtnMng mail = Button(go, "PopUpBase/Button/Btn_Mail").AddComponent<BtnMng>();
+		mail.BtnTarget = MyBtnLib.BtnData.EnumBtnTarget.FindObject;
+		mail.stFindPath = "SocialManager";
+		mail.strFuncName = "Call_Mall";
+		go.GetComponent<Popup_Inquiry>().uisBtnMail = Add<UILabel>(mail.gameObject, "Label");
 		Fill(go.GetComponent<Popup_Inquiry>(), Child(go, "PopUpBase/Label"));
 		return go;
 	}
