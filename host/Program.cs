@@ -1,9 +1,10 @@
 /*
  * The start: does the Unity player's part and no more. It points the stand-in engine at the data
- * beside the program, the saved-data file, the local time server and the local data server, builds
- * scene 0 from the scene table and runs frames at the player's pace, printing what the game logs
- * and each scene it loads. Lines on standard input (show, tap <object path>: see Commands.cs) run
- * between two frames; "--seconds N" stops after N seconds of game time.
+ * beside the program, the saved-data file, the bundle cache beside it (FILE.cache), the local time
+ * server and the local data server, builds scene 0 from the scene table and runs frames at the
+ * player's pace, printing what the game logs and each scene it loads. Lines on standard input
+ * (show, tap <object path>: see Commands.cs) run between two frames; "--seconds N" stops after N
+ * seconds of game time.
  *
  *   dotnet run --project host -- [--seconds N] [--prefs FILE]
  */
@@ -38,7 +39,9 @@ public static class Program
 
 		Resources.Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		PlayerPrefs.FilePath = Path.GetFullPath(prefs);
-		Console.WriteLine("saved data: " + PlayerPrefs.FilePath);
+		// The downloaded bundles stay between starts, as on the phone: in a folder beside the saved data.
+		Caching.Folder = PlayerPrefs.FilePath + ".cache";
+		Console.WriteLine("saved data: " + PlayerPrefs.FilePath + ", bundle cache: " + Caching.Folder);
 
 		using (Services services = Services.Start(Path.Combine(AppContext.BaseDirectory, "DataServer")))
 		{

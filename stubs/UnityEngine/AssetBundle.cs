@@ -2,7 +2,8 @@
 // of the files it was built from (Build writes one with its .manifest, which carries the CRC);
 // LoadAsset finds a file by name and gives its text as a TextAsset, or a blank asset of the asked
 // type named after it (missing art is a blank placeholder). Caching keeps downloaded bundles by
-// name and version in memory.
+// name and version, as Unity does on the phone's disk: in the folder Caching.Folder names (the start
+// sets one beside the saved data), in memory where none is set.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -131,25 +132,48 @@ namespace UnityEngine
 		public Object asset { get; internal set; }
 	}
 
-	/// <summary>The downloaded bundles kept by name and version (in memory, for the life of the program).</summary>
+	/// <summary>The downloaded bundles kept by name and version: a file each (name/version) in Folder, or in
+	/// memory for the life of the program where Folder is null.</summary>
 	public static class Caching
 	{
 		static readonly Dictionary<(string name, uint version), byte[]> cache = new Dictionary<(string, uint), byte[]>();
 
+		/// <summary>The folder that keeps the cache between runs; null keeps it in memory.</summary>
+		public static string Folder { get; set; }
+
 		public static bool ready => true;
 
-		internal static byte[] Get(string name, uint version) => cache.TryGetValue((name, version), out byte[] d) ? d : null;
-		internal static void Put(string name, uint version, byte[] data) => cache[(name, version)] = data;
+		static string FileOf(string name, uint version) => Path.Combine(Folder, name, version.ToString());
+
+		internal static byte[] Get(string name, uint version)
+		{
+			if (Folder == null) return cache.TryGetValue((name, version), out byte[] d) ? d : null;
+			string file = FileOf(name, version);
+			return File.Exists(file) ? File.ReadAllBytes(file) : null;
+		}
+
+		internal static void Put(string name, uint version, byte[] data)
+		{
+			if (Folder == null)
+			{
+				cache[(name, version)] = data;
+				return;
+			}
+			Directory.CreateDirectory(Path.Combine(Folder, name));
+			File.WriteAllBytes(FileOf(name, version), data);
+		}
 
 		public static bool ClearCache()
 		{
 			cache.Clear();
+			if (Folder != null && Directory.Exists(Folder)) Directory.Delete(Folder, true);
 			return true;
 		}
 
 		public static bool ClearAllCachedVersions(string assetBundleName)
 		{
 			foreach (var key in cache.Keys.Where(k => k.name == assetBundleName).ToList()) cache.Remove(key);
+			if (Folder != null && Directory.Exists(Path.Combine(Folder, assetBundleName))) Directory.Delete(Path.Combine(Folder, assetBundleName), true);
 			return true;
 		}
 	}
