@@ -4,12 +4,19 @@
  * since the prefab files were not written. A row a child object: the prefab, the object's path under
  * it, whether it starts active, the method its tap sends to the scene's manager with the object's
  * name (ctrlAction for a search tap, as the prefab's button did; "method:N" sends the number N
- * instead, "method:a|b" the strings a and b; empty for none), and the components
- * the code gets from it (separated by ';'). A prefab with no row is the blank placeholder.
+ * instead, "method:a|b" the strings a and b; empty for none), the components
+ * the code gets from it (separated by ';'), and the inspector values the prefab held (separated by
+ * ';'): "field=value" sets a field or property of the first of the row's components that has it,
+ * "Type.field=value" that of the object's component Type (BoxCollider.enabled=0 starts the object
+ * with its collider off). A value is a number (0 or 1 for a bool), a text, the path of an object in
+ * the same prefab for a GameObject or component field, or values separated by '|' for an array.
+ * A prefab with no row is the blank placeholder.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using MyBtnLib;
 
@@ -38,7 +45,7 @@ public static partial class Prefabs
 		}
 	}
 
-	/// <summary>A background or zoom view: its child objects, on or off, with their taps and components.</summary>
+	/// <summary>A background or zoom view: its child objects, on or off, with their taps, components and values.</summary>
 	static GameObject Background(string name, List<string[]> objects)
 	{
 		GameObject go = new GameObject(name);
@@ -57,7 +64,51 @@ public static partial class Prefabs
 				}
 			if (cells.Length > 2 && cells[2] == "0") obj.SetActive(false);
 		}
+		// The values last, as they may name objects of later rows.
+		foreach (string[] cells in objects)
+			if (cells.Length > 5)
+				foreach (string setting in cells[5].Split(';', StringSplitOptions.RemoveEmptyEntries))
+					SetValue(go, go.transform.Find(cells[1]).gameObject, cells[4].Split(';', StringSplitOptions.RemoveEmptyEntries), setting);
 		return go;
+	}
+
+	/// <summary>Sets one "field=value" or "Type.field=value" of the row's object, as its inspector did.</summary>
+	static void SetValue(GameObject root, GameObject obj, string[] types, string setting)
+	{
+		string[] pair = setting.Split('=', 2);
+		string[] name = pair[0].Split('.');
+		string member = name[name.Length - 1];
+		foreach (string type in name.Length > 1 ? new[] { name[0] } : types)
+		{
+			Component c = obj.GetComponent(TypeNamed(type));
+			if (c == null) continue;
+			FieldInfo f = c.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			PropertyInfo p = f == null ? c.GetType().GetProperty(member) : null;
+			if (f != null) f.SetValue(c, Value(root, pair[1], f.FieldType));
+			else if (p != null) p.SetValue(c, Value(root, pair[1], p.PropertyType));
+			else continue;
+			return;
+		}
+		throw new ArgumentException("no field " + setting + " on " + obj.name);
+	}
+
+	/// <summary>The text as a value of the type: a number, a text, the object at a path in the prefab (or its component), or an array.</summary>
+	static object Value(GameObject root, string text, Type type)
+	{
+		if (type.IsArray)
+		{
+			string[] parts = text.Split('|');
+			Array a = Array.CreateInstance(type.GetElementType(), parts.Length);
+			for (int i = 0; i < parts.Length; i++) a.SetValue(Value(root, parts[i], type.GetElementType()), i);
+			return a;
+		}
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+		{
+			Transform t = root.transform.Find(text) ?? throw new ArgumentException("no object " + text + " in " + root.name);
+			return type == typeof(GameObject) ? t.gameObject : t.GetComponent(type);
+		}
+		if (type == typeof(bool)) return text == "1";
+		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>The game's, NGUI's or the engine's component class of that name.</summary>
