@@ -93,6 +93,7 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Production/TimeLimitUI", () => Add<UILabel>(new GameObject("TimeLimitUI"), "Label_Count").transform.parent.gameObject);
 		Resources.RegisterPrefab("Production/typewriter", Typewriter);
 		Resources.RegisterPrefab("Production/kanekono_text", () => Production<kanekono_music>("kanekono_text", 5f));	// stage 5-23's song text
+		Resources.RegisterPrefab("Production/RainSE", () => Add<AudioSource>(new GameObject("RainSE"), "").gameObject);	// stage 3-6's rain, its volume lowered under the umbrella
 	}
 
 	/// <summary>The red flash of a production: hidden, its fade off until the code starts it.</summary>

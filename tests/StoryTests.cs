@@ -250,6 +250,39 @@ public class StoryTests : World
 		Assert.Empty(Exceptions());
 	}
 
+	[Fact]
+	public void ALockFromTheTableTurnsItsDigitsAsTappedAndOpensOnItsNumber()
+	{
+		StageDataManager.instance.MainStory_StartSetting("3_6", 0);
+		SceneManager.LoadNow("Game");
+		Line("外の部屋に出た。雨が降っている。");
+		Tap(Game.goTap);
+		Line("支配人がいる。");
+		Tap(Game.goTap);
+		Line("部屋を調べよう。");
+		Tap(Game.goTap);
+		Player.Run(1f);
+		Tap(Game.goFooter.transform.Find("btn_Search").gameObject);
+		Player.Run(1f);
+		Tap(Game.goBottomObj.transform.Find("bg_osoto1(Clone)/bg_osoto1_zmdial").gameObject);
+		Player.Step();
+
+		// The dial's four digits (Backgrounds.csv gives its oArrayNumber and oCorrectNumber 3917) turn one up a tap.
+		Transform dial = Find("UI Root/MiddleObj/bg_osoto1_zmdial(Clone)").transform;
+		int[] taps = { 3, 9, 1, 7 };
+		for (int d = 0; d < 4; d++)
+			for (int i = 0; i < taps[d]; i++)
+			{
+				Assert.False(dial.Find("item_umbrellablack").gameObject.activeSelf);
+				Tap(dial.Find("bg_osoto1_zmdial/" + (d + 1)).gameObject);
+			}
+		Assert.Equal("bg_osoto1_zmdial_9", dial.Find("bg_osoto1_zmdial/2").GetComponent<UISprite>().spriteName);
+		Player.Run(1.2f);
+		Assert.True(dial.Find("item_umbrellablack").gameObject.activeSelf, Recent());
+		Assert.False(dial.Find("bg_osoto1_zmdial").gameObject.activeSelf);
+		Assert.Empty(Exceptions());
+	}
+
 	/// <summary>The file's icon of the item, as the file menu lists it.</summary>
 	static GameObject Icon(string item) => Game.goFileMenu.transform.Find(item + "(Clone)").gameObject;
 
