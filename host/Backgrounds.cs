@@ -5,7 +5,7 @@
  * it, whether it starts active, the method its tap sends to the scene's manager with the object's
  * name (ctrlAction for a search tap, as the prefab's button did; "method:N" sends the number N
  * instead, "method:a|b" the strings a and b; empty for none), the components
- * the code gets from it (separated by ';'), and the inspector values the prefab held (separated by
+ * the code gets from it (separated by ';'; an empty path is the prefab's root), and the inspector values the prefab held (separated by
  * ';'): "field=value" sets a field or property of the first of the row's components that has it,
  * "Type.field=value" that of the object's component Type (BoxCollider.enabled=0 starts the object
  * with its collider off). A value is a number (0 or 1 for a bool), a text, the path of an object in
