@@ -100,6 +100,28 @@ public class StoryTests : World
 	}
 
 	[Fact]
+	public void TapsDuringABackgroundChangeStopAtRayBlockSoNoLineIsSkipped()
+	{
+		StageDataManager.instance.MainStory_StartSetting("6_16", 0);
+		SceneManager.LoadNow("Game");
+		Line("第6章 第16話。");
+		Tap(Game.goTap);
+		Line("写真がまだ貼ってある。");
+		Tap(Game.goTap);
+		// the row changes the background: for the fade, RayBlock covers the talk, and a tap reaches nothing
+		for (int i = 0; i < 6; i++)
+		{
+			Player.Run(0.5f);
+			if (!RayBlock.instance.RayBlockActive()) break;
+			Assert.False(UICamera.Tap(Game.goTap), "a tap went through RayBlock");
+		}
+		Line("暗い部屋に戻った。");
+		Tap(Game.goTap);
+		Line("次の場所へ向かう。");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void ATutorialStageTypesItsLinesOnTapsOrByItselfThenClearsAndTheNextOneFollowsSeamlessly()
 	{
 		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
