@@ -54,10 +54,21 @@ public static partial class Prefabs
 				{
 					Type t = TypeNamed(type);
 					if (obj.GetComponent(t) == null) obj.AddComponent(t);
+					if (t == typeof(Am_Common)) AmClip(obj);
 				}
 			if (cells.Length > 2 && cells[2] == "0") obj.SetActive(false);
 		}
 		return go;
+	}
+
+	/// <summary>An Am_Common's clip (the clip's own file was not written): named after its object, of 1 s, its end
+	/// sending Animation_Finished, which calls back the code that played it.</summary>
+	static void AmClip(GameObject obj)
+	{
+		var clip = new AnimationClip { name = obj.name, length = 1f };
+		clip.AddEvent(new AnimationEvent { functionName = "Animation_Finished", time = 1f });
+		obj.AddComponent<Animation>().AddClip(clip, clip.name);
+		Build.Set(obj.GetComponent<Am_Common>(), "strAnimationName", clip.name);
 	}
 
 	/// <summary>The game's, NGUI's or the engine's component class of that name.</summary>

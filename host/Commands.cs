@@ -4,6 +4,7 @@
  *                          every object that takes a tap now: how a person looks at the screen
  *   tap <path>             what a finger on the object does (UICamera.Tap)
  *   slide <path> <value>   sets the slider to the value (0..1) as a drag on it would, calling its change handlers
+ *   type <path> <text>     types the text into the input as the phone's keyboard would (its value, shown by its label)
  *   pause, resume          OnApplicationPause(true), then (false) to every active object, as the player does when
  *                          the app goes to the background and comes back; no frame runs in between
  * A path is the object's names from its root, separated by '/'. Where one parent holds more than one
@@ -31,10 +32,11 @@ public static class Commands
 			case "show": return Show();
 			case "tap": return Tap(arg);
 			case "slide": return Slide(arg);
+			case "type": return Type(arg);
 			case "pause": return Pause(true);
 			case "resume": return Pause(false);
 		}
-		return "?? " + line + " (say: show, tap <path>, slide <path> <value>, pause, resume)";
+		return "?? " + line + " (say: show, tap <path>, slide <path> <value>, type <path> <text>, pause, resume)";
 	}
 
 	/// <summary>Whether the app is in the background: the start runs no frame then.</summary>
@@ -61,6 +63,19 @@ public static class Commands
 		if (!UICamera.Takes(go)) return "== slide " + path + ": it takes no drag now";
 		bar.value = value;
 		return "== slide " + path + " " + bar.value.ToString(CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The path is the first words that name an active input; the text is the rest, spaces and all.</summary>
+	static string Type(string arg)
+	{
+		int space = arg.IndexOf(' ');
+		while (space > 0 && Find(arg.Substring(0, space))?.GetComponent<UIInput>() == null) space = arg.IndexOf(' ', space + 1);
+		if (space < 0) return "?? type " + arg + " (say: type <path of an active input> <text>)";
+		string path = arg.Substring(0, space);
+		GameObject go = Find(path);
+		if (!UICamera.Takes(go)) return "== type " + path + ": it takes no typing now";
+		go.GetComponent<UIInput>().value = arg.Substring(space + 1);
+		return "== type " + path + " " + go.GetComponent<UIInput>().value;
 	}
 
 	static string Tap(string path)

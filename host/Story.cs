@@ -138,12 +138,15 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>Stage 8-19's cliff: the player's hand (its two poses), three enemy hands shown one a second, the
-	/// red and white flashes, the blood, the text and the tap block hidden until the answer.</summary>
+	/// <summary>Stage 8-19's cliff: the ground, whose tap sends ctrlAction with its name "background" (the item held is
+	/// the answer), the player's hand (its two poses), three enemy hands shown one a second, the red and white
+	/// flashes, the blood, the text and the tap block hidden until the answer.</summary>
 	static GameObject Bg_pmcliff()
 	{
 		GameObject go = new GameObject("bg_pmcliff");
 		bg_pmcliff pm = go.AddComponent<bg_pmcliff>();
+		pm.goBackground = Button(go, "background", method: "ctrlAction");
+		pm.goBackground.GetComponent<BtnMng>().DataType = BtnData.EnumBtnDataType.ObjectName;
 		pm.goMyHand = Child(go, "goMyHand");
 		pm.uisMyHand = pm.goMyHand.AddComponent<UISprite>();
 		pm.twpMyHand = pm.goMyHand.AddComponent<TweenPosition>();
@@ -161,12 +164,13 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>Stage 8-7's typewriter: the ID and password typed, and the button that sends them to be checked.</summary>
+	/// <summary>Stage 8-7's typewriter: the inputs the ID and password are typed into, their labels showing them, and
+	/// the button that sends them to be checked.</summary>
 	static GameObject Typewriter()
 	{
 		GameObject go = new GameObject("typewriter");
-		Add<UILabel>(go, "ID/Input/Label");
-		Add<UILabel>(go, "pass/Input/Label");
+		foreach (string field in new[] { "ID", "pass" })
+			Add<UIInput>(Button(go, field + "/Input"), "").label = Add<UILabel>(go, field + "/Input/Label");
 		Button(go, "Btn_OK", method: "chkTypeAns");
 		return go;
 	}

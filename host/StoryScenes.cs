@@ -100,7 +100,7 @@ public static partial class SceneTable
 		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
-		sm.goMenuReset = SpriteButton(ui.middle, "MenuReset");
+		sm.goMenuReset = SpriteButton(ui.root, "UIPanel_UI/BottomUI/reset");	// the open menu's close, which stage 5-26 finds by its path
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's input side: UICamera (with Tap, the way the host and tests tap an object),
-// UIEventListener, UIButtonColor, UIToggle, UIProgressBar/UISlider and UIPlaySound.
+// UIEventListener, UIButtonColor, UIToggle, UIProgressBar/UISlider, UIInput and UIPlaySound.
 //
 // Tapping: UICamera.Tap(go) does what a click on go does. As in NGUI, a tap reaches only an
 // object that is active in the hierarchy and has an enabled collider (a BoxCollider: build one on
@@ -202,6 +202,24 @@ public class UIProgressBar : MonoBehaviour
 }
 
 public class UISlider : UIProgressBar { }
+
+/// <summary>A text field: what the phone's keyboard types sets its value, and its label shows it.</summary>
+public class UIInput : MonoBehaviour
+{
+	public UILabel label;
+
+	[SerializeField] string mValue = "";
+
+	public string value
+	{
+		get => mValue;
+		set
+		{
+			mValue = value ?? "";
+			if (label != null) label.text = mValue;
+		}
+	}
+}
 
 /// <summary>The sound a tap on the object plays, at its volume (no sound is heard here).</summary>
 public class UIPlaySound : MonoBehaviour

@@ -154,16 +154,18 @@ namespace UnityEngine
 			foreach (GameObject g in Descend(false).ToList()) Player.Send(g, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
 		}
 
-		/// <summary>Finds an active object by name, or by a path of names from a root object.</summary>
+		/// <summary>Finds an active object by name, or by a path of names from an object of the first name ("/a/b": from
+		/// a root object only).</summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) return null;
 			if (name.Contains('/'))
 			{
 				string path = name.TrimStart('/');
+				bool fromRoot = name.StartsWith("/");
 				int slash = path.IndexOf('/');
 				string rootName = slash < 0 ? path : path.Substring(0, slash);
-				foreach (GameObject r in Player.LiveObjects().Where(g => g.transform.parent == null && g.name == rootName && g.activeInHierarchy))
+				foreach (GameObject r in Player.LiveObjects().Where(g => (!fromRoot || g.transform.parent == null) && g.name == rootName && g.activeInHierarchy))
 				{
 					if (slash < 0) return r;
 					Transform t = r.transform.Find(path.Substring(slash + 1));
