@@ -144,7 +144,8 @@ namespace UnityEngine
 				if (m == null) continue;
 				received = true;
 				int n = m.GetParameters().Length;
-				Invoke(m, mb, n == 0 ? null : new[] { hasValue ? value : null });
+				// as in Unity, a message to a coroutine starts it
+				if (Invoke(m, mb, n == 0 ? null : new[] { hasValue ? value : null }) is IEnumerator routine) mb.StartCoroutine(routine);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
