@@ -323,7 +323,7 @@ public static partial class Prefabs
 	/// <summary>The question's answers: four bars, each with its text and check mark, a tap answering it.</summary>
 	static GameObject QuestionMenu()
 	{
-		GameObject go = Panel(new GameObject("QuestionMenu"), 1);	// above the OverRay (90) the question puts up
+		GameObject go = Panel(new GameObject("QuestionMenu"), 2);	// above the OverRay (90) the question puts up
 		go.AddComponent<TweenAlpha>().enabled = false;
 		for (int i = 1; i <= 4; i++)
 		{

@@ -74,6 +74,7 @@ public static partial class SceneTable
 		GameObject tenmetu = Child(sm.goTalkCommon, "tenmetu");
 		Fade(tenmetu);
 		tenmetu.AddComponent<TweenPosition>().enabled = false;
+		Blocker(sm.goTalkCommon, "Tap");	// it covers the screen: while a line shows, only the talk's buttons (panel 2) are above it
 		sm.goTap = Button(sm.goTalkCommon, "Tap", method: "Call_TapEvent");
 		sm.goTyperText = Hidden(sm.goTalkCommon, "TyperText");
 		TypingText typer = sm.goTyperText.AddComponent<TypingText>();
@@ -81,7 +82,7 @@ public static partial class SceneTable
 		typer.fFastSpeedText = 0.001f;
 		typer.fHighSpeedText = 0.03f;
 		typer.fLowSpeedText = 0.1f;
-		sm.goSkip = Button(ui.top, "Skip", method: "Call_TextSkip");
+		sm.goSkip = Button(Panel(Child(ui.top, "Skip"), 2), "", method: "Call_TextSkip");
 
 		// The talking character.
 		CharacterInstanceManager chara = Add<CharacterInstanceManager>(sm.goMiddleObj_UI, "Character");
@@ -94,11 +95,11 @@ public static partial class SceneTable
 		sm.goComment = Hidden(sm.goCharacterPosition, "Comment");
 
 		// The back log and the buttons above the footer.
-		sm.goBackLog = Hidden(ui.top, "BackLog");
+		sm.goBackLog = Hidden(Panel(Child(ui.top, "BackLog"), 2), "");
 		Add<UIScrollView>(sm.goBackLog, "Scroll View");
 		sm.uilBackLog = Add<UILabel>(sm.goBackLog, "Scroll View/Label");
 		Button(sm.goBackLog, "Close", method: "closeBackLog");
-		sm.goMiddleBtn = Child(ui.middle, "MiddleBtn");
+		sm.goMiddleBtn = Panel(Child(ui.middle, "MiddleBtn"), 2);
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
 		sm.goMenuReset = SpriteButton(ui.root, "UIPanel_UI/BottomUI/reset", depth: AboveOverRay);	// the open menu's close, which stage 5-26 finds by its path
@@ -108,7 +109,7 @@ public static partial class SceneTable
 		// The footer: search, file and move; the menus they open.
 		// The footer's menu (the talk-speed button opens it) with the auto buttons; its "Footer" clip
 		// calls Animation_Init at its start and Animation_Finished at its end.
-		sm.goFooter = Child(ui.bottom, "Footer");
+		sm.goFooter = Panel(Child(ui.bottom, "Footer"), 2);
 		GameObject menu = Hidden(sm.goFooter, "SettingMenu");
 		Button(menu, "bt_Close", target: sm.goFooter, method: "WindowClose");
 		Button(menu, "bt_Auto", method: "Call_TextAuto", arg: 1);

@@ -11,9 +11,8 @@
 //
 // On top: as in NGUI, a tap reaches only what is drawn on top. A screen-wide blocker is an active
 // object whose enabled BoxCollider is larger than the screen both ways (Screen.width x Screen.height:
-// it overhangs the edges; the host gives RayBlock's panel, popups' backgrounds and MyRoom's
-// AllNoneActive such a collider, while a button the game sizes to the screen, as the talk's tap, is
-// no blocker); an object drawn below an active blocker takes no tap. Drawn order is NGUI's raycast depth: the depth of
+// it overhangs the edges; the host gives RayBlock's panel, popups' backgrounds, the talk's tap and
+// MyRoom's AllNoneActive such a collider); an object drawn below an active blocker takes no tap. Drawn order is NGUI's raycast depth: the depth of
 // the nearest UIPanel at or above the object x 1000, plus the depth of the object's own UIWidget (0
 // where there is none); at equal depth the object later in the hierarchy is drawn above (roots in the
 // order they were made, each object before its children, children in their order).
