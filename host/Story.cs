@@ -170,10 +170,10 @@ public static partial class Prefabs
 	}
 
 	/// <summary>Stage 8-7's typewriter: the inputs the ID and password are typed into, their labels showing them, and
-	/// the button that sends them to be checked.</summary>
+	/// the button that sends them to be checked; drawn above the OverRay of the zoom it opens from, as the talk.</summary>
 	static GameObject Typewriter()
 	{
-		GameObject go = new GameObject("typewriter");
+		GameObject go = Panel(new GameObject("typewriter"), 1);
 		foreach (string field in new[] { "ID", "pass" })
 			Add<UIInput>(Button(go, field + "/Input"), "").label = Add<UILabel>(go, field + "/Input/Label");
 		Button(go, "Btn_OK", method: "chkTypeAns");
@@ -294,7 +294,7 @@ public static partial class Prefabs
 		{
 			GameObject go = new GameObject(name) { tag = tag };
 			go.AddComponent<BoxCollider>();
-			go.AddComponent<UISprite>().depth = AboveOverRay;	// in the file, over its OverRay
+			go.AddComponent<UISprite>().depth = 100;	// in the file, over its OverRay, also at 90 under the item view (an item is picked there to combine with the one shown)
 			Hidden(go, "select");
 			BtnMng btn = go.AddComponent<BtnMng>();
 			btn.BtnTarget = BtnData.EnumBtnTarget.Tag_SceneManager;
