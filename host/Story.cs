@@ -294,7 +294,7 @@ public static partial class Prefabs
 		{
 			GameObject go = new GameObject(name) { tag = tag };
 			go.AddComponent<BoxCollider>();
-			go.AddComponent<UISprite>().depth = AboveOverRay;	// in the file, over its OverRay
+			go.AddComponent<UISprite>().depth = AboveItemView;	// in the file, over its OverRay and the item view's
 			Hidden(go, "select");
 			BtnMng btn = go.AddComponent<BtnMng>();
 			btn.BtnTarget = BtnData.EnumBtnTarget.Tag_SceneManager;
