@@ -336,10 +336,11 @@ public static partial class Prefabs
 		return go;
 	}
 
-	/// <summary>The tutorial's pointing finger: a tap on it goes on; it bobs with a TweenPosition.</summary>
+	/// <summary>The tutorial's pointing finger: a tap on it goes on; it bobs with a TweenPosition. Its panel draws it above
+	/// what it points at (the footer, the item view, the file's icons over their OverRay), below RayBlock.</summary>
 	static GameObject Finger()
 	{
-		GameObject go = new GameObject("finger", typeof(BoxCollider), typeof(TweenPosition));
+		GameObject go = Panel(new GameObject("finger", typeof(BoxCollider), typeof(TweenPosition)), 2);
 		Button(go, "NonActive");
 		return go;
 	}

@@ -210,6 +210,42 @@ public class StoryTests : World
 		Assert.Empty(Exceptions());
 	}
 
+	/// <summary>Taps the tutorial's newest finger, as the player taps where it points.</summary>
+	static void TapFinger()
+	{
+		Tap(Game.goBottomObj_UI.transform.Cast<Transform>().Last(t => t.name == "finger(Clone)").gameObject);
+		Player.Run(1f);
+	}
+
+	[Fact]
+	public void TheTutorialsFingerTakesTheTapAboveTheItemViewAndTheFile()
+	{
+		StageDataManager.instance.MainStory_StartSetting("1_4", 0);
+		SceneManager.LoadNow("Game");
+		foreach (string line in new[] { "ねこの部屋に入った。", "棚の上に鍵が見える。手が届かない。", "部屋の中を調べてみよう。", "困ったときは答えを見られる。", "指の示すところをタップしよう。" })
+		{
+			Line(line);
+			Tap(Game.goTap);
+		}
+		Player.Run(1f);
+		TapFinger();	// the search
+		TapFinger();	// the short stick, shown in the item view over its OverRay
+		Assert.True(Game.goItemBack.activeSelf);
+		TapFinger();	// the item view's close
+		Line("短い棒を手に入れた。");
+		Tap(Game.goTap);
+		Line("手に入れた品はファイルで見られる。");
+		Tap(Game.goTap);
+		Player.Run(1f);
+		TapFinger();	// the file
+		TapFinger();	// the stick's icon, twice: the item view again
+		TapFinger();
+		Assert.True(Game.goItemBack.activeSelf);
+		TapFinger();	// its close
+		Line("もう一本棒がありそうだ。探してみよう。");
+		Assert.Empty(Exceptions());
+	}
+
 	[Fact]
 	public void AStagesSceneryAndAnItemPickedUpInTheTalkAreShownThenItsSearchTalkGoesOnAndTheStageKeepsThem()
 	{

@@ -10,8 +10,8 @@
 // UIToggle and reaches the game's own OnClick methods.
 //
 // On top: as in NGUI, a tap reaches only what is drawn on top. A screen-wide blocker is an active
-// object whose enabled BoxCollider is larger than the screen both ways (Screen.width x Screen.height:
-// it overhangs the edges; the host gives RayBlock's panel, popups' backgrounds, the talk's tap and
+// object whose enabled BoxCollider covers the screen both ways (at least Screen.width x Screen.height, as the
+// talk's tap that the still viewer sets back to the screen's size; the host gives RayBlock's panel, popups' backgrounds, the talk's tap and
 // MyRoom's AllNoneActive such a collider); an object drawn below an active blocker takes no tap. Drawn order is NGUI's raycast depth: the depth of
 // the nearest UIPanel at or above the object x 1000, plus the depth of the object's own UIWidget (0
 // where there is none); at equal depth the object later in the hierarchy is drawn above (roots in the
@@ -47,7 +47,7 @@ public class UICamera : MonoBehaviour
 		for (int i = 0; i < order.Count; i++)
 		{
 			if (!(order[i].GetComponent<Collider>() is BoxCollider box) || !box.enabled || order[i] == go) continue;
-			if (box.size.x <= Screen.width || box.size.y <= Screen.height) continue;
+			if (box.size.x < Screen.width || box.size.y < Screen.height) continue;
 			int d = Depth(order[i]);
 			if (d > depth || d == depth && i > at) return true;
 		}
