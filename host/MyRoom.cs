@@ -33,7 +33,8 @@ public static class MyRoomScene
 		}
 		for (int no = 1; no <= 4; no++) Resources.RegisterPrefab("MyRoom/CutIn/CutIn_" + no, CutIn);
 		Resources.RegisterPrefab("MyRoom/Coin/Coin", Coin);
-		Resources.RegisterPrefab("Common/OverRay", () => new GameObject("OverRay", typeof(UITexture)));
+		// The black screen the room puts under a popup (its depth set by the code): a screen-wide blocker.
+		Resources.RegisterPrefab("Common/OverRay", () => Blocker(new GameObject("OverRay", typeof(UITexture)), ""));
 		Resources.RegisterPrefab("Common/WhiteEffect", () => new GameObject("WhiteEffect", typeof(UITexture), typeof(BoxCollider)));
 		Resources.RegisterPrefab("MyRoom/LvUp/LvUpBeforeWhiteFade", () =>
 		{
@@ -146,6 +147,9 @@ public static class MyRoomScene
 		return go;
 	}
 
+	/// <summary>A popup of the room's: drawn by a popup's panel, above the OverRay the room puts under it.</summary>
+	static GameObject RoomPopup(string name) => Panel(new GameObject(name), PopupDepth);
+
 	/// <summary>A button on the prefab's root itself: the collider a tap needs and the BtnMng that sends
 	/// the method (with a bool, or nothing) to the scene's manager.</summary>
 	static GameObject Tappable(GameObject go, string method, object arg = null)
@@ -220,7 +224,7 @@ public static class MyRoomScene
 	/// button (shown with the rest after the reveal) that hands back to the room.</summary>
 	static GameObject LvUpResult()
 	{
-		GameObject go = new GameObject("LvUpResult");
+		GameObject go = RoomPopup("LvUpResult");
 		LvUpResult result = go.AddComponent<LvUpResult>();
 		Add<UISprite>(go, "Index");
 		result.goLvUP_IndexAnim = Hidden(go, "IndexAnim");
@@ -235,7 +239,7 @@ public static class MyRoomScene
 
 	static GameObject LvUpSNS()
 	{
-		GameObject go = new GameObject("LvUpSNS");
+		GameObject go = RoomPopup("LvUpSNS");
 		LvUpSNS sns = go.AddComponent<LvUpSNS>();
 		sns.uilIndex = Add<UILabel>(go, "Label_Index");
 		sns.uilMainText = Add<UILabel>(go, "Label_Main");
@@ -246,7 +250,7 @@ public static class MyRoomScene
 
 	static GameObject SharePresentGet()
 	{
-		GameObject go = new GameObject("SharePresentGet");
+		GameObject go = RoomPopup("SharePresentGet");
 		SharePresentGet get = go.AddComponent<SharePresentGet>();
 		get.uilIndex = Add<UILabel>(go, "Label_Index");
 		get.uilMainText = Add<UILabel>(go, "Label_Main");
@@ -256,7 +260,7 @@ public static class MyRoomScene
 
 	static GameObject MissionLvArrival()
 	{
-		GameObject go = new GameObject("MissionLvArrival");
+		GameObject go = RoomPopup("MissionLvArrival");
 		MissionLvArrival notice = go.AddComponent<MissionLvArrival>();
 		notice.uilIndex = Add<UILabel>(go, "Label_Index");
 		notice.uilMainText = Add<UILabel>(go, "Label_Main");
@@ -280,7 +284,7 @@ public static class MyRoomScene
 	/// <summary>"Watch the video?": its texts, yes (play it) and no.</summary>
 	static GameObject MoviADConfirm()
 	{
-		GameObject go = new GameObject("MoviADConfirm");
+		GameObject go = RoomPopup("MoviADConfirm");
 		MovieADConfirm confirm = go.AddComponent<MovieADConfirm>();
 		confirm.uilIndex = Add<UILabel>(go, "Label_Index");
 		confirm.uilMainText = Add<UILabel>(go, "Label_Main");
@@ -294,7 +298,7 @@ public static class MyRoomScene
 	/// <summary>The help pages: the page picture, back and next (MyRoomHelpCtrl sets their pages), and close.</summary>
 	static GameObject HelpPanel()
 	{
-		GameObject go = new GameObject("HelpPanel");
+		GameObject go = RoomPopup("HelpPanel");
 		MyRoomHelpCtrl help = go.AddComponent<MyRoomHelpCtrl>();
 		help.uisImg = Add<UISprite>(go, "Img");
 		help.goBtn_Back = Button(go, "Btn_Back", go, "ctrlChangeImg", 1);
@@ -311,7 +315,7 @@ public static class MyRoomScene
 	/// minus, buy, the paid shop), the bought page, and the close button right under the shop.</summary>
 	static GameObject ItemShop()
 	{
-		GameObject go = new GameObject("ItemShop");
+		GameObject go = RoomPopup("ItemShop");
 		MyRoomItemShop shop = go.AddComponent<MyRoomItemShop>();
 		shop.goBtn_Close = Button(go, "Btn_Close", null, "ctrlPopUpItem", false);
 		shop.goUI_Defo = Child(go, "UI_Defo");
@@ -422,7 +426,7 @@ public static class MyRoomScene
 	/// "new" marks, the detail page (picture, level, text, voice button) and close.</summary>
 	static GameObject Gallery()
 	{
-		GameObject go = new GameObject("Gallery");
+		GameObject go = RoomPopup("Gallery");
 		MyRoomGallery gallery = go.AddComponent<MyRoomGallery>();
 		gallery.uilIndex = Add<UILabel>(go, "Label_Index");
 		gallery.goCloseBtn = Button(go, "Btn_Close", null, "ctrlPopUpGallery", false);

@@ -112,6 +112,21 @@ public class MyRoomTests : World
 	}
 
 	[Fact]
+	public void UnderTheHelpAFoodTakesNoTapAndStaysUneaten()
+	{
+		Save(1, 0, food2: 2);
+		PlayerPrefs.SetInt("MyRoom_HelpViewed", 0);
+		SM_MyRoom room = Open();
+		int foods = FoodSaved;
+		Assert.NotNull(GameObject.Find(Popups + "HelpPanel(Clone)"));
+		Assert.False(UICamera.Tap(room.listFoodAppear[0].goObj));
+		Player.Run(3f);
+		Assert.Equal(0, Exp);
+		Assert.Equal(foods, FoodSaved);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void FoodLeftAndFoodGrownWhileTheGameWasClosedAreInTheRoomAndMoreComesOverTime()
 	{
 		Save(2, 12, food1: 2);
