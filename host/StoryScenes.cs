@@ -102,7 +102,7 @@ public static partial class SceneTable
 		sm.goMiddleBtn = Panel(Child(ui.middle, "MiddleBtn"), 2);
 		SpriteButton(sm.goMiddleBtn, "bt_TalkSpeedMenu");
 		Button(sm.goMiddleBtn, "bt_Log", method: "openBackLog");
-		sm.goMenuReset = SpriteButton(ui.root, "UIPanel_UI/BottomUI/reset", depth: AboveOverRay);	// the open menu's close, which stage 5-26 finds by its path
+		sm.goMenuReset = SpriteButton(ui.root, "UIPanel_UI/BottomUI/reset", depth: AboveTalkOverRay);	// the open menu's close, which stage 5-26 finds by its path
 		sm.goMenuReset.SetActive(false);
 		sm.goBtn_Main = Child(ui.middle, "Btn_Main");
 
@@ -135,8 +135,8 @@ public static partial class SceneTable
 		Button(early.gameObject, "Btn_Status", early.gameObject, "click_CreatePopUp_EarlyClear", 0);
 		sm.goFileMenu = Hidden(ui.middle, "FileMenu");
 		sm.goFileMenu.AddComponent<TweenPosition>().enabled = false;
-		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn", depth: AboveOverRay), "on");
-		Child(SpriteButton(sm.goFileMenu, "fileBar/chara", "setFileCharaBtn", depth: AboveOverRay), "on");
+		Child(SpriteButton(sm.goFileMenu, "fileBar/item", "setFileItemBtn", depth: AboveTalkOverRay), "on");
+		Child(SpriteButton(sm.goFileMenu, "fileBar/chara", "setFileCharaBtn", depth: AboveTalkOverRay), "on");
 		sm.goMoveMenu = Hidden(ui.middle, "MoveMenu");
 		Child(sm.goMoveMenu, "MoveMenu").AddComponent<TweenPosition>().enabled = false;
 		Add<UIScrollView>(sm.goMoveMenu, "MoveMenu/SelectBtns/Scroll View");
@@ -144,6 +144,7 @@ public static partial class SceneTable
 
 		// The enlarged item or character, and its close button.
 		sm.goItemBack = Hidden(Panel(Child(ui.middle, "ItemBack"), 1), "");	// above OverRay, below RayBlock, as the talk
+		Panel(Blocker(sm.goItemBack, "Back"), 0).AddComponent<UISprite>().depth = ItemViewBack;	// its own panel draws it under the file's icons
 		Add<UILabel>(sm.goItemBack, "item/itemExplainLabel");
 		Add<UILabel>(sm.goItemBack, "item/itemNameLabel");
 		Add<UILabel>(sm.goItemBack, "chara/charaExplainLabel");
