@@ -96,6 +96,7 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Production/bg_pmcliff", Bg_pmcliff);
 		Resources.RegisterPrefab("Production/TimeLimitUI", () => Add<UILabel>(new GameObject("TimeLimitUI"), "Label_Count").transform.parent.gameObject);
 		Resources.RegisterPrefab("Production/typewriter", Typewriter);
+		Resources.RegisterPrefab("Production/item_puzzleGimmk", Item_puzzleGimmk);
 		Resources.RegisterPrefab("Production/kanekono_text", () => Production<kanekono_music>("kanekono_text", 5f));	// stage 5-23's song text
 		Resources.RegisterPrefab("Production/RainSE", () => Add<AudioSource>(new GameObject("RainSE"), "").gameObject);	// stage 3-6's rain, its volume lowered under the umbrella
 	}
@@ -177,6 +178,29 @@ public static partial class Prefabs
 		foreach (string field in new[] { "ID", "pass" })
 			Add<UIInput>(Button(go, field + "/Input"), "").label = Add<UILabel>(go, field + "/Input/Label");
 		Button(go, "Btn_OK", method: "chkTypeAns");
+		return go;
+	}
+
+	/// <summary>Stage 8-7's old puzzle, opened from the item view's kirikae: its lock (item_puzzleGimmk, a BoxLockController)
+	/// with four digits, each a tap turning it (drawn above the item view's OverRay), its number 6347, said by Kiriko's
+	/// other memo; and the Mask put over the digits where it opens during a talk (it covers the screen, below the talk).</summary>
+	static GameObject Item_puzzleGimmk()
+	{
+		GameObject go = new GameObject("item_puzzleGimmk");
+		BoxLockController lockCtrl = Add<BoxLockController>(go, "item_puzzleGimmk");
+		lockCtrl.oArrayNumber = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject digit = Button(lockCtrl.gameObject, (i + 1).ToString());
+			UISprite sprite = digit.AddComponent<UISprite>();
+			sprite.spriteName = "item_puzzleGimmk_0";
+			sprite.depth = AboveItemView;
+			lockCtrl.oArrayNumber[i] = digit;
+		}
+		lockCtrl.oCorrectNumber = "6347";
+		GameObject mask = Blocker(lockCtrl.gameObject, "Mask");
+		mask.AddComponent<UISprite>().depth = AboveItemView + 1;
+		mask.SetActive(false);
 		return go;
 	}
 
