@@ -91,6 +91,7 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Common/TalkMenu", TalkMenu);
 		string[,] bgs = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/BackgroundData", true, false);
 		for (int i = 1; i < bgs.GetLength(0); i++) MoveBtn(bgs[i, 0]);
+		MoveBtn("bg_osoto1_2");	// stage 6-8's front room: not in BackgroundData, its place is turned into bg_frontroom by the stage
 		Resources.RegisterPrefab("Production/bg_pmgroundcrack", Bg_pmgroundcrack);
 		Resources.RegisterPrefab("Production/bg_pmtrain", Bg_pmtrain);
 		Resources.RegisterPrefab("Production/bg_pmcliff", Bg_pmcliff);

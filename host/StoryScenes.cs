@@ -40,7 +40,7 @@ public static partial class SceneTable
 		sm.goTap.SetActive(false);
 	}
 
-	/// <summary>Game: SM_Game with the ItemManager beside it and every object SM_Game names, at the paths
+	/// <summary>Game: SM_Game with the ItemManager beside it, the camera's image effects, and every object SM_Game names, at the paths
 	/// StageBase, TypingText, StillManager and ItemManager look them up by. The talk window's "Tap" is
 	/// the tap that moves the talk on (goTap); the footer's buttons open the search, file and move menus.</summary>
 	public static void Game()
@@ -52,6 +52,13 @@ public static partial class SceneTable
 		sm.goCameraUI = Child(ui.root, "Camera");
 		sm.goCameraGame = Child(ui.root, "CameraGame");
 		sm.goCameraGame.AddComponent<UICamera>();
+		// The camera's image effects, each off until StageBase's Event column (sk/ek, b/b2/bE, vs/ve,
+		// nemuru/okiru) turns it on through ImagEffectManager.
+		ImagEffectManager effects = sm.goCameraGame.AddComponent<ImagEffectManager>();
+		Set(effects, "BlurOp", sm.goCameraGame.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>());
+		Set(effects, "SepiaTo", sm.goCameraGame.AddComponent<UnityStandardAssets.ImageEffects.SepiaTone>());
+		Set(effects, "VACATo", sm.goCameraGame.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>());
+		effects.BlurOptimizedEnable = effects.SepiaToneEnable = effects.VACAEnable = false;
 
 		sm.goBottomObj_UI = Child(ui.bottom, "BottomObj_UI");
 		sm.goBottomObj_Fade = Child(ui.bottom, "BottomObj_Fade");
