@@ -222,7 +222,7 @@ public class ShopBonusTests : World
 	public void AfterFiveDaysTheSaleIsGoneAndOfflineTheShopOnlyShowsTheInternetPopup()
 	{
 		SyncDay();
-		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", DateTime.Now.AddDays(-6).ToString());
+		PlayerPrefs.SetString("Ntp.iFirstInstallTimer", DateTime.Now.Date.AddDays(-6).AddHours(12).ToString());
 		PlayerPrefs.SetInt("Shop.iConfirmTerms", 1);
 		PlayerPrefs.SetInt("Purchased.BeginnerCoinA", 1);
 		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);		// the day's calendar was seen
