@@ -72,6 +72,7 @@ public static partial class Prefabs
 		Resources.RegisterPrefab("Game/QuestionMenu", QuestionMenu);
 		Resources.RegisterPrefab("Common/finger", Finger);
 		Resources.RegisterPrefab("Effect/BlackFadeIn", () => new GameObject("BlackFadeIn", typeof(UISprite), typeof(TweenAlpha)));
+		Resources.RegisterPrefab("Effect/WhiteFadeIn", () => new GameObject("WhiteFadeIn", typeof(UISprite), typeof(TweenAlpha), typeof(BoxCollider)));
 		string[,] items = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/ItemExplain", true, false);
 		for (int i = 1; i < items.GetLength(0); i++) Icon(items[i, 0], "ItemIcon");
 		string[,] charas = MyLibCSV.CSVMethod.CSVLoad("Csv/JP/CharaExplain", false, false);
@@ -222,7 +223,6 @@ public static partial class Prefabs
 			Hidden(go, "NowPlace");
 			return go;
 		});
-		Resources.RegisterPrefab("Effect/WhiteFadeIn", () => new GameObject("WhiteFadeIn", typeof(UISprite), typeof(TweenAlpha), typeof(BoxCollider)));
 	}
 
 	/// <summary>A chapter's stage buttons (StageSelect/CreateStage_N): one a stage, its title, its mission
