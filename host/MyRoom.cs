@@ -57,7 +57,8 @@ public static class MyRoomScene
 		});
 		Resources.RegisterPrefab("MyRoom/Popup/ItemShop", ItemShop);
 		Resources.RegisterPrefab("MyRoom/Popup/ItemStartEffect", ItemStartEffect);
-		Resources.RegisterPrefab("MyRoom/Popup/Btn_AnimSkip", () => Tappable(new GameObject("Btn_AnimSkip"), "skipUseItemAnim"));
+		// The skip of a bell's animation: its own panel draws it above AllNoneActive, which covers the room meanwhile.
+		Resources.RegisterPrefab("MyRoom/Popup/Btn_AnimSkip", () => Panel(Tappable(new GameObject("Btn_AnimSkip"), "skipUseItemAnim"), PopupDepth + 1));
 		Resources.RegisterPrefab("MyRoom/HelpChara/HelpChara", HelpChara);
 		Resources.RegisterPrefab("MyRoom/Popup/Gallery", Gallery);
 		Resources.RegisterPrefab("MyRoom/Popup/ConfirmToHome", () => Popup<PopUp_ConfirmToHome>(new[] { "PopUp_ConfirmToHome" },

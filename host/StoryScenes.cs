@@ -85,9 +85,11 @@ public static partial class SceneTable
 		sm.goTap = Button(sm.goTalkCommon, "Tap", method: "Call_TapEvent");
 		sm.goTyperText = Hidden(sm.goTalkCommon, "TyperText");
 		TypingText typer = sm.goTyperText.AddComponent<TypingText>();
-		typer.fNormalSpeedText = 0.05f;
+		// TypingText adds a frame's time at each call made an interval apart: an interval under a frame (1/30 s) types
+		// a letter a frame, so a line is typed before the tweens that a stage starts with it end (6-12's chair: 1 s).
+		typer.fNormalSpeedText = 0.03f;
 		typer.fFastSpeedText = 0.001f;
-		typer.fHighSpeedText = 0.03f;
+		typer.fHighSpeedText = 0.02f;
 		typer.fLowSpeedText = 0.1f;
 		sm.goSkip = Button(Panel(Child(ui.top, "Skip"), 2), "", method: "Call_TextSkip");
 

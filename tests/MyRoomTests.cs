@@ -341,7 +341,7 @@ public class MyRoomTests : World
 	public void ABellRingsInAHelperWhoWalksByForBonusExpAndJoinsTheDiary()
 	{
 		Save(5, 72);
-		PlayerPrefs.SetInt("MyRoom_HaveItemNo", 1);
+		PlayerPrefs.SetInt("MyRoom_HaveItemNo", 2);
 		PlayerPrefs.SetString("MyRoom_GalleryMainCharaViewed", "111100000");
 		SM_MyRoom room = Open();
 		Assert.False(room.goGalleryNewIcon.activeSelf);
@@ -364,9 +364,27 @@ public class MyRoomTests : World
 			Find<UISprite>(Room + "HelpChara(Clone)/ImgChara").spriteName);
 		Assert.True(Player.RunUntil(() => !Exists(Room + "HelpChara(Clone)"), 15f, 0.1f));
 		Assert.Equal(72 + HelperExp, Exp);
-		Assert.Equal(0, PlayerPrefs.GetInt("MyRoom_HaveItemNo"));
+		Assert.Equal(1, PlayerPrefs.GetInt("MyRoom_HaveItemNo"));
 		Assert.Equal((72f + HelperExp - 70f) / 30f, room.uisExpGauge.fillAmount, 3);
 		Assert.False(room.bHelpCharaNow);
+		Player.Run(2.1f, 0.1f);
+		Assert.True(room.bcMenuBtn_Item.enabled);
+
+		// the second bell is cut short by its skip, drawn above what covers the room meanwhile:
+		// the cut-in goes at once and the bonus is given, here lifting the cat a level
+		Tap(Room + "Menu/btn_Item");
+		Tap(Popups + "ItemShop(Clone)/UI_Defo/Btn_Use");
+		Assert.True(Player.RunUntil(() => Exists(Room + "Btn_AnimSkip(Clone)"), 2f));
+		Assert.False(UICamera.Takes(GameObject.Find(Room + "Chara5(Clone)/ImgChara")));
+		Tap(Room + "Btn_AnimSkip(Clone)");
+		Assert.False(Exists(Room + "Btn_AnimSkip(Clone)"));
+		Assert.False(Exists(Popups + "CutIn_1(Clone)"));
+		Assert.True(Player.RunUntil(() => Exp == 72 + 2 * HelperExp, 6f, 0.1f));
+		Assert.Equal(6, Level);
+		Assert.True(Player.RunUntil(() => Exists(Popups + "LvUpResult(Clone)/After"), 10f, 0.1f));
+		Assert.Equal(0, PlayerPrefs.GetInt("MyRoom_HaveItemNo"));
+		Tap(Popups + "LvUpResult(Clone)/After/Btn_Close");
+		Tap(Popups + "LvUpSNS(Clone)/Btn_Close");
 		Player.Run(2.1f, 0.1f);
 		Assert.True(room.bcMenuBtn_Item.enabled);
 		NoExceptions();

@@ -122,6 +122,27 @@ public class StoryTests : World
 	}
 
 	[Fact]
+	public void ALineIsTypedBeforeTheMoveItStartsEndsSoTheRowAfterTheMoveShows()
+	{
+		StageDataManager.instance.MainStory_StartSetting("6_12", 0);
+		SceneManager.LoadNow("Game");
+		foreach (string line in new[] { "第6章 第12話。", "クローゼットの中を思い出した。", "暗い部屋だ。", "部屋を調べよう。" })
+		{
+			Line(line);
+			Tap(Game.goTap);
+		}
+		GameObject chair = Game.goBottomObj.transform.Find("bg_osotodark1(Clone)/bg_osotodark1_chair").gameObject;
+		Assert.True(Player.RunUntil(() => UICamera.Takes(chair), 5f), Recent());
+		Tap(chair);
+		Line("椅子がある。");
+		Tap(Game.goTap);
+		// the chair's 1 s move, under RayBlock, ends by going on to the row after its own
+		Line("椅子をずらした。");
+		Line("蜘蛛の巣が見えた。");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void ATutorialStageTypesItsLinesOnTapsOrByItselfThenClearsAndTheNextOneFollowsSeamlessly()
 	{
 		StageDataManager.instance.MainStory_StartSetting("1_2", 0);
@@ -394,6 +415,7 @@ public class StoryTests : World
 		Line("勝負はここで終わった。");
 		Assert.Equal("2_21", PlayerPrefs.GetString("Playing.CsvName"));
 		Assert.Equal(1f, PlayerPrefs.GetFloat("fJINMON_2_12"));
+		Assert.True(Player.RunUntil(() => !RayBlock.instance.RayBlockActive(), 5f), "the still stays");
 		Tap(Game.goTap);
 		Line("ここで道は途切れた。");
 		RunUntilScene("GameOver");
