@@ -352,14 +352,15 @@ public static partial class Prefabs
 	// ---- the early-clear challenge ---------------------------------------------------------
 
 	/// <summary>The early-clear popup (or its stage-start form): the status, list and help pages, and
-	/// the buttons that turn them.</summary>
+	/// the buttons that turn them; Yes stands on the status page, the one its callers open (the help
+	/// and list pages are left by their Close).</summary>
 	static GameObject EarlyClear<T>(string table) where T : PopUp_EarlyClear
 	{
 		var parts = new List<string> { "Label/confirm_Title", "StatusBase/confirm_Info", "StatusBase/EarlyClear/Status_StageData1",
 			"StatusBase/EarlyClear/Label_TimeLimit", "StatusBase/EarlyClear/Status_StageData2", "StatusBase/EarlyClear/ClearList_Bonus",
 			"HelpBase/confirm_Info", "HelpBase/confirm_Info2", "HelpBase/still/Title/Label_Title", "HelpBase/still/Label_Info",
 			"HelpBase/Gallery/Title/Label_Title", "HelpBase/Gallery/Label_Info",
-			"Btn_ClearList:Btn_Click_ClearListInit", "Btn_Help:Btn_Click_HelpInit", "Btn_Yes:Btn_Yes_Click", "Btn_Close:Btn_Close_Click" };
+			"Btn_ClearList:Btn_Click_ClearListInit", "Btn_Help:Btn_Click_HelpInit", "StatusBase/Btn_Yes:Btn_Yes_Click", "Btn_Close:Btn_Close_Click" };
 		for (int i = 1; i <= 8; i++) parts.Add("ClearListBase/EarlyClearLabelList/ClearList_Bonus_" + i.ToString("00"));
 		GameObject go = Popup<T>(new[] { table }, parts.ToArray());
 		Set(go.GetComponent<T>(), "BaseList", new[] { "StatusBase", "ClearListBase", "HelpBase" }.Select(b => Child(go, "PopUpBase/" + b)).ToArray());

@@ -22,8 +22,9 @@ public class StartTests : World
 		SceneManager.LoadNow("Game");
 		const string close = "UI Root/MiddleObj/PopUp_EarlyClear(Clone)/PopUpBase/Btn_Close";
 		Player.RunUntil(() => Commands.Find(close) != null, 5f);
+		Assert.DoesNotContain("/Btn_Yes\n", Commands.Run("show"));
 		Run("tap " + close);
-		Run("tap UI Root/MiddleObj/PopUp_EarlyClear_StageStart(Clone)/PopUpBase/Btn_Yes");
+		Run("tap UI Root/MiddleObj/PopUp_EarlyClear_StageStart(Clone)/PopUpBase/StatusBase/Btn_Yes");
 		Player.Run(3f);
 		string screen = Commands.Run("show");
 		Assert.StartsWith("== show: scene Game\n", screen);
