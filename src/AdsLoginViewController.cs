@@ -162,8 +162,8 @@ public class AdsLoginViewController : ExtendedMonoBehaviour
 
 				AudioManager.instance._Play ("button");
 
-				// Destroy Ok Button
-				NGUITools.Destroy (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK").GetComponent<UIEventListener> ());
+				// Disable Ok Button
+				UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = null;
 
 				TelvovoAdsManagerController.Instance.MovieAdsCallBack = (status) => {
 					switch (status) {
@@ -221,6 +221,12 @@ public class AdsLoginViewController : ExtendedMonoBehaviour
 						break;
 					case TelvovoAdsManagerController.MovieAdsStatus.Failed:
 						isAdsClick = false;
+						UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = (senderOK) => {
+							this.gameObject.SetActive (false);
+							NGUITools.Destroy (this.gameObject);
+
+							if (OnClose != null) OnClose (false);
+						};
 						break;
 					}
 				};

@@ -411,6 +411,14 @@ public class ShopBonusTests : World
 		Load("Home");
 		Tap("UI Root/BottomObj/Footer/buttonLeft/button_bonus");
 		Assert.Equal("動画視聴1日目\nコイン50枚", GameObject.Find(AdsLogin).transform.Find("Result/Sprite_BG/Label_Detail").GetComponent<UILabel>().text);
+		// offline the video fails: OK still closes the calendar, and nothing is given
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Tap(AdsLogin + "Main/Sprite_BG_AdsLogin/Button_Ads");
+		Tap(AdsLogin + "Main/Sprite_BG_AdsLogin/Button_OK");
+		Assert.Null(GameObject.Find(AdsLogin));
+		Assert.Equal((0, 1), (Coins, PlayerPrefs.GetInt("Ntp.bIsGetAdsLoginBonus")));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Tap("UI Root/BottomObj/Footer/buttonLeft/button_bonus");
 		Tap(AdsLogin + "Main/Sprite_BG_AdsLogin/Button_Ads");
 		Assert.Equal(1, TelvovoAdsManagerController.Instance.MoviesPlayed);
 		Assert.Equal(50, Coins);
