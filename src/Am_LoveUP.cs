@@ -168,6 +168,11 @@ public class Am_LoveUP : AnimationManager
         if (null != HartAnimation_Temp2)
         {
             Am_HartAnimation AmHart = HartAnimation_Temp2.GetComponent<Am_HartAnimation>();
+            if (null == HartAnimation_Temp1)
+            {
+                AmHart.goTaget = this.gameObject;
+                AmHart.strFuncName = "Close";
+            }
             AmHart.LoveUPAnimationStart();
             IsPlaying = true;
         }
