@@ -298,6 +298,7 @@ public class AssetBundleDownloader : MonoBehaviour
 
 				AssetBundle bundle = DownloadHandlerAssetBundle.GetContent (www);
 				bundleDic.Add (assetBundleNames[index], bundle);
+				www.Dispose ();
 			}
 
 		} while(++index < arrayLen);
@@ -343,6 +344,7 @@ public class AssetBundleDownloader : MonoBehaviour
 				} else { //Can't find manifest in server.(Not upload mainfest data)
 					Debug.Log (bundleName + ".manifest has not found.");
 				}
+				wwwManifest.Dispose ();
 			}
 
 			// Check CRC and PlayerPrefs. If it different or not have, It will recreate Cache. 
@@ -362,10 +364,17 @@ public class AssetBundleDownloader : MonoBehaviour
 
 			latestCRC = 0;
 
+			if (bundleDic.ContainsKey (bundleName)) {
+				if (bundleDic [bundleName] != null) {
+					bundleDic [bundleName].Unload (false);
+				}
+				bundleDic.Remove (bundleName);
+			}
+
 			using (UnityWebRequest www = UnityWebRequest.GetAssetBundle (url, ver, latestCRC)) { // 非同期でwwwを取得する
 				Debug.Log ("--- Start Download : " + url + " ---");
 				www.Send ();
-				while (www.downloadProgress < 1) {
+				while (!www.isDone) {
 					float progress = 0.0f;
 					if (www.downloadProgress > 0) {
 						progress = www.downloadProgress;
@@ -464,7 +473,7 @@ public class AssetBundleDownloader : MonoBehaviour
 				update (false, error);
 
 				wwwManifest.Dispose ();
-				throw new System.Exception ("WWW download had an error:" + wwwManifest.error); // AssetBundle is null.
+				throw new System.Exception ("WWW download had an error:" + error); // AssetBundle is null.
 			}
 
 			wwwManifest.Dispose ();
