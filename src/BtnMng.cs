@@ -175,7 +175,7 @@ public class BtnMng : MonoBehaviour {
 	/// </summary>
     private void OnPress(bool isPressed)
     {
-        if (this.BtnType == MyBtnLib.BtnData.EnumBtnType.OnPress)
+        if (this.BtnType == MyBtnLib.BtnData.EnumBtnType.OnPress && isPressed)
         {
             this.Call_ButtonEvent();
         }
