@@ -433,6 +433,11 @@ public class CharaCtrl : MonoBehaviour
 				fEatActWaitTime1 = 0.2f;
 				fEatActWaitTime2 = 0.5f;
 			}
+			else
+			{
+				fEatActWaitTime1 = 0.5f;
+				fEatActWaitTime2 = 1.0f;
+			}
 			// コルーチンで少し動作を待たせた後、実行
 			StartCoroutine("scFoodEat");
 		}
