@@ -146,7 +146,7 @@ public class CoinManager : ExtendedMonoBehaviour
 	[Conditional("UNITY_STANDALONE")]
 	[Conditional("UNITY_EDITOR")]
 	public void Debug_SetCoinUpdate(int mCount){
-		int coinStock = PPManager.instance.GetInt("Game.Coin");
+		int coinStock = mCount;
 
 		PPManager.instance.SetInt("Game.Coin", coinStock);
 		
