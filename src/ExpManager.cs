@@ -42,7 +42,7 @@ public class ExpManager : MonoBehaviour {
 	[System.Diagnostics.Conditional ("DEVELOPMENT_BUILD")]
 	[System.Diagnostics.Conditional ("UNITY_STANDALONE")]
 	public void Debug_SetExpUpdate(int mCount) {
-		int mExp = PPManager.instance.GetInt(PPKey.Game_Exp, 0);
+		int mExp = mCount;
 		PPManager.instance.SetInt (PPKey.Game_Exp, mExp, true);
         Debug.Log ("Debug_SetExpUpdate Exp >> " + mExp);
     }
