@@ -43,18 +43,21 @@ public class ExtendedBehavior : MonoBehaviour
 	/// <param name="retriesCount">Retries count.</param>
 	public void Do(System.Action action, System.Action done, float retryInterval, int retriesCount = 3)
 	{
+		StartCoroutine(_do(action, done, retryInterval, retriesCount));
+	}
+	
+	private IEnumerator _do(System.Action action, System.Action done, float retryInterval, int retriesCount)
+	{
 		var exceptions = new System.Collections.Generic.List<System.Exception> ();
 		
 		for (var i = 0; i < retriesCount; ++i) {
+			if (i > 0)
+			{ 
+				yield return new WaitForSeconds(retryInterval);
+			}
 			try {
-				if (i > 0)
-				{ 
-					this.Wait(retryInterval, () => 
-					         {
-						action();
-					}
-					);
-				}
+				action();
+				break;
 			} catch (System.Exception exc) {
 				exceptions.Add (exc);
 			}
