@@ -48,6 +48,7 @@ public class BGMCellController : ExtendedPrefabScript {
 		if (bBGMPlayMode) {
 			StopBGM (0.5f, true);
 		}
+		base.OnDestroy ();
 	}
 
 	/// <summary>

@@ -23,6 +23,7 @@ public class ExtendedPrefabScript : ExtendedMonoBehaviour
 	public void OnDestroy()
 	{
 		CsvData_DictionaryClear ();
+		base.OnDestroy ();
 	}
 
 	// CsvNameList[mIndex] のCSVの行数を返す

@@ -19,6 +19,7 @@ public class GalleryContentsManager : ExtendedPrefabScript
     protected void OnDestroy()
     {
         GC_SM_Gallery = null;
+        base.OnDestroy();
     }
 
 	// -----------------------------------------------------------------------------
