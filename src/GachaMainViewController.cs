@@ -177,7 +177,8 @@ public class GachaMainViewController : ExtendedMonoBehaviour
 	void ButtonReset ()
 	{
 		PPManager.instance.SetInt ("Gacha.Status", (int)GlobalData.GachaStatus.FirstTime, true);
-		var mLastTimeGacha = System.DateTime.Parse (PPManager.instance.GetString ("Gacha.LastTimeGacha", string.Empty));
+		System.DateTime mLastTimeGacha;
+		System.DateTime.TryParse (PPManager.instance.GetString ("Gacha.LastTimeGacha", string.Empty), out mLastTimeGacha);
 		mParentGachaViewController.RefreshGachaView (mLastTimeGacha);
 	}
 
