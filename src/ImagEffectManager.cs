@@ -85,6 +85,11 @@ public class ImagEffectManager : MonoBehaviour {
         ImagEffectManager.instance = this;
 	}
 
+	private void OnEnable()
+	{
+        ImagEffectManager.instance = this;
+	}
+
 	private void OnDisable()
 	{
         ImagEffectManager.instance = null;
