@@ -35,6 +35,10 @@ public class ImagEffectManagerForUICamera : MonoBehaviour {
 		instance = this;
 	}
 
+	void OnEnable(){
+		instance = this;
+	}
+
 	void OnDisable(){
 		instance = null;
 	}
