@@ -98,6 +98,7 @@ public class LvUpResult : MonoBehaviour
         uilPresentNum.text = MyLibCSV.CSVMethod._GetTextData_Row(ref sCSVAry, strNum, 1, 0, true);
         uilPresentText.text = MyLibCSV.CSVMethod._GetTextData_Row(ref sCSVAry, strText, 1, 0, true);
         uisPresentObj.spriteName = strSpriteName;
+        goPresentObj.transform.localScale = v3PresentObjScale;
     }
 
     /// <summary>
