@@ -15,7 +15,7 @@ namespace MyLib{
 		public static UnityEngine.Object ResourcesLoad( string mPath ) {
 			if (string.IsNullOrEmpty(mPath) || ! Check_ResourcesFilePath(mPath) ){ return null; }
 
-			return Resources.Load( mPath ) as GameObject;
+			return Resources.Load( mPath );
 		}
 
 
