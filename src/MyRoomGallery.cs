@@ -222,6 +222,8 @@ public class MyRoomGallery : MonoBehaviour
             case "1":
                 // Stops any voice still playing before leaving the detail view.
                 AudioManager.instance._Stop(strSoundName);
+                StopAllCoroutines();
+                gcMyRoom.bNowPlayVoice = false;
                 AudioManager.instance._Play("cancel");
                 goDefoUI.SetActive(true);
                 goDetailUI.SetActive(false);
@@ -384,6 +386,7 @@ public class MyRoomGallery : MonoBehaviour
         uisDetailCharaImg.spriteName = "neko" + strLv +"Move_1";
         uisaDetailCharaImg.enabled = true;
         uisaDetailCharaImg.ResetToBeginning();
+        AudioManager.instance._Destroy(strSoundName);
         strSoundName = string.Empty;
 
         // The colour is reset only when playCharaVoice had disabled the button.
