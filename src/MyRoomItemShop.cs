@@ -134,6 +134,8 @@ public class MyRoomItemShop : MonoBehaviour
                 uilItemBuyNoChoice.color = new Color32 (232, 234, 48, 255);
             }
 
+            maxHaveUI ();
+
             break;
 
         case 3: //---初回購入後
@@ -194,7 +196,7 @@ public class MyRoomItemShop : MonoBehaviour
                 uilItemBuyNoChoice.text = CSVMethod._GetTextData_Row (ref sCSVAry, "ItemBuyNoChoice", 1, 0);
                 uilItemBuyNoChoice.color = new Color32 (255, 255, 255, 255);
             } else if (iBuyNo + gcMyRoom.getPPHaveItem () > gcMyRoom.iMaxHaveItem || iBuyNo == gcMyRoom.iMaxHaveItem) { //---所持数と購入数が満数以上
-                if (iBuyNo == gcMyRoom.iMaxHaveItem) {
+                if (iBuyNo + gcMyRoom.getPPHaveItem () == gcMyRoom.iMaxHaveItem) {
                     MyRoomMethod.ctrlOnOffSpriteAndCol (true, uisBtn_Buy, bcBtn_Buy);
                     MyRoomMethod.ctrlOnOffSpriteAndCol (false, uisBtn_Plus, bcBtn_Plus);
                     MyRoomMethod.ctrlOnOffSpriteAndCol (true, uisBtn_Minus, bcBtn_Minus);

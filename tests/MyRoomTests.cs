@@ -334,6 +334,24 @@ public class MyRoomTests : World
 		Assert.Equal("これ以上は持てません。", Text(shop + "UI_Buy/Label_Choice"));
 		Assert.False(Find<BoxCollider>(shop + "UI_Buy/Btn_Buy").enabled);
 		Assert.Equal(2, PlayerPrefs.GetInt("MyRoom_HaveItemNo"));
+
+		// one bell held: the most that can be bought is two, three is off
+		PlayerPrefs.SetInt("MyRoom_HaveItemNo", 1);
+		Tap(shop + "Btn_Close");
+		Tap(shop + "UI_Defo/Btn_PreBuy");
+		Tap(shop + "UI_Buy/Btn_Plus");
+		Tap(shop + "UI_Buy/Btn_Plus");
+		Assert.Equal("3", Text(shop + "UI_Buy/Label_BuyNo"));
+		Assert.False(Find<BoxCollider>(shop + "UI_Buy/Btn_Buy").enabled);
+		Tap(shop + "UI_Buy/Btn_Minus");
+		Tap(shop + "UI_Buy/Btn_Buy");
+		Assert.Equal(3, PlayerPrefs.GetInt("MyRoom_HaveItemNo"));
+		Tap(shop + "Btn_Close");
+		// the most bells held: the buy page opens with its buy button off
+		Tap(Room + "Menu/btn_Item");
+		Tap(shop + "UI_Defo/Btn_PreBuy");
+		Assert.Equal("これ以上は持てません。", Text(shop + "UI_Buy/Label_Choice"));
+		Assert.False(Find<BoxCollider>(shop + "UI_Buy/Btn_Buy").enabled);
 		NoExceptions();
 	}
 
