@@ -67,7 +67,7 @@ public class SM_Mission : MainSceneManager
 	}
 	public void moveStartThird()
 	{
-		setTweenPos(twpStartObj, new Vector3(-165f, fStartYpos, 0f), new Vector3(-460f, fStartYpos, 0f), 0.15f, 0f);
+		setTweenPos(twpStartObj, new Vector3(-115f, fStartYpos, 0f), new Vector3(-460f, fStartYpos, 0f), 0.15f, 0f);
 		twpStartObj.RemoveAllDelegateOnFinish();
 		EventDelegate.Add(twpStartObj.onFinished, ctrlDoorOpen);
 		reStartTwp(twpStartObj);
