@@ -822,7 +822,7 @@ public class SM_MyRoom : SM_MyRoomPropaty
 		{
 			HotelTimeManager.instance.GetNow((Time) =>
 			{
-				if (Time != null && PlayerPrefs.GetString("FirstStartGame") != null && PPManager.instance.getStringArrayData("UnityAnalyticsSaveFlg", 2) == "0")
+				if (Time != null && PlayerPrefs.GetString("FirstStartGame") != null && (PPManager.instance.getStringArrayData("UnityAnalyticsSaveFlg", 2) == "0" || PPManager.instance.getStringArrayData("UnityAnalyticsSaveFlg", 2) == "1"))
 				{
 					var FTime = new System.DateTime(1900, 01, 01, 01, 01, 01);
 					FTime = System.DateTime.Parse(PlayerPrefs.GetString("FirstStartGame"));
