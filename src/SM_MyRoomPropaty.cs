@@ -404,7 +404,7 @@ public class SM_MyRoomPropaty : CommonSceneManager
 
 		PlayerPrefs.Save();
 
-		setPPNowLv( 1 );
+		PPManager.instance.SetInt("MyRoom_CharaLv", 1, true);
 PPManager.instance.SetInt("Game.Exp", 0, true);
 	}
 
