@@ -176,7 +176,7 @@ public class SM_StageSelect : CommonSceneManager
         }
         // 選択した番号から上の優先度
         iDepth = MAX_ChapterButtonDepth;
-        for (int i = mIndex; i > 0; i--)
+        for (int i = mIndex; i >= 0; i--)
         {
             C_ChapterButtonS[i].uisBtn.depth = iDepth--;
         }
