@@ -287,7 +287,7 @@ public class SM_TrueEnd : CommonSceneManager {
 		yield return new WaitForSeconds(0.5f);
 		tweenDecoration (2);
 		twaBgObjCtrl (2, goBg);
-		nameObjCtrl (2, "endingT_osoto");
+		nameObjCtrl (2, "endingT_oosoto");
 
 		yield return new WaitForSeconds(fCharaSpanTime);
 
@@ -543,8 +543,8 @@ public class SM_TrueEnd : CommonSceneManager {
 	/// </summary>
 	void twaBgObjCtrl(int iNo, GameObject goBgObj)
 	{
-		goBgObj.AddComponent<UIWidget> ();
-		goBgObj.AddComponent<TweenAlpha> ();
+		if (goBgObj.GetComponent<UIWidget> () == null) goBgObj.AddComponent<UIWidget> ();
+		if (goBgObj.GetComponent<TweenAlpha> () == null) goBgObj.AddComponent<TweenAlpha> ();
 		uiwObjTmp = goBgObj.GetComponent<UIWidget> ();
 		twaObjTmp = goBgObj.GetComponent<TweenAlpha> ();
 		twaObjTmp.duration = 0.5f;
