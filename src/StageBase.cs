@@ -295,6 +295,7 @@ public class StageBase : MonoBehaviour
     int iBeforeDepth = 60;
 
     bool bChkPower = false;
+    bool bGameOverStarted = false;
 
     GameObject goEndFlgPopUp;
     //=================================================
@@ -1093,7 +1094,7 @@ public class StageBase : MonoBehaviour
             else if (stNextCommand.StartsWith("TE"))
             {
                 NextType = enumTextNextType.TrueEnd;
-                StartCoroutine("scStartTrueEnding");
+                return;
             }
             else if (stNextCommand.StartsWith("GEA"))
             {
@@ -1556,6 +1557,7 @@ public class StageBase : MonoBehaviour
         Resetbg();
         resetBgZm(string.Empty);
         GC_GameManager.ContinuousGame(strTargetCSV);
+        bGameOverStarted = false;
     }
 
     IEnumerator scStartAnotherEnding()
@@ -1596,6 +1598,11 @@ public class StageBase : MonoBehaviour
     {
         if(bGameOver)
         {
+            if (bGameOverStarted)
+            {
+                return;
+            }
+            bGameOverStarted = true;
             StartCoroutine("scGameOver");
             return;
         }
@@ -4766,7 +4773,7 @@ public class StageBase : MonoBehaviour
                     setAutoMode();
                     returnAutoMode();
                 }
-                bTalkingItemGet = true;
+                bTalkingItemGet = false;
                 if (GC_GameManager.goOverRay.activeSelf)
                 {
                     GC_GameManager.goOverRay.GetComponent<UISprite>().depth = 60;
@@ -5111,7 +5118,7 @@ public class StageBase : MonoBehaviour
             {
                 if (GC_GameManager.bZmBgSelect == true)
                 {
-                    if (goBgZm.transform.Find(strTargetName).gameObject != null && goBgZm.transform.Find(strTargetName).gameObject.activeSelf == true)
+                    if (goBgZm.transform.Find(strTargetName) != null && goBgZm.transform.Find(strTargetName).gameObject.activeSelf == true)
                     {
                         goBgZm.transform.Find(strTargetName).gameObject.SetActive(false);
                     }
