@@ -848,7 +848,7 @@ public class StageDataManager : ExtendedMonoBehaviour
                     if (0 <= mCSVCheckText.IndexOf('0')
                     || 0 <= mCSVCheckText.IndexOf('1'))
                     {
-                        break;
+                        return;
                     }
 
                 }
