@@ -388,13 +388,14 @@ public class Stg_2_4 : StageBase
             }
         }else if (strZoomName == "bg_gambler3_zmcigar")
         {
-            if (listStrGetItem.Contains("item_thinkey"))
+            if (bCigerFire)
             {
                 goBgZm.transform.Find("bg_gambler3_zmcigar1").gameObject.SetActive(true);
+                goBgZm.transform.Find("item_thinkey").gameObject.SetActive(!listStrGetItem.Contains("item_thinkey"));
             }
         }else if(strZoomName == "bg_gambler2_zmgeralumincase1")
         {
-            if (listStrGetItem.Contains("item_temprate") && bUseKey)
+            if (bUseKey)
             {
                 goBgZm.transform.Find("bg_gambler2_zmgeralumincase2").gameObject.SetActive(true);
             }

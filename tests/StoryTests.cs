@@ -330,6 +330,77 @@ public class StoryTests : World
 	}
 
 	[Fact]
+	public void ACaseOpenedWithItsKeyIsStillOpenWhenItsZoomIsOpenedAgainSoWhatItHoldsCanBeTaken()
+	{
+		// Taps the object at the path once it takes a tap, at a player's pace.
+		void At(string path)
+		{
+			Assert.True(Player.RunUntil(() => Find(path) != null && UICamera.Takes(Find(path)), 5f), "no tap on " + path + "\n" + Recent());
+			Tap(path);
+			Player.Run(0.3f);
+		}
+		const string M = "UI Root/MiddleObj/", B = "UI Root/BottomObj/";
+		StageDataManager.instance.MainStory_StartSetting("2_4", 0);
+		SceneManager.LoadNow("Game");
+		Line("勝負部屋に閉じ込められた。");
+		Tap(Game.goTap);
+		Line("部屋を調べて出口を探そう。矢印で隣の部屋へ移れる。");
+		Tap(Game.goTap);
+		// The newspaper, opened out in the item view; with it the match from the vent, struck there too.
+		At(M + "SearchMenu/allow/right");
+		At(B + "bg_gambler2(Clone)/item_newspaper1");
+		At(M + "ItemBack/CloseBtn");
+		Line("新聞紙を手に入れた。");
+		Tap(Game.goTap);
+		foreach (string item in new[] { "item_newspaper1", "item_match" })
+		{
+			if (item == "item_match")
+			{
+				At(M + "SearchMenu/allow/left");
+				At(B + "bg_gambler1(Clone)/bg_gambler1_zmvent");
+				At(M + "FileMenu/item_newspaper2(Clone)");
+				At(M + "bg_gambler1_zmvent(Clone)/bg_gambler1_zmvent");
+				Line("広げた新聞紙でマッチをかき出した。");
+				Tap(Game.goTap);
+				At(M + "ItemBack/CloseBtn");
+			}
+			At(M + "FileMenu/" + item + "(Clone)");
+			At(M + "FileMenu/" + item + "(Clone)");
+			At(M + "ItemBack/Texture");
+			At(M + "ItemBack/CloseBtn");
+		}
+		// The lit cigar holds the thin key; the player leaves its zoom before taking it, and comes back.
+		At(M + "SearchMenu/allow/left");
+		At(B + "bg_gambler3(Clone)/bg_gambler3_zmcigar");
+		At(M + "FileMenu/item_match2(Clone)");
+		At(M + "bg_gambler3_zmcigar(Clone)/bg_gambler3_zmcigar");
+		Line("マッチで葉巻に火をつけた。葉巻の中に細い鍵がある。");
+		Tap(Game.goTap);
+		Line("鍵を取ろう。");
+		Tap(Game.goTap);
+		At(M + "bg_gambler3_zmcigar(Clone)/close");
+		At(B + "bg_gambler3(Clone)/bg_gambler3_zmcigar");
+		At(M + "bg_gambler3_zmcigar(Clone)/item_thinkey");
+		At(M + "ItemBack/CloseBtn");
+		At(M + "bg_gambler3_zmcigar(Clone)/close");
+		// The key opens the case; the player leaves its zoom before looking inside, and comes back.
+		At(M + "SearchMenu/allow/right");
+		At(M + "SearchMenu/allow/right");
+		At(B + "bg_gambler2(Clone)/bg_gambler2_zmgeralumincase1");
+		At(M + "FileMenu/item_thinkey(Clone)");
+		At(M + "bg_gambler2_zmgeralumincase1(Clone)/bg_gambler2_zmgeralumincase1");
+		Line("細い鍵でケースが開いた。");
+		Tap(Game.goTap);
+		Line("中を見てみよう。");
+		Tap(Game.goTap);
+		At(M + "bg_gambler2_zmgeralumincase1(Clone)/close");
+		At(B + "bg_gambler2(Clone)/bg_gambler2_zmgeralumincase1");
+		At(M + "bg_gambler2_zmgeralumincase1(Clone)/bg_gambler2_zmgeralumincase2");
+		Line("ケースの中に型紙がある。");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void ALockFromTheTableTurnsItsDigitsAsTappedAndOpensOnItsNumber()
 	{
 		StageDataManager.instance.MainStory_StartSetting("3_6", 0);
