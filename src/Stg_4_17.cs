@@ -80,7 +80,7 @@ public class Stg_4_17 : StageBase
 		case "SE_bg_couple4_kyoko":
 		case "SA2_tap_bg_couple4_light1":
 		case "SA2_tap_bg_couple4_light2":
-			if (bTalk2 && bTalk3) {
+			if (bTalk1 && bTalk2 && bTalk3) {
 				bSearchMenuLock = true;
 				ctrAdvTalk("SA2", -1);
 			}
