@@ -681,6 +681,9 @@ public class Stg_4_3 : StageBase
 		iS_BoxNo1 = 1;
 		iS_BoxNo2 = 1;
 		iS_BoxNo3 = 1;
+		bNo1_Correct = false;
+		bNo2_Correct = false;
+		bNo3_Correct = false;
 		
 		goBgZm.transform.Find("bg_couple2_zmtable/No/Left").gameObject.GetComponent<UISprite>().spriteName = "bg_couple2_zmtable_1";
 		goBgZm.transform.Find("bg_couple2_zmtable/No/Center").gameObject.GetComponent<UISprite>().spriteName = "bg_couple2_zmtable_1";
