@@ -94,6 +94,10 @@ public class Stg_5_10 : StageBase
             CheckBarFunc();
             break;
 
+		case "SA_bg_bar_oosoto":
+            CheckBarFunc();
+            break;
+
 
 		
 		}

@@ -401,6 +401,35 @@ public class StoryTests : World
 	}
 
 	[Fact]
+	public void TheLastOfTheBarsSearchesEndsTheStageEvenWhenItIsOosotosTalk()
+	{
+		StageDataManager.instance.MainStory_StartSetting("5_10", 0);
+		SceneManager.LoadNow("Game");
+		Line("第5章 第10話。");
+		Tap(Game.goTap);
+		Line("バーの中を調べよう。");
+		Tap(Game.goTap);
+		foreach (string[] search in new[] {
+			new[] { "tap_bg_bar_counter", "カウンターを調べた。", "グラスが並んでいる。", "変わった所はない。" },
+			new[] { "tap_bg_bar_shelf", "棚を調べた。", "酒瓶が並んでいる。", "変わった所はない。" },
+			new[] { "tap_bg_bar_door", "扉を調べた。", "扉は閉まっている。", "外には出られない。" },
+			new[] { "bg_bar_menou", "メノウの話を聞いた。", "覚えておこう。" },
+			new[] { "bg_bar_oosoto", "オソトの話を聞いた。", "覚えておこう。" } })
+		{
+			GameObject go = Game.goBottomObj.transform.Find("bg_bar(Clone)/" + search[0]).gameObject;
+			Assert.True(Player.RunUntil(() => UICamera.Takes(go), 5f), Recent());
+			Tap(go);
+			foreach (string line in search.Skip(1))
+			{
+				Line(line);
+				Tap(Game.goTap);
+			}
+		}
+		Line("バーは調べ終えた。");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void ALockFromTheTableTurnsItsDigitsAsTappedAndOpensOnItsNumber()
 	{
 		StageDataManager.instance.MainStory_StartSetting("3_6", 0);
