@@ -349,7 +349,7 @@ public class Stg_6_11 : StageBaseExtended_S6
 		}
 		AudioManager.instance._Play("button");
 		int mNumber = System.Int32.Parse(mObjName) - 1;
-		iLockNo_zmwalllock[mNumber] = iLockNo_zmwalllock[mNumber] < MAX_LOCK_NO_B ? ++iLockNo_zmwalllock[mNumber] : 10;
+		iLockNo_zmwalllock[mNumber] = iLockNo_zmwalllock[mNumber] < MAX_LOCK_NO_B ? ++iLockNo_zmwalllock[mNumber] : 0;
 
 		//--------CheckCorrect
 		for (int j = 0; j < iLockNo_zmwalllock.Length; j++)
