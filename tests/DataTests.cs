@@ -1,4 +1,4 @@
-// The data files (issue 7): every table the jobs read, loaded through the game's own loaders, answers each
+// The data files: every table the jobs read, loaded through the game's own loaders, answers each
 // key its readers ask, and every stage script keeps the rules StageBase plays it by.
 using System;
 using System.Collections.Generic;

@@ -54,7 +54,7 @@ public class ShopBonusTests : World
 	static int[] Tickets => AppManager.instance.GC_TicketManager.GetTicketQty();
 	static int Bells => PlayerPrefs.GetInt("MyRoom_HaveItemNo");
 
-	// ---- the store and the time server (issue 5) --------------------------------------------
+	// ---- the store and the time server ----------------------------------------------------
 
 	[Fact]
 	public void AnUnpaidStoreGrantsNothingAndAPaidPurchaseGrantsItsProductOnce()
