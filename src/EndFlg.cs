@@ -130,10 +130,10 @@ public class EndFlg : ExtendedPrefabScript
 				Object_Enable( string.Format("frameS/endflag_frame_{0}/endflag_star", iwork_num), false);
 				Object_Enable( string.Format("frameS/endflag_frame_{0}/endflag_star_No", iwork_num), true);
 
-				Object_Enable( "Animation/endflag_star_1", (iwork_num == (int)1 ? true : false) );
-				Object_Enable( "Animation/endflag_star_2", (iwork_num == (int)2 ? true : false) );
-				Object_Enable( "Animation/endflag_star_3", (iwork_num == (int)3 ? true : false) );
-				Object_Enable( "Animation/endflag_star_4", (iwork_num == (int)4 ? true : false) );
+				Object_Enable( "Animation/endflag_star_1", (iwork_num == 1 ? true : false) );
+				Object_Enable( "Animation/endflag_star_2", (iwork_num == 2 ? true : false) );
+				Object_Enable( "Animation/endflag_star_3", (iwork_num == 3 ? true : false) );
+				Object_Enable( "Animation/endflag_star_4", (iwork_num == 4 ? true : false) );
 				GC_Am_EndFlgStar.SetAudioData ();
 				GC_Am_EndFlgStar.Play_StarAnimation_OpenEndFlg ();
 			}

@@ -74,7 +74,7 @@ public class PPManager: MonoBehaviour
 		if(mAutoSave) SAVE();
 	}
 
-	public int GetInt(string mKeyName, int mDefaultValue = (int)0)
+	public int GetInt(string mKeyName, int mDefaultValue = 0)
 	{
 		return PlayerPrefs.GetInt(mKeyName, mDefaultValue);
 	}
