@@ -146,12 +146,10 @@ public class CoinManager : ExtendedMonoBehaviour
 	[Conditional("UNITY_STANDALONE")]
 	[Conditional("UNITY_EDITOR")]
 	public void Debug_SetCoinUpdate(int mCount){
-		int coinStock = mCount;
-
-		PPManager.instance.SetInt("Game.Coin", coinStock);
+		PPManager.instance.SetInt("Game.Coin", mCount);
 		
 		// ログ Normal
-		UnityEngine.Debug.Log("Debug_SetCoinUpdate Coin >> " + coinStock);
+		UnityEngine.Debug.Log("Debug_SetCoinUpdate Coin >> " + mCount);
 	}
 	
 	// コイン総数

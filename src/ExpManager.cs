@@ -42,9 +42,8 @@ public class ExpManager : MonoBehaviour {
 	[System.Diagnostics.Conditional ("DEVELOPMENT_BUILD")]
 	[System.Diagnostics.Conditional ("UNITY_STANDALONE")]
 	public void Debug_SetExpUpdate(int mCount) {
-		int mExp = mCount;
-		PPManager.instance.SetInt (PPKey.Game_Exp, mExp, true);
-        Debug.Log ("Debug_SetExpUpdate Exp >> " + mExp);
+		PPManager.instance.SetInt (PPKey.Game_Exp, mCount, true);
+        Debug.Log ("Debug_SetExpUpdate Exp >> " + mCount);
     }
 
 	public int GetExp() {
