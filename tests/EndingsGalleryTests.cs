@@ -422,8 +422,7 @@ public class EndingsGalleryTests : World
 		const string shop = "UI Root/PopUp_PaidShop/";
 		Tap(shop + "PopUp_ShopConfirm/PopUpBase/CheckBox");
 		Tap(shop + "PopUp_ShopConfirm/PopUpBase/Btn_Yes");
-		Player.Run(0.5f);
-		Assert.True(Find<UIToggle>(shop + "PopUpBase/ShopView/Tab_Other").startsActive);
+		Assert.True(WaitWithServer(() => Find<UIToggle>(shop + "PopUpBase/ShopView/Tab_Other").startsActive));
 		Tap(shop + "PopUpBase/ShopView/Tab_Other");
 		GameObject buy = GameObject.Find(shop + "PopUpBase/ShopView/Other/Scroll/Grid").transform.Cast<Transform>()
 			.Single(c => c.Find("Label_Title").GetComponent<UILabel>().text == "特別編").Find("ButtonBuy").gameObject;
