@@ -80,13 +80,8 @@ public class ImagEffectManager : MonoBehaviour {
 		}
 	}
 
-    private void Awake()
+    private void OnEnable()
     {
-        ImagEffectManager.instance = this;
-	}
-
-	private void OnEnable()
-	{
         ImagEffectManager.instance = this;
 	}
 

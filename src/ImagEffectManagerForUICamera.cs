@@ -31,11 +31,7 @@ public class ImagEffectManagerForUICamera : MonoBehaviour {
 	}
 	static ImagEffectManagerForUICamera instance = null;
 
-	void Awake() {
-		instance = this;
-	}
-
-	void OnEnable(){
+	void OnEnable() {
 		instance = this;
 	}
 
