@@ -1557,7 +1557,6 @@ public class StageBase : MonoBehaviour
         Resetbg();
         resetBgZm(string.Empty);
         GC_GameManager.ContinuousGame(strTargetCSV);
-        bGameOverStarted = false;
     }
 
     IEnumerator scStartAnotherEnding()
