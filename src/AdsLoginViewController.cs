@@ -144,13 +144,14 @@ public class AdsLoginViewController : ExtendedMonoBehaviour
 		AudioManager.instance._Play ("pera");
 
 		// Closing before the ad reports false. Any OK tap on the main panel is handled here until
-		// an ad tap removes this listener.
-		UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = (senderOK) => {
+		// an ad tap clears this listener; a failed ad puts it back.
+		UIEventListener.VoidDelegate mCloseClick = (senderOK) => {
 			this.gameObject.SetActive (false);
 			NGUITools.Destroy (this.gameObject);
 
 			if (OnClose != null) OnClose (false);
 		}; 
+		UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = mCloseClick;
 
 		// The stored flag being true means today's ad bonus is still available; the Finished case
 		// sets it false so reopening shows the completed state.
@@ -221,12 +222,7 @@ public class AdsLoginViewController : ExtendedMonoBehaviour
 						break;
 					case TelvovoAdsManagerController.MovieAdsStatus.Failed:
 						isAdsClick = false;
-						UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = (senderOK) => {
-							this.gameObject.SetActive (false);
-							NGUITools.Destroy (this.gameObject);
-
-							if (OnClose != null) OnClose (false);
-						};
+						UIEventListener.Get (oMainView.FindChild ("Sprite_BG_AdsLogin/Button_OK")).onClick = mCloseClick;
 						break;
 					}
 				};
