@@ -47,6 +47,14 @@ public class StoryTests : World
 	static void Tap(string path) => Assert.True(UICamera.Tap(Find(path)), "no tap on " + path);
 	static void Tap(GameObject go) => Assert.True(UICamera.Tap(go), "no tap on " + go.name + Commands.Run("show"));
 
+	/// <summary>Taps the object at the path once it takes a tap, at a player's pace.</summary>
+	static void At(string path)
+	{
+		Assert.True(Player.RunUntil(() => Find(path) != null && UICamera.Takes(Find(path)), 5f), "no tap on " + path + "\n" + Recent());
+		Tap(path);
+		Player.Run(0.3f);
+	}
+
 	// ---- game over -------------------------------------------------------------------------
 
 	[Fact]
@@ -332,13 +340,6 @@ public class StoryTests : World
 	[Fact]
 	public void ACaseOpenedWithItsKeyIsStillOpenWhenItsZoomIsOpenedAgainSoWhatItHoldsCanBeTaken()
 	{
-		// Taps the object at the path once it takes a tap, at a player's pace.
-		void At(string path)
-		{
-			Assert.True(Player.RunUntil(() => Find(path) != null && UICamera.Takes(Find(path)), 5f), "no tap on " + path + "\n" + Recent());
-			Tap(path);
-			Player.Run(0.3f);
-		}
 		const string M = "UI Root/MiddleObj/", B = "UI Root/BottomObj/";
 		StageDataManager.instance.MainStory_StartSetting("2_4", 0);
 		SceneManager.LoadNow("Game");
@@ -416,9 +417,7 @@ public class StoryTests : World
 			new[] { "bg_bar_menou", "メノウの話を聞いた。", "覚えておこう。" },
 			new[] { "bg_bar_oosoto", "オソトの話を聞いた。", "覚えておこう。" } })
 		{
-			GameObject go = Game.goBottomObj.transform.Find("bg_bar(Clone)/" + search[0]).gameObject;
-			Assert.True(Player.RunUntil(() => UICamera.Takes(go), 5f), Recent());
-			Tap(go);
+			At("UI Root/BottomObj/bg_bar(Clone)/" + search[0]);
 			foreach (string line in search.Skip(1))
 			{
 				Line(line);
