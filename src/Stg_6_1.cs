@@ -77,16 +77,16 @@ public class Stg_6_1 : StageBaseExtended_S6
 
 		else if (strTarget.CompareTo("SA_tap_bg_kitchen_pan") == 0 || strTarget.CompareTo("SA_tap_bg_kitchen_cake") == 0 || strTarget.CompareTo("SA_bg_kitchen_pan") == 0 || strTarget.CompareTo("Talk1") == 0)
 		{
+			if (strTarget.CompareTo("Talk1") == 0)
+			{
+				bFlg_RuriTalk = true;
+			}
+
 			if (bFlg_RuriTalk && bTap_kitchen_Nabe && bTap_bg_kitchen_pan && bTap_item_cake && !bTap_kitchen_ruri)
 			{
 				bSearchMenuLock = true;
 				bTap_kitchen_ruri = true;
 				ctrAdvTalk("SA2", -1);
-			}
-
-			if (strTarget.CompareTo("Talk1") == 0)
-			{
-				bFlg_RuriTalk = true;
 			}
 
 			return;

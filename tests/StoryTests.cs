@@ -429,6 +429,36 @@ public class StoryTests : World
 	}
 
 	[Fact]
+	public void TheKitchensSearchEndsWhenRurisTalkIsHeardAfterItsThings()
+	{
+		StageDataManager.instance.MainStory_StartSetting("6_1", 0);
+		SceneManager.LoadNow("Game");
+		foreach (string line in new[] { "第6章 第1話。", "厨房にルリがいる。", "厨房を調べよう。" })
+		{
+			Line(line);
+			Tap(Game.goTap);
+		}
+		At("UI Root/BottomObj/Footer/btn_Search");
+		foreach (string[] search in new[] {
+			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/bg_kitchen_pan", "鍋が火にかかっている。", "いい匂いがする。" },
+			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/tap_bg_kitchen_pan", "フライパンが置いてある。", "使った跡がある。" },
+			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/item_cake", "ケーキが置いてある。", "手は付けないでおこう。" },
+			new[] { "UI Root/UIPanel_UI/BottomUI/reset" },
+			new[] { "UI Root/MiddleObj/CharacterPosition/FullBody" },
+			new[] { "UI Root/BottomObj/BottomObj_UI/TalkMenu(Clone)/Talk1", "ルリの話を聞いた。", "覚えておこう。" } })
+		{
+			At(search[0]);
+			foreach (string line in search.Skip(1))
+			{
+				Line(line);
+				Tap(Game.goTap);
+			}
+		}
+		Line("厨房は調べ終えた。");
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void ALockFromTheTableTurnsItsDigitsAsTappedAndOpensOnItsNumber()
 	{
 		StageDataManager.instance.MainStory_StartSetting("3_6", 0);
