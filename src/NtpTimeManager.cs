@@ -95,6 +95,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
     private void ClearRequestData()
     {
         DataComplete = false;
+        bThredEnd = false;
 
         if (thread != null)
         {
@@ -123,7 +124,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
     //リクエスト完了
     private void CompleteRequestData()
     { 
-        DataComplete = true;
+        DataComplete = !bThredEnd;
         if (Evcallbacks != null)
         {
             Evcallbacks();
@@ -135,31 +136,31 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
     private void Request()
     {
         string host = NtpHost;
-        var r = Dns.GetHostEntry(host);
-        IPAddress ipAddr;
-        if(IPAddress.TryParse(r.AddressList[0].ToString(), out ipAddr))
-        {
-            switch (ipAddr.AddressFamily)
-            {
-                case AddressFamily.InterNetwork:
-                    ipAny = new IPEndPoint(IPAddress.Any, 123);
-                    sock = new UdpClient();
-                    break;
-                case AddressFamily.InterNetworkV6:
-                    ipAny = new IPEndPoint(IPAddress.IPv6Any, 123);
-                    sock = new UdpClient(AddressFamily.InterNetworkV6);
-                    break;
-                default:
-                    ipAny = new IPEndPoint(IPAddress.Any, 123);
-                    break;
-            }
-        }
-        
-        var sendData = new byte[48];
-        sendData[0] = 0x0B;
-
         try
         {
+            var r = Dns.GetHostEntry(host);
+            IPAddress ipAddr;
+            if(IPAddress.TryParse(r.AddressList[0].ToString(), out ipAddr))
+            {
+                switch (ipAddr.AddressFamily)
+                {
+                    case AddressFamily.InterNetwork:
+                        ipAny = new IPEndPoint(IPAddress.Any, 123);
+                        sock = new UdpClient();
+                        break;
+                    case AddressFamily.InterNetworkV6:
+                        ipAny = new IPEndPoint(IPAddress.IPv6Any, 123);
+                        sock = new UdpClient(AddressFamily.InterNetworkV6);
+                        break;
+                    default:
+                        ipAny = new IPEndPoint(IPAddress.Any, 123);
+                        break;
+                }
+            }
+        
+            var sendData = new byte[48];
+            sendData[0] = 0x0B;
+
             sock.Send(sendData,sendData.Length, host, NtpPort);
             rcvData = sock.Receive(ref ipAny);
         }
@@ -167,6 +168,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
         {
             bThredEnd = true;
             Debug.Log("通信してから立ち上げてね");
+            threadRunning = false;
             return;
         }
         
@@ -181,6 +183,13 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
         while (threadRunning)
         {
             yield return 0;
+        }
+
+        //通信できなかった：取れなかったまま完了を知らせる
+        if (bThredEnd)
+        {
+            CompleteRequestData();
+            yield break;
         }
 
         rcvAppDate = Time.realtimeSinceStartup;

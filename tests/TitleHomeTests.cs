@@ -123,6 +123,41 @@ public class TitleHomeTests : World
 	}
 
 	[Fact]
+	public void WhenTheTimeCannotBeAskedHomeShowsTheInternetPopupWhoseOkAsksAgain()
+	{
+		TitleHomeScenes.Register();
+		string host = NtpTimeManager.NtpHost;
+		int port = NtpTimeManager.NtpPort;
+		const string Internet = "UI Root/CheckInternetDialog(Clone)";
+
+		// the request cannot be sent
+		NtpTimeManager.NtpPort = 0;
+		PlayerPrefs.SetInt("Ntp.bIsGetLoginBonus", 0);
+		SceneManager.LoadNow("Home");
+		Assert.True(WaitWithServer(() => GameObject.Find(Internet) != null), "no popup after a failed send");
+		Assert.Equal("通信できませんでした。\nもう一度お試しください。", Label(Internet + "/Sprite_Popup/confirmData/confirm_Info"));
+		Assert.False(HotelTimeManager.instance.GetDataComplete);
+
+		// the time server's name does not resolve (its empty label fails before any lookup leaves the machine)
+		NtpTimeManager.NtpHost = "time..invalid";
+		NtpTimeManager.NtpPort = port;
+		Player.Run(0.5f);
+		Tap(Internet + "/Sprite_Popup/Btn_Yes");
+		Player.Step();
+		Assert.True(WaitWithServer(() => GameObject.Find(Internet) != null), "no popup after a failed name lookup");
+		Assert.False(HotelTimeManager.instance.GetDataComplete);
+
+		// back online, OK asks again and the day is known
+		NtpTimeManager.NtpHost = host;
+		Player.Run(0.5f);
+		Tap(Internet + "/Sprite_Popup/Btn_Yes");
+		WaitForHome();
+		Assert.True(HotelTimeManager.instance.GetDataComplete);
+		Assert.Null(GameObject.Find(Internet));
+		Assert.Empty(Exceptions());
+	}
+
+	[Fact]
 	public void TheStartButtonTakesAPlayerIntoTheTutorialsStageOnceTheTimeIsKnownAndAfterTheTutorialHome()
 	{
 		TitleHomeScenes.Register();
