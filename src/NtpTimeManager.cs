@@ -100,6 +100,7 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
         if (thread != null)
         {
             //thread.Abort(); // .NET では使えない（PlatformNotSupportedException）：待ち中の受信は下の sock.Close で終わる
+            thread = null;
         }
         if (sock != null)
         {
@@ -166,6 +167,11 @@ public abstract class NtpTimeManager : ExtendedMonoBehaviour
         }
         catch 
         {
+            //次のリクエストに替わって終わったスレッドは、その待ちを終わらせない
+            if (thread != Thread.CurrentThread)
+            {
+                return;
+            }
             bThredEnd = true;
             Debug.Log("通信してから立ち上げてね");
             threadRunning = false;
