@@ -55,6 +55,21 @@ public class StoryTests : World
 		Player.Run(0.3f);
 	}
 
+	/// <summary>For each step, taps its object (the first entry) once it takes a tap, then reads the lines
+	/// that follow, the talk tapped on after each.</summary>
+	static void AtThenRead(params string[][] steps)
+	{
+		foreach (string[] step in steps)
+		{
+			At(step[0]);
+			foreach (string line in step.Skip(1))
+			{
+				Line(line);
+				Tap(Game.goTap);
+			}
+		}
+	}
+
 	// ---- game over -------------------------------------------------------------------------
 
 	[Fact]
@@ -410,20 +425,13 @@ public class StoryTests : World
 		Tap(Game.goTap);
 		Line("バーの中を調べよう。");
 		Tap(Game.goTap);
-		foreach (string[] search in new[] {
-			new[] { "tap_bg_bar_counter", "カウンターを調べた。", "グラスが並んでいる。", "変わった所はない。" },
-			new[] { "tap_bg_bar_shelf", "棚を調べた。", "酒瓶が並んでいる。", "変わった所はない。" },
-			new[] { "tap_bg_bar_door", "扉を調べた。", "扉は閉まっている。", "外には出られない。" },
-			new[] { "bg_bar_menou", "メノウの話を聞いた。", "覚えておこう。" },
-			new[] { "bg_bar_oosoto", "オソトの話を聞いた。", "覚えておこう。" } })
-		{
-			At("UI Root/BottomObj/bg_bar(Clone)/" + search[0]);
-			foreach (string line in search.Skip(1))
-			{
-				Line(line);
-				Tap(Game.goTap);
-			}
-		}
+		const string Bar = "UI Root/BottomObj/bg_bar(Clone)/";
+		AtThenRead(
+			new[] { Bar + "tap_bg_bar_counter", "カウンターを調べた。", "グラスが並んでいる。", "変わった所はない。" },
+			new[] { Bar + "tap_bg_bar_shelf", "棚を調べた。", "酒瓶が並んでいる。", "変わった所はない。" },
+			new[] { Bar + "tap_bg_bar_door", "扉を調べた。", "扉は閉まっている。", "外には出られない。" },
+			new[] { Bar + "bg_bar_menou", "メノウの話を聞いた。", "覚えておこう。" },
+			new[] { Bar + "bg_bar_oosoto", "オソトの話を聞いた。", "覚えておこう。" });
 		Line("バーは調べ終えた。");
 		Assert.Empty(Exceptions());
 	}
@@ -439,21 +447,14 @@ public class StoryTests : World
 			Tap(Game.goTap);
 		}
 		At("UI Root/BottomObj/Footer/btn_Search");
-		foreach (string[] search in new[] {
-			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/bg_kitchen_pan", "鍋が火にかかっている。", "いい匂いがする。" },
-			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/tap_bg_kitchen_pan", "フライパンが置いてある。", "使った跡がある。" },
-			new[] { "UI Root/BottomObj/bg_kitchen(Clone)/item_cake", "ケーキが置いてある。", "手は付けないでおこう。" },
+		const string Kitchen = "UI Root/BottomObj/bg_kitchen(Clone)/";
+		AtThenRead(
+			new[] { Kitchen + "bg_kitchen_pan", "鍋が火にかかっている。", "いい匂いがする。" },
+			new[] { Kitchen + "tap_bg_kitchen_pan", "フライパンが置いてある。", "使った跡がある。" },
+			new[] { Kitchen + "item_cake", "ケーキが置いてある。", "手は付けないでおこう。" },
 			new[] { "UI Root/UIPanel_UI/BottomUI/reset" },
 			new[] { "UI Root/MiddleObj/CharacterPosition/FullBody" },
-			new[] { "UI Root/BottomObj/BottomObj_UI/TalkMenu(Clone)/Talk1", "ルリの話を聞いた。", "覚えておこう。" } })
-		{
-			At(search[0]);
-			foreach (string line in search.Skip(1))
-			{
-				Line(line);
-				Tap(Game.goTap);
-			}
-		}
+			new[] { "UI Root/BottomObj/BottomObj_UI/TalkMenu(Clone)/Talk1", "ルリの話を聞いた。", "覚えておこう。" });
 		Line("厨房は調べ終えた。");
 		Assert.Empty(Exceptions());
 	}
